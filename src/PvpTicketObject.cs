@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class PvpTicketObject : MonoBehaviour
+{
+    //エディタから指定
+    [SerializeField]
+    private int amount;
+    [SerializeField]
+    //出現率
+    private float appearRate = 100f;
+
+    void Start()
+    {
+        //出現率
+        float num = Random.Range(0f, 100f);
+        if (appearRate < num)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+
+    //主人公と接触
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.gameObject.tag == "Hero")
+        {
+            Hero.s_hero.touchPoint.OpenSomeThingPanel();
+            WindowControl.Instance.ShowWindow(Callback, new string[] { "対戦チケット + " + amount + " 獲得！" });
+            SavableSingleton<SaveData>.Instance.pvpTicket += amount;
+            SoundManager.Instance.PlaySystemSE(3);
+            Destroy(this.gameObject);
+        }
+    }
+
+    public void Callback ()
+    {
+        TamagoCanvas.isSomeThingPanelOpen = false;
+    }
+
+}

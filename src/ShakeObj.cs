@@ -1,0 +1,33 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ShakeObj : MonoBehaviour
+{
+    public void Shake(float duration, float magnitude)
+    {
+        StartCoroutine(DoShake(duration, magnitude));
+    }
+
+    private IEnumerator DoShake(float duration, float magnitude)
+    {
+        // The start position is restored at the end.
+        Vector3 pos = transform.localPosition;
+
+        float elapsed = 0.0F;
+
+        while (elapsed < duration)
+        {
+            // Offsets are taken from the start position each frame, so they do not accumulate.
+            float x = pos.x + Random.Range(-1f, 1f) * magnitude;
+            float y = pos.y + Random.Range(-1f, 1f) * magnitude;
+
+            transform.localPosition = new Vector3(x, y, pos.z);
+            elapsed += Time.deltaTime;
+
+            yield return null;
+        }
+
+        transform.localPosition = pos;
+    }
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+using CharTween;
+using DG.Tweening;
+
+/// <summary>
+/// Tip popup: each letter of succesText bounces in, settles and fades; the object destroys itself
+/// after an animation finishes.
+/// </summary>
+public class TipText : MonoBehaviour
+{
+    private EndCallback endCallback;
+    public delegate void EndCallback();
+    [SerializeField]
+    private GameObject succesText;
+    [SerializeField]
+    private TMPro.TextMeshProUGUI text;
+
+    
+    void Start() 
+    {
+        var tmpText = succesText.GetComponent<TMPro.TMP_Text>();
+        var tweener = tmpText.GetCharTweener();
+        int charCount = tweener.CharacterCount;
+
+        Sequence seq = DOTween.Sequence();
+
+        int firstChar = 0;
+        // The loop bound uses ToString().Length of the component, not its character count, and the
+        // loop includes that index.
+        int lastChar = tmpText.ToString().Length;
+
+        for (int i = firstChar; i <= lastChar; i++)
+        {
+            // Starts are staggered across 0 to under 1 s by letter position.
+            float normalized = Mathf.Lerp(0.0f, 1.0f, (float)(i - firstChar) / (float)(lastChar - firstChar + 1));
+
+            Sequence seq2 = DOTween.Sequence();
+
+            seq2.Append(
+                tweener.DOAnchorPosY(i, 5, 0.5f)
+                    .SetEase(Ease.InOutCubic)
+            )
+            .Join(
+                tweener.DOFade(i, 0, 0.5f).From()
+            )
+            .Join(
+                tweener.DOScale(i, 0, 0.5f).From()
+                    .SetEase(Ease.OutBack, 3)
+            )
+            .Append(
+                tweener.DOAnchorPosY(i, 0, 0.5f)
+                    .SetEase(Ease.OutBounce)
+            )
+            .Append(
+                tweener.DOFade(i, 0, 0.5f)
+            ).OnComplete(() => 
+            {
+                if (endCallback != null)
+                {
+                    endCallback();
+                }
+                Destroy(gameObject);
+            });
+
+            seq.Insert(normalized, seq2);
+
+        }
+    }
+
+    public void SetCallBack(EndCallback endCallback)
+    {
+        this.endCallback = endCallback;
+    }
+
+    public void SetText(string t)
+    {
+        text.text = t;
+    }
+}
