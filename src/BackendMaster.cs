@@ -23,6 +23,16 @@ public class BackendMaster : MonoBehaviour
 
     public static readonly int VERSION_CODE = 1;
 
+    /// <summary>
+    /// The values the coroutines pass to their callbacks.
+    /// </summary>
+    public enum ConnectStatus
+    {
+        NoConnect = 0,
+        NoData = 1,
+        Success = 2,
+    }
+
     [HideInInspector]
     public Model.ServerData[] taisenDataList; 
     [HideInInspector]

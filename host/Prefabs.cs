@@ -1,0 +1,114 @@
+// The host's prefab table: the prefab assets the game loads by Resources path or holds in prefab fields.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Prefabs
+{
+    /// <summary>Engine.ResourceBuilder: a prefab for a Resources path, null when the path is not a prefab.</summary>
+    public static UnityEngine.Object Build(string path)
+    {
+        switch (path)
+        {
+            case "Prefabs/Window": return Window();
+            case "Prefabs/Heart": return Prefab("Heart", typeof(SpriteRenderer));
+            case "Prefabs/KakinShopPanel": return Prefab("KakinShopPanel", typeof(KakinShop));
+            case "Prefabs/UI/MonsterBoxContent": return Prefab("MonsterBoxContent", typeof(Button), typeof(Image), typeof(MonsterContentView));
+            case "Prefabs/Monster": return Monster();
+            case "Prefabs/Effects/AtackEffect": return AtackEffect();
+            // prefabs the scene table puts in prefab fields
+            case "Host/LoadCanvas": return LoadCanvas();
+            case "Host/FadeCanvas": return FadeCanvas();
+            case "Host/NextPoint": return Prefab("NextPoint", typeof(SpriteRenderer));
+            case "Host/ListButton": return ListButton("ListButton");
+            case "Host/PopText": return DamageText();
+            case "Host/CutInPanel": return CutIn();
+        }
+        return null;
+    }
+
+    /// <summary>A prefab asset of the host's own (built through Resources, so it stays outside the scene).</summary>
+    public static GameObject Get(string name) { return Resources.Load<GameObject>("Host/" + name); }
+
+    /// <summary>Made inside the resource builder, an object is an asset: no lifecycle until Instantiate copies it.</summary>
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>Dialogue window: the confirm/cancel buttons start hidden (TextController shows them).</summary>
+    static GameObject Window()
+    {
+        var w = Prefab("Window", typeof(TextController));
+        var tc = w.GetComponent<TextController>();
+        Scenes.Field(tc, "confirmButton").SetActive(false);
+        Scenes.Field(tc, "cancelButton").SetActive(false);
+        return w;
+    }
+
+    static GameObject Monster()
+    {
+        var m = Prefab("Monster", typeof(SpriteRenderer), typeof(Animator), typeof(BattleMonster));
+        m.GetComponent<BattleMonster>().sp = m.GetComponent<SpriteRenderer>();
+        m.GetComponent<Animator>().SetClip("Atk", 0.3f);
+        return m;
+    }
+
+    /// <summary>The attack effect ends itself by the EndAnim animation event.</summary>
+    static GameObject AtackEffect()
+    {
+        var e = Prefab("AtackEffect", typeof(SpriteRenderer), typeof(Animator), typeof(AtackEffect));
+        e.GetComponent<Animator>().SetClip("Effect", 0.5f, "EndAnim");
+        return e;
+    }
+
+    static GameObject LoadCanvas()
+    {
+        var lc = Prefab("LoadCanvas", typeof(LoadCanvas));
+        Scenes.Set(lc.GetComponent<LoadCanvas>(), "childObject", Child(lc, "Loading", typeof(Text)));
+        lc.transform.Find("Loading").GetComponent<Text>().text = "Now Loading...";
+        lc.transform.Find("Loading").gameObject.SetActive(false);
+        return lc;
+    }
+
+    static GameObject FadeCanvas()
+    {
+        return Prefab("FadeCanvas", typeof(Fade), typeof(DontDestroy));
+    }
+
+    /// <summary>A list button (items, shop, training, tournaments): Find makes its named child texts.</summary>
+    static GameObject ListButton(string name)
+    {
+        var b = Prefab(name, typeof(Image), typeof(Button));
+        Child(b, "Text", typeof(Text));
+        return b;
+    }
+
+    static GameObject DamageText()
+    {
+        var d = Prefab("DamageText", typeof(TipText));
+        var text = Child(d, "succesText", typeof(TMPro.TextMeshProUGUI));
+        Scenes.Set(d.GetComponent<TipText>(), "succesText", text);
+        Scenes.Set(d.GetComponent<TipText>(), "text", text.GetComponent<TMPro.TextMeshProUGUI>());
+        return d;
+    }
+
+    /// <summary>The cut-in ends with CutInPanelControl.AnimationEnd after the "CutIN" clip.</summary>
+    static GameObject CutIn()
+    {
+        var c = Prefab("CutInPanel", typeof(Animator), typeof(CutInPanelControl));
+        Scenes.Set(c.GetComponent<CutInPanelControl>(), "text", Child(c, "Text", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>());
+        c.GetComponent<Animator>().SetClip("CutIN", 1.0f, "AnimationEnd");
+        return c;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model
+{
+    /// <summary>
+    /// アシスタント
+    /// </summary>
+    public enum Assistant
+    {
+        ミーナ,
+    }
+}

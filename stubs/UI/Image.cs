@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.UI.Image: holds the sprite it shows.
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        [SerializeField] private Sprite m_Sprite;
+
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+    }
+}
