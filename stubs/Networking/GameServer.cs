@@ -40,6 +40,9 @@ namespace UnityEngine.Networking
 
         public const int RankingLimit = 100;
 
+        /// <summary>While true every request fails as a network error (the server can't be reached).</summary>
+        public static bool Offline;
+
         /// <summary>The records file in use (set RecordsFileOverride to pin it, e.g. in a test).</summary>
         public static string RecordsFileOverride;
         public static string RecordsFile
@@ -55,11 +58,11 @@ namespace UnityEngine.Networking
             }
         }
 
-        /// <summary>Answers one request. query/form hold the decoded fields (form is null for GET).</summary>
+        /// <summary>Answers one request; form holds the posted fields (null for GET). Code 0 = network error.</summary>
         public static Answer Handle(string url, Dictionary<string, string> form)
         {
             Uri uri;
-            if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) return new Answer(0, null);
+            if (Offline || !Uri.TryCreate(url, UriKind.Absolute, out uri)) return new Answer(0, null);
             string endpoint = uri.AbsolutePath.Substring(uri.AbsolutePath.LastIndexOf('/') + 1);
             Dictionary<string, string> query = ParseQuery(uri.Query);
             switch (endpoint)

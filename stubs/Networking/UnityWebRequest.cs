@@ -48,17 +48,17 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    /// <summary>Done from the frame after SendWebRequest (simulated time has moved on); the answer is made then.</summary>
+    /// <summary>Done from the frame after SendWebRequest (Time.frameCount has moved on); the answer is made then.</summary>
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         public UnityWebRequest webRequest;
-        readonly float sentAt;
-        public UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; sentAt = Time.time; }
+        readonly int sentFrame;
+        public UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; sentFrame = Time.frameCount; }
         public override bool isDone
         {
             get
             {
-                if (!webRequest.isDone && Time.time > sentAt)
+                if (!webRequest.isDone && Time.frameCount > sentFrame)
                 {
                     webRequest.Complete();
                     Finish();
