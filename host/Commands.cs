@@ -14,8 +14,8 @@ public static class Commands
     public static int SettleFrames = 3;
 
     public const string Help =
-        "commands: call Type.Method [args] | button <path> | click | tap x y | type <path> <text> | wait <seconds>\n" +
-        "          pause on|off | scene <Name> | show | quit";
+        "commands: call Type.Method [args] | button <path> | click | tap x y | type <path> <text> | slide <path> <value>\n" +
+        "          wait <seconds> | pause on|off | scene <Name> | show | quit";
 
     /// <summary>Runs one command line, writing what happened to output. Returns false for quit.</summary>
     public static bool Run(string line, TextWriter output)
@@ -50,6 +50,13 @@ public static class Commands
                         var go = FindObject(path) ?? throw new ArgumentException("no object " + path);
                         var field = Has<InputField>(go) ?? throw new ArgumentException(path + " has no InputField");
                         field.text = text;
+                        break;
+                    }
+                case "slide":
+                    {
+                        var go = FindObject(words[1]) ?? throw new ArgumentException("no object " + words[1]);
+                        var slider = Has<Slider>(go) ?? throw new ArgumentException(words[1] + " has no Slider");
+                        slider.value = Num(words[2]);
                         break;
                     }
                 case "wait": Engine.Run(Num(words[1])); break;
@@ -217,6 +224,8 @@ public static class Commands
                 if (go.GetComponentInParent<TextController>() != null) { AddButton(go, lines); continue; }
                 var input = Has<InputField>(go);
                 if (input != null) lines.Add("  [input] " + PathOf(go) + " = \"" + input.text + "\"");
+                var slider = Has<Slider>(go);
+                if (slider != null) lines.Add("  [slider] " + PathOf(go) + " = " + slider.value.ToString(CultureInfo.InvariantCulture));
                 var text = Has<Text>(go);
                 if (root.CompareTag("Hero") && go == root)
                     lines.Add("  [hero] at " + go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + go.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture));
@@ -237,7 +246,9 @@ public static class Commands
         var b = Has<Button>(go);
         if (b == null) return;
         var label = go.GetComponentsInChildren<Text>().FirstOrDefault(t => !string.IsNullOrEmpty(t.text));
-        lines.Add("  [button" + (b.interactable ? "" : ", off") + "] " + PathOf(go) + (label != null ? " \"" + Flat(label.text) + "\"" : ""));
+        // the button's other shown texts follow the label (a list entry's kind, a mark)
+        var more = go.GetComponentsInChildren<Text>().Where(t => t != label && t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)).Select(t => Flat(t.text));
+        lines.Add("  [button" + (b.interactable ? "" : ", off") + "] " + PathOf(go) + (label != null ? " \"" + Flat(label.text) + "\"" : "") + string.Concat(more.Select(t => " " + t)));
     }
 
     static string Flat(string s) { return (s ?? "").Replace("\n", " / "); }

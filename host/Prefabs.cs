@@ -12,8 +12,8 @@ public static class Prefabs
         {
             case "Prefabs/Window": return Window();
             case "Prefabs/Heart": return Prefab("Heart", typeof(SpriteRenderer));
-            case "Prefabs/KakinShopPanel": return Prefab("KakinShopPanel", typeof(KakinShop));
-            case "Prefabs/UI/MonsterBoxContent": return Prefab("MonsterBoxContent", typeof(Button), typeof(Image), typeof(MonsterContentView));
+            case "Prefabs/KakinShopPanel": return KakinShopPanel();
+            case "Prefabs/UI/MonsterBoxContent": return MonsterBoxContent();
             case "Prefabs/Monster": return Monster();
             case "Prefabs/Effects/AtackEffect": return AtackEffect();
             // prefabs the scene table puts in prefab fields
@@ -46,29 +46,58 @@ public static class Prefabs
         return go;
     }
 
-    /// <summary>Dialogue window: the confirm/cancel buttons start hidden (TextController shows them).</summary>
+    /// <summary>Dialogue window: the confirm/cancel buttons start hidden (TextController shows them) and call ConfirmClick/CancelClick.</summary>
     static GameObject Window()
     {
         var w = Prefab("Window", typeof(TextController));
         var tc = w.GetComponent<TextController>();
         Scenes.Field(tc, "confirmButton").SetActive(false);
         Scenes.Field(tc, "cancelButton").SetActive(false);
+        Scenes.Field(tc, "confirmButton").GetComponent<Button>().onClick.AddListener(tc.ConfirmClick);
+        Scenes.Field(tc, "cancelButton").GetComponent<Button>().onClick.AddListener(tc.CancelClick);
         return w;
+    }
+
+    /// <summary>The crystal shop: its buttons call the panel's own handlers (BuyCrystal(n) is called by number).</summary>
+    static GameObject KakinShopPanel()
+    {
+        var p = Prefab("KakinShopPanel", typeof(KakinShop));
+        var shop = p.GetComponent<KakinShop>();
+        Scenes.Field(shop, "crystalAmountText");
+        Scenes.Field(shop, "koukokuBuyButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(shop.BuyAdsRemove);
+        Scenes.Field(shop, "reStoreButton").GetComponent<Button>().onClick.AddListener(shop.PressReStoreButton);
+        Child(p, "closeButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(shop.SelfDestroy);
+        return p;
+    }
+
+    /// <summary>A box entry: name, image and the ranked-battle mark (hidden; MonsterListDisp shows it on the chosen one).</summary>
+    static GameObject MonsterBoxContent()
+    {
+        var c = Prefab("MonsterBoxContent", typeof(Button), typeof(Image), typeof(MonsterContentView));
+        var view = c.GetComponent<MonsterContentView>();
+        Scenes.Field(view, "nameText");
+        Scenes.Field(view, "image");
+        var mark = Scenes.Field(view, "selectImage", typeof(Text));
+        mark.GetComponent<Text>().text = "対戦";
+        mark.SetActive(false);
+        return c;
     }
 
     static GameObject Monster()
     {
-        var m = Prefab("Monster", typeof(SpriteRenderer), typeof(Animator), typeof(BattleMonster));
+        var m = Prefab("Monster", typeof(SpriteRenderer), typeof(Animator), typeof(BattleMonster), typeof(AtackCnt), typeof(DamagePer), typeof(MonsterState));
         m.GetComponent<BattleMonster>().sp = m.GetComponent<SpriteRenderer>();
+        Scenes.Field(m.GetComponent<MonsterState>(), "icon").SetActive(false);   // the faint mark
         m.GetComponent<Animator>().SetClip("Atk", 0.3f);
         return m;
     }
 
-    /// <summary>The attack effect ends itself by the EndAnim animation event.</summary>
+    /// <summary>The attack effect ends itself by the EndAnim event of the controller SetAnim gives it (Animator/<effect>).</summary>
     static GameObject AtackEffect()
     {
         var e = Prefab("AtackEffect", typeof(SpriteRenderer), typeof(Animator), typeof(AtackEffect));
-        e.GetComponent<Animator>().SetClip("Effect", 0.5f, "EndAnim");
+        foreach (var effect in new[] { "Normal", "Punch", "Scrabble", "Bite", "Slashing", "Magic" })
+            e.GetComponent<Animator>().SetClip("Animator/" + effect, 0.5f, "EndAnim");
         return e;
     }
 
@@ -97,7 +126,7 @@ public static class Prefabs
     static GameObject DamageText()
     {
         var d = Prefab("DamageText", typeof(TipText));
-        var text = Child(d, "succesText", typeof(TMPro.TextMeshProUGUI));
+        var text = Child(d, "Successful-or-not", typeof(TMPro.TextMeshProUGUI));   // BattleManager places it at the target
         Scenes.Set(d.GetComponent<TipText>(), "succesText", text);
         Scenes.Set(d.GetComponent<TipText>(), "text", text.GetComponent<TMPro.TextMeshProUGUI>());
         return d;

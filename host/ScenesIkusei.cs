@@ -92,6 +92,11 @@ public static partial class Scenes
             b.GetComponent<Button>().onClick.AddListener(() => tap.MenuButton(type));
         }
 
+        // the training panel's start and close buttons
+        var training = Field(ui, "TrainingPanelView").GetComponent<TrainingPanelView>();
+        Field(training, "startButton").GetComponent<Button>().onClick.AddListener(tap.TrainingStart);
+        Obj("TrainingCloseButton", training.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.TrainingClose);
+
         foreach (var p in new[] { "ItemPanal", "ShopPanal", "StatusPanal", "StatusEndPanal", "TournamentPanal", "TrainingSubPanal" })
             Field(ui, p).SetActive(false);
 
@@ -99,9 +104,97 @@ public static partial class Scenes
         var tournament = Field(ui, "TournamentPanal");
         foreach (var f in new[] { "JoinButton", "TournamentDescriptionText", "TournamentMoneyText", "TournamentContent" })
             Field(ui, f).transform.SetParent(tournament.transform, false);
-        Under(Field(ui, "ShopPanal"), Add<ShopManager>(Obj("ShopManager", canvas)), "shopContent", "itemNameText", "descriptionText", "countText", "priceText", "haveText", "shopNameText", "buyButton");
-        Under(Field(ui, "ItemPanal"), Add<ItemManager>(Obj("ItemManager", canvas)), "itemContent", "itemNameText", "descriptionText", "useButton");
+        ui.JoinButton.onClick.AddListener(tap.SankaTap);   // the entrants; the taisen panel's button then joins
+        var shop = Add<ShopManager>(Obj("ShopManager", canvas));
+        var item = Add<ItemManager>(Obj("ItemManager", canvas));
+        Under(Field(ui, "ShopPanal"), shop, "shopContent", "itemNameText", "descriptionText", "countText", "priceText", "haveText", "shopNameText", "buyButton");
+        Under(Field(ui, "ItemPanal"), item, "itemContent", "itemNameText", "descriptionText", "useButton");
+        // the panels' buttons; the shop's switch button changes the list and recolours the panel
+        var colour = Add<IkuseiShopColorChanger>(Field(ui, "ShopPanal"));
+        Field(colour, "shopBG", typeof(Image));
+        var kirikae = Obj("KirikaeButton", Field(ui, "ShopPanal"), typeof(Button)).GetComponent<Button>();
+        kirikae.onClick.AddListener(tap.ForcusSwitching);
+        kirikae.onClick.AddListener(colour.PressKirikae);
+        Field(shop, "buyButton").GetComponent<Button>().onClick.AddListener(tap.BuyClick);
+        Obj("ShopCloseButton", Field(ui, "ShopPanal"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.ShopClose);
+        Field(item, "useButton").GetComponent<Button>().onClick.AddListener(tap.ItemUse);
+        Obj("ItemCloseButton", Field(ui, "ItemPanal"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.ItemClose);
         Obj("SkillListManager", canvas, typeof(SkillListManager));
+        RankedBattle(canvas, ui, tap);
+        MonsterBox(ui, tap);
+    }
+
+    /// <summary>Ikusei's ranked-battle part: the 対戦 button and panel wiring, the ranking panel (one entry per ranked
+    /// player the server lists, 100) and TestManager's send buttons.</summary>
+    static void RankedBattle(GameObject canvas, IkuseiUIManager ui, ButtonTapManager tap)
+    {
+        Obj("TaisenTapButton", canvas, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.TaisenTap);
+        var taisen = Field(ui, "TaisenPanelView").GetComponent<TaisenPanelView>();
+        Field(taisen, "closeButton").GetComponent<Button>().onClick.AddListener(tap.TaisenCloseTap);
+        var buyPanel = Field(taisen, "buyPanel");
+        Under(buyPanel, taisen, "buyButton", "haveCrystalText");
+        Field(taisen, "buyButton").GetComponent<Button>().onClick.AddListener(tap.BuyTicket);
+        Obj("ticketCloseButton", buyPanel, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.TicketPanelClose);
+        buyPanel.SetActive(false);
+
+        var ranking = Add<RankingPanel>(Obj("RankingPanel", canvas));
+        var content = Field(ranking, "contentParent");
+        for (int i = 0; i < 100; i++) Obj("RankingContent" + i, content, typeof(Image), typeof(RankingContent));
+        Obj("rankingCloseButton", ranking.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(ranking.SelfClose);
+        ranking.gameObject.SetActive(false);
+        Obj("RankingButton", canvas, typeof(Button)).GetComponent<Button>().onClick.AddListener(ranking.Init);
+
+        var test = Add<TestManager>(Obj("TestManager", canvas));
+        Obj("NewButton", test.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(test.PressNewButton);
+        Obj("PushButton", test.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(test.PressPushButton);
+    }
+
+    /// <summary>Ikusei's monster box, moves, skills and player status: each panel's parts under it and its buttons wired.
+    /// The status panel's closing button is its StatusPanelView.button (End relabels it 終了 and adds IkuseiEndClick).</summary>
+    static void MonsterBox(IkuseiUIManager ui, ButtonTapManager tap)
+    {
+        var contents = Field(ui, "ContentsView").GetComponent<ContentsView>();
+        Field(contents, "playerStatusButton").GetComponent<Button>().onClick.AddListener(tap.PlayerStatusButton);
+        Field(contents, "listButton").GetComponent<Button>().onClick.AddListener(tap.IkuseizumiListTap);
+        Field(contents, "monsterStatusButton").GetComponent<Button>().onClick.AddListener(tap.MyMonsterStatus);
+
+        var box = Field(ui, "MonsterBoxView").GetComponent<MonsterBoxView>();
+        var list = Field(box, "monstersPanelBG");
+        Under(list, box, "scrollRect", "monstersPanelCloseButton");
+        Field(box, "monstersPanelCloseButton").GetComponent<Button>().onClick.AddListener(tap.IkuseizumiListClose);
+        var add = Obj("addMonsterBoxButton", list, typeof(Button));
+        Field(box, "addMonsterBoxButtonText").transform.SetParent(add.transform, false);
+        add.GetComponent<Button>().onClick.AddListener(tap.MonsterBoxExtensionButton);
+
+        var detail = Field(box, "monsterPanelBG");
+        var status = detail.GetComponent<StatusPanelView>();
+        Under(detail, box, "monsterStatusCloseButton");
+        var close = Field(box, "monsterStatusCloseButton");
+        close.GetComponent<Button>().onClick.AddListener(tap.MonsterStatusClose);
+        Obj("Text", close, typeof(Text)).GetComponent<Text>().text = "閉じる";
+        Set(status, "button", close);
+        status.MonsterStatusText[(int)StatusIndex.Type.EXP].gameObject.SetActive(false);
+        Field(status, "expImage").SetActive(false);
+        Field(status, "taisenButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.TaisenTap);
+        Obj("deleteButton", detail, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.MonsterDeleteButton);
+        Obj("wazaButton", detail, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.WazaButtonTap);
+        Obj("skillButton", detail, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.SkillButtonTap);
+
+        var delete = Field(box, "deletePanel");
+        Obj("deleteYesButton", delete, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.MonsterDeleteConfirm);
+        Obj("deleteNoButton", delete, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.MonsterDeleteCancel);
+
+        var buy = Field(box, "buyBoxPanel");
+        Under(buy, box, "haveCrystal", "extentionBuyButton");
+        Field(box, "extentionBuyButton").GetComponent<Button>().onClick.AddListener(tap.MonsterBoxExtensionConfirm);
+        Obj("buyBoxCloseButton", buy, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.MonsterBoxExtensionCloseButton);
+
+        var waza = Field(ui, "WazaPanelView").GetComponent<WazaPanelView>();
+        Field(waza, "destroyButton").GetComponent<Button>().interactable = false;   // WazaSelect enables it
+        Field(waza, "destroyButton").GetComponent<Button>().onClick.AddListener(tap.WazaDestroy);
+        Obj("wazaCloseButton", waza.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.WazaListClose);
+        Obj("skillCloseButton", Field(ui, "SkillPanelView"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.SkillListClose);
+        Obj("playerStatusCloseButton", Field(ui, "PlayerStatusView"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.PlayerStatusClose);
     }
 
     static void Under(GameObject panel, Component owner, params string[] fields)

@@ -37,6 +37,7 @@ public static partial class Scenes
             contents[i] = c;
         }
         select.selectMapContentList = contents;
+        Obj("CloseButton", select.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(select.CloseSelectMapPanel);
         Set(select, "levelLimitList", MapLevels);
         select.kakuninPanel.SetActive(false);
         select.gameObject.SetActive(false);
@@ -51,6 +52,15 @@ public static partial class Scenes
         Set(limitSelect, "addAmountList", new[] { 100, 300, 1000 });
         Set(limitSelect, "needCrystalList", new[] { 10, 25, 70 });
         Field(limitSelect, "crystalAmountText");
+        for (int i = 0; i < 3; i++)
+        {
+            int num = i;
+            var add = Obj("AddLimit" + i, limitSelect.gameObject, typeof(Button));
+            add.GetComponent<Button>().onClick.AddListener(() => limitSelect.AddLimit(num));
+            Add<Text>(Obj("Text", add)).text = new[] { 100, 300, 1000 }[i] + "歩 (魔光石 " + new[] { 10, 25, 70 }[i] + ")";
+        }
+        Obj("ShopButton", limitSelect.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(limitSelect.OpenKakinShop);
+        Obj("CloseButton", limitSelect.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(limitSelect.SelfClose);
         limitSelect.gameObject.SetActive(false);
 
         var status = Add<TamagoStatusPanel>(Obj("TamagoStatusPanel", canvas));
@@ -68,8 +78,12 @@ public static partial class Scenes
         var slots = new Image[6];   // each monster image sits in a slot frame the panel toggles
         for (int i = 0; i < slots.Length; i++) slots[i] = Add<Image>(Obj("Image", Obj("Slot" + i, desc)));
         Set(status.tamagoDescriptionPanel, "monsterImageList", slots);
+        Obj("CloseButton", desc, typeof(Button)).GetComponent<Button>().onClick.AddListener(status.tamagoDescriptionPanel.SelfClose);
         desc.SetActive(false);
+        Obj("ShopButton", status.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(status.PressShopButton);
+        Obj("CloseButton", status.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(status.CloseTamagoStatusPanel);
         status.gameObject.SetActive(false);
+        Obj("TamagoStatusButton", canvas, typeof(Button)).GetComponent<Button>().onClick.AddListener(status.Init);
 
         var end = Add<TamagoEndPanel>(Obj("TamagoEndPanel", canvas));
         tc.tamagoEndPanel = end;
@@ -80,6 +94,14 @@ public static partial class Scenes
 
         Hero(new Vector2(0, 0));
         Obj("StartPoint", null, new Vector2(0, 0), typeof(StartPoint));
+        Obj("MoveFloor", null, new Vector2(0, -4), typeof(MoveFloor));
+        Collider(GameObject.Find("MoveFloor"), 2, 1, false);
+
+        var debug = Add<TamagoSceneDebug>(Obj("TamagoSceneDebug", null));
+        var openMap = Obj("OpenMapButton", debug.gameObject, typeof(Button));
+        openMap.GetComponent<Button>().onClick.AddListener(debug.PressOpenMap);
+        Set(debug, "openMapButtonText", Add<Text>(Obj("Text", openMap)));
+        Obj("DataResetButton", debug.gameObject, typeof(Button)).GetComponent<Button>().onClick.AddListener(debug.PressDataReset);
     }
 
     /// <summary>The hero: kept across the hunt's maps by its own code (tag "Hero", TouchPoint moves it).</summary>
@@ -93,7 +115,7 @@ public static partial class Scenes
         tp.cameraPoint = Obj("CameraPoint", hero).transform;
         tp.nextPointPrefab = Prefabs.Get("NextPoint");
         var anim = Add<Animator>(hero);
-        anim.SetClip("Walk", 0.2f, "Changer");
+        anim.SetDefault("Walk", 0.2f, "Changer");
     }
 
     /// <summary>A hunting map: start point, eggs of each rarity, pick-ups, NPCs and floors, laid out on a grid.</summary>
@@ -104,6 +126,7 @@ public static partial class Scenes
         Set(GameObject.Find("StartPoint").GetComponent<StartPoint>(), "bgmNumber", 2);
         var canvas = Obj("MapCanvas", null);   // Fade and dialogue go to the kept "Canvas"
         Obj("FirstPlayWindow", canvas, typeof(FirstPlayWindow));
+        Set(GameObject.Find("FirstPlayWindow").GetComponent<FirstPlayWindow>(), "saveNumber", n);
         Set(GameObject.Find("FirstPlayWindow").GetComponent<FirstPlayWindow>(), "firstMessage",
             new[] { "ここがタマゴの眠る" + MapNames[Math.Min(n, MapNames.Length) - 1] + "です。", "画面をタップした場所へ歩きます。タマゴを探しましょう！" });
 
@@ -129,12 +152,13 @@ public static partial class Scenes
         var np = npc.GetComponent<NPC>();
         np.npcName = "村人"; np.npcImageName = "villager"; np.disappearRank = 99;
         np.normalTalkList = new[] { "この先にタマゴがあるらしいよ。" };
-        Add<Animator>(npc).SetClip("Walk", 0.3f, "Changer");
+        Add<Animator>(npc).SetDefault("Walk", 0.3f, "Changer");
 
         var kotei = Obj("KoteiNPC", null, new Vector2(3, -4), typeof(KoteiNPC));
         Collider(kotei, 1, 1, false);
         kotei.GetComponent<KoteiNPC>().sp = Add<SpriteRenderer>(Obj("NPCImage", kotei));
         kotei.GetComponent<KoteiNPC>().charaImageList = Sprites("NPC/kotei_", 4);
+        Add<Animator>(kotei).SetDefault("Idle", 0.3f, "Changer");
 
         var ev = Obj("EventNPC", null, new Vector2(-3, -4), typeof(Rigidbody2D), typeof(EventNPC));
         Collider(ev, 1, 1, false);
@@ -142,8 +166,24 @@ public static partial class Scenes
         var en = ev.GetComponent<EventNPC>();
         en.npcName = "旅人"; en.npcImageName = "traveler"; en.disappearRank = 99;
         en.normalTalkList = new[] { "面白い場所を知ってるよ。行ってみる？" };
-        en.eventIDList = new[] { 1 };
+        en.eventIDList = new[] { 200 };
         Set(en, "appearRate", 100f);
+        Add<Animator>(ev).SetDefault("Walk", 0.3f, "Changer");
+
+        Set(Obj("ReviewWindow", canvas, typeof(ReviewWindow)).GetComponent<ReviewWindow>(), "reviewMessage",
+            new[] { "タマゴを10個も見つけましたね！", "よければこのゲームのレビューを書いてもらえませんか？" });
+        var sign = Obj("Sign", null, new Vector2(-8, -6), typeof(Ralbevia.HitObject));
+        Collider(sign, 1, 1, false);
+        sign.GetComponent<Ralbevia.HitObject>().msg = "この先、タマゴの眠る地";
+        var levelGold = Obj("LevelGold", null, new Vector2(9, 4), typeof(AppearControll), typeof(GoldObject));
+        Collider(levelGold, 1, 1, true);
+        Set(levelGold.GetComponent<AppearControll>(), "appearRank", 3);
+        Set(levelGold.GetComponent<AppearControll>(), "disappearRank", 99);
+        Set(levelGold.GetComponent<GoldObject>(), "amount", 500);
+        Set(levelGold.GetComponent<GoldObject>(), "appearRate", 100f);
+        var bush = Obj("Bush", null, new Vector2(9, -4), typeof(RateDestroyer));
+        Collider(bush, 1, 1, false);
+        Set(bush.GetComponent<RateDestroyer>(), "rate", 50f);
 
         Obj("MoveFloor", null, new Vector2(0, -8), typeof(MoveFloor));
         Collider(GameObject.Find("MoveFloor"), 2, 1, false);

@@ -106,8 +106,7 @@ public class AtackManager
                 targetImage.GetComponent<DamagePer>().Damage(Damage);
             }
 
-            // Only HP below 0 counts as knocked out; exactly 0 still goes to the faint roll.
-            if(target.TmpHp < 0)
+            if(target.TmpHp <= 0)
             {
                 AtackText.Add(target.Name + "は戦闘不能になった。");
             }

@@ -463,6 +463,8 @@ public class ButtonTapManager : MonoBehaviour
                     IkuseiUIManager.Instance.MonsterBoxView.MonsterPanelBG.SetActive(false);
                     IkuseiUIManager.Instance.MonsterBoxView.MonstersPanelBG.SetActive(false);
                     IkuseiUIManager.Instance.MainButtonSetInteractable(false);
+                    MonsterBoxManager.end = false;
+                    MonsterBoxManager.isMymonsterDisp = false;
                     SceneLoder.Instance.FadeLoad("Tamago");
                 }
                 else

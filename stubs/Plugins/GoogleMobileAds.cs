@@ -1,4 +1,5 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): no ad is ever loaded and no event is raised by itself.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): no ad is ever loaded and no event is raised by itself;
+// load requests, load checks, shows and hides are recorded.
 // (src/GoogleMobileAds/Api/AdFailedToLoadEventArgs.cs is the project's own, under an #if; not defined here.)
 using System;
 using UnityEngine;
@@ -32,17 +33,17 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public InterstitialAd(string adUnitId) { }
-        public void LoadAd(AdRequest request) { }
-        public bool IsLoaded() { return false; }
-        public void Show() { }
+        public void LoadAd(AdRequest request) { Debug.Log("[Ads] Interstitial load requested"); }
+        public bool IsLoaded() { Debug.Log("[Ads] Interstitial not loaded"); return false; }
+        public void Show() { Debug.Log("[Ads] Interstitial shown"); }
         public void Destroy() { }
     }
 
     public class BannerView
     {
         public BannerView(string adUnitId, AdSize size, AdPosition position) { }
-        public void LoadAd(AdRequest request) { }
-        public void Show() { }
-        public void Hide() { }
+        public void LoadAd(AdRequest request) { Debug.Log("[Ads] Banner load requested"); }
+        public void Show() { Debug.Log("[Ads] Banner shown"); }
+        public void Hide() { Debug.Log("[Ads] Banner hidden"); }
     }
 }

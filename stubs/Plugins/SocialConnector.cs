@@ -13,6 +13,7 @@ namespace SocialConnector
             string s = text + " | " + url + " | " + imagePath;
             Shared.Add(s);
             Debug.Log("[Share] " + s);
+            System.Console.Error.WriteLine("[Share] " + s);
         }
     }
 }

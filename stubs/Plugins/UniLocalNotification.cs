@@ -31,5 +31,6 @@ public static class UniLocalNotification
     {
         Requests.Add(what);
         Debug.Log("[LocalNotification] " + what);
+        System.Console.Error.WriteLine("[LocalNotification] " + what);
     }
 }

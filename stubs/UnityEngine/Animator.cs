@@ -1,5 +1,5 @@
 // Stand-in for Unity's Animator: holds parameters; a clip started by Play/SetTrigger ends after its length and then
-// sends its animation events (SendMessage by name) to its GameObject. Clips come from Animator.Clips or SetClip.
+// sends its animation events (SendMessage by name) to its GameObject. Clips come from Animator.Clips or SetClip. A default state (SetDefault) plays by itself and loops.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,11 +31,16 @@ namespace UnityEngine
         float elapsed;
         bool eventsSent;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        RuntimeAnimatorController controller;
+        /// <summary>Setting a controller enters its default state: the clip known by the controller's name (its path).</summary>
+        public RuntimeAnimatorController runtimeAnimatorController { get => controller; set { controller = value; if (value != null) Begin(value.name, 0f); } }
         public float speed { get; set; } = 1f;
         public string CurrentClip => current;
 
         public void SetClip(string name, float length, params string[] events) => ownClips[name] = new AnimationClipInfo(length, events);
+        /// <summary>The controller's default state: plays by itself and loops (e.g. a walk cycle sending its events).</summary>
+        public void SetDefault(string name, float length, params string[] events) { SetClip(name, length, events); defaultState = name; }
+        string defaultState;
 
         public void Play(string stateName) => Play(stateName, -1, 0f);
         public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
@@ -67,6 +72,7 @@ namespace UnityEngine
 
         internal void Tick(float dt)
         {
+            if (currentClip == null && defaultState != null) Begin(defaultState, 0f);
             if (currentClip == null || eventsSent || !enabled || destroyed || !gameObject.activeInHierarchy) return;
             elapsed += dt * speed;
             if (elapsed < currentClip.length) return;
@@ -76,6 +82,7 @@ namespace UnityEngine
                 if (destroyed || gameObject.destroyed) return;
                 gameObject.SendMessage(e);
             }
+            if (defaultState != null) Begin(defaultState, 0f);
         }
     }
 }
