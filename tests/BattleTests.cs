@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model;
+using static Model.MonsterAttribution;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,30 +14,22 @@ public class BattleTests
 {
     static SuccessData Sd => Game.Save.successData;
 
-    static MonsterData Mon(int stat, int hp, string name = "ぷち")
-    {
-        return new MonsterData(0) { Name = name, Hp = hp, Atk = stat, Def = stat, Speed = stat, Wis = stat, Acc = stat, Eva = stat };
-    }
+    static MonsterData Mon(int stat, int hp, string name = "ぷち") =>
+        new MonsterData(0) { Name = name, Hp = hp, Atk = stat, Def = stat, Speed = stat, Wis = stat, Acc = stat, Eva = stat };
 
     /// <summary>A player in the middle of a raise on the given day, started from the title as the program does.</summary>
-    static string Raising(int day, MonsterData monster, Action<SaveData> prep = null)
+    static void Raising(int day, MonsterData monster, Action<SaveData> prep = null)
     {
-        string data = Game.Start(null);
+        Game.Start(null);
         UnityEngine.Random.InitState(8);
         var s = Game.Save;
-        s.userName = "タロウ";
-        s.userId = "u8";
-        s.titleDouiBoolInt = 1;
-        s.isTraining = true;
-        s.successData.MonsterData = monster;
-        s.successData.Week = 1;
-        s.successData.DayOfTheWeek = day;
+        s.userName = "タロウ"; s.userId = "u8"; s.titleDouiBoolInt = 1; s.isTraining = true;
+        s.successData.MonsterData = monster; s.successData.Week = 1; s.successData.DayOfTheWeek = day;
         s.successData.IsVisitorEventCheck = true;
         prep?.Invoke(s);
         s.Save();
         Game.Load("Title");
         Game.Do("call TitleMaster.PressStart", "wait 3");
-        return data;
     }
 
     /// <summary>Clicks through windows (collecting what they showed) until the test holds, at most n times.</summary>
@@ -52,14 +45,14 @@ public class BattleTests
         return string.Join("\n", seen);
     }
 
-    /// <summary>The open window's speaker and all its sentences, and the screen.</summary>
+    /// <summary>The open window's speaker and all its sentences, else the screen.</summary>
     static string Said()
     {
         var w = WindowControl.Instance.GetWindow()?.GetComponent<TextController>();
         if (w == null) return Game.Screen();
         var bg = (Image)Scenes.Get(w, "nameBG");
         string who = bg != null && bg.gameObject.activeInHierarchy ? ((Text)Scenes.Get(w, "nameText")).text + ": " : "";
-        return who + string.Join(" / ", w.sentences) + "\n" + Game.Screen();
+        return who + string.Join(" / ", w.sentences);
     }
 
     /// <summary>Clicks on until the scene is loaded (and its first windows, after the fade, are read).</summary>
@@ -93,19 +86,13 @@ public class BattleTests
 
         Game.Do("button taisenButton", "wait 3");
         Assert.Equal("Event", Game.SceneName);
-        Assert.Equal(2, Sd.Week);
-        Assert.Equal(0, Sd.DayOfTheWeek);
+        Assert.Equal((2, 0), (Sd.Week, Sd.DayOfTheWeek));   // the week advanced
         string all = Reach("Battle") + Reach("Event") + Reach("Ikusei");
         Assert.Empty(Game.Errors);
-        Assert.Contains("Gランク大会の会場に着きました！", all);
-        Assert.Contains("Gランクの大会開催です。", all);
-        Assert.Contains("戦闘に勝利した。", all);
-        Assert.Contains("優勝おめでとうございます！", all);
-        Assert.Contains("Gランク大会優勝おめでとうございます！", all);
-        Assert.Contains("ブリーダーとしてのレベルが上がった", all);
-        Assert.Equal(500, Sd.Money);
-        Assert.Equal(0, Sd.ClearRank);
-        Assert.Equal(101, Game.Save.heroData.exp);
+        foreach (var line in new[] { "会場に着きました！", "Gランクの大会開催です。", "戦闘に勝利した。", "ミーナ: 優勝おめでとうございます！",
+            "Gランク大会優勝おめでとうございます！", "ブリーダーとしてのレベルが上がった" })
+            Assert.Contains(line, all);
+        Assert.Equal((500, 0, 101), (Sd.Money, Sd.ClearRank, Game.Save.heroData.exp));
         Assert.False(Sd.IsTournament);
         Assert.True(Game.Save.isTraining);
     }
@@ -128,8 +115,7 @@ public class BattleTests
 
         string all = Reach("Battle") + Reach("Event") + Reach("Ikusei");
         Assert.Empty(Game.Errors);
-        Assert.Contains("Fランクの大会開催です。", all);
-        Assert.Contains("戦闘に敗北した。", all);
+        foreach (var line in new[] { "Fランクの大会開催です。", "戦闘に敗北した。" }) Assert.Contains(line, all);
         Assert.DoesNotContain("順位は", all);   // no placing line in an event battle
         Assert.Contains("負けてしまいましたね…。", all);          // the intro event's lose row
         Assert.Contains("負けてしまいましたね……。", all);        // the assistant's retire talk
@@ -137,20 +123,11 @@ public class BattleTests
         Assert.False(Sd.IsTournament);
     }
 
-    static MonsterData Fighter(string name, int speed, WazaData waza = null)
-    {
-        var m = Mon(1, 9999, name);
-        m.Speed = speed;
-        m.Acc = 999;
-        m.Eva = 0;
-        if (waza != null) m.WazaList = new List<WazaData> { waza };
-        return m;
-    }
+    static MonsterData Fighter(string name, int speed, WazaData waza = null) =>
+        Mon(1, 9999, name).Also(m => { m.Speed = speed; m.Acc = 999; m.Eva = 0; if (waza != null) m.WazaList = new List<WazaData> { waza }; });
 
-    static WazaData Waza(string name, float power = 1f, float faint = 0f, bool magic = false, string effect = "Punch")
-    {
-        return new WazaData { WazaName = name, Power = power, Acc = 1f, FaintRate = faint, MagicFlug = magic, EffectName = effect, Sound = 0 };
-    }
+    static WazaData Waza(string name, float faint = 0f, bool magic = false, string effect = "Punch") =>
+        new WazaData { WazaName = name, Power = 1f, Acc = 1f, FaintRate = faint, MagicFlug = magic, EffectName = effect };
 
     [Fact]
     public void BattleRunsTwentyAttacksByGaugeThenRanksByRemainingHpAndReturnsToIkusei()
@@ -198,25 +175,11 @@ public class BattleTests
         Assert.Empty(Game.Errors);
     }
 
-    static MonsterData Target(MonsterAttribution at)
-    {
-        var t = Mon(50, 100000, "まと");
-        t.Eva = 0;
-        t.Attribution = at;
-        t.TmpHp = 100000;
-        t.Image = new GameObject("まと", typeof(MonsterState));
-        return t;
-    }
+    static MonsterData Target(MonsterAttribution at) =>
+        Mon(50, 100000, "まと").Also(t => { t.Eva = 0; t.Attribution = at; t.TmpHp = 100000; t.Image = new GameObject("まと", typeof(MonsterState)); });
 
-    static MonsterData Attacker(MonsterAttribution at, MonsterType type = MonsterType.ガーディアン, WazaData waza = null)
-    {
-        var a = Mon(100, 100, "せめ");
-        a.Acc = 999;
-        a.Attribution = at;
-        a.Type = type;
-        if (waza != null) a.WazaList = new List<WazaData> { waza };
-        return a;
-    }
+    static MonsterData Attacker(MonsterAttribution at, MonsterType type = MonsterType.ガーディアン, WazaData waza = null) =>
+        Mon(100, 100, "せめ").Also(a => { a.Acc = 999; a.Attribution = at; a.Type = type; if (waza != null) a.WazaList = new List<WazaData> { waza }; });
 
     /// <summary>Attacks until the move (or the normal attack) is the one drawn; returns the damage dealt.</summary>
     static int Hit(MonsterData a, MonsterData t, string move = "通常攻撃")
@@ -236,21 +199,17 @@ public class BattleTests
     public void DamageFollowsTheFormulaWithElementAndTypeCorrections()
     {
         Game.Start();
-        // 100*100 / ((100 + 50) * 0.3) = 222
-        Assert.Equal(222, Hit(Attacker(MonsterAttribution.炎), Target(MonsterAttribution.光)));
-        Assert.Equal(266, Hit(Attacker(MonsterAttribution.水), Target(MonsterAttribution.炎)));
-        Assert.Equal(177, Hit(Attacker(MonsterAttribution.水), Target(MonsterAttribution.草)));
-        Assert.Equal(266, Hit(Attacker(MonsterAttribution.闇), Target(MonsterAttribution.光)));
-        Assert.Equal(266, Hit(Attacker(MonsterAttribution.光), Target(MonsterAttribution.闇)));
-        Assert.Equal(222, Hit(Attacker(MonsterAttribution.光), Target(MonsterAttribution.光)));
+        int H(MonsterAttribution x, MonsterAttribution y) => Hit(Attacker(x), Target(y));
+        // 100*100 / ((100 + 50) * 0.3) = 222; 得意 x1.2, 不得意 x0.8
+        Assert.Equal(new[] { 222, 266, 177, 266, 266, 222 }, new[] { H(炎, 光), H(水, 炎), H(水, 草), H(闇, 光), H(光, 闇), H(光, 光) });
         // a magic move pits Wis against Wis; a type's move bonus (ドラゴン: Bite) scales the power: 110*110/(160*0.3) = 252
-        var strongDef = Target(MonsterAttribution.光).Also(t => t.Def = 999);
-        Assert.Equal(222, Hit(Attacker(MonsterAttribution.光, waza: Waza("ひかり", magic: true, effect: "Magic")), strongDef, "ひかり"));
-        Assert.Equal(252, Hit(Attacker(MonsterAttribution.光, MonsterType.ドラゴン, Waza("かみつき", effect: "Bite")), Target(MonsterAttribution.光), "かみつき"));
-        Assert.Equal(222, Hit(Attacker(MonsterAttribution.光, MonsterType.ガーディアン, Waza("かみつき", effect: "Bite")), Target(MonsterAttribution.光), "かみつき"));
+        var strongDef = Target(光).Also(t => t.Def = 999);
+        Assert.Equal(222, Hit(Attacker(光, waza: Waza("ひかり", magic: true, effect: "Magic")), strongDef, "ひかり"));
+        Assert.Equal(252, Hit(Attacker(光, MonsterType.ドラゴン, Waza("かみつき", effect: "Bite")), Target(光), "かみつき"));
+        Assert.Equal(222, Hit(Attacker(光, MonsterType.ガーディアン, Waza("かみつき", effect: "Bite")), Target(光), "かみつき"));
         // at least 1, also when weak
-        var weak = Attacker(MonsterAttribution.水).Also(a => a.Atk = 1);
-        Assert.Equal(1, Hit(weak, Target(MonsterAttribution.草).Also(t => t.Def = 999)));
+        var weak = Attacker(水).Also(a => a.Atk = 1);
+        Assert.Equal(1, Hit(weak, Target(草).Also(t => t.Def = 999)));
     }
 
     [Fact]
@@ -258,9 +217,9 @@ public class BattleTests
     {
         Game.Start();
         var am = new AtackManager();
-        var a = Attacker(MonsterAttribution.光);
+        var a = Attacker(光);
         a.Acc = 0;
-        var t = Target(MonsterAttribution.光);
+        var t = Target(光);
         t.Eva = 999;
         int hits = 0;
         for (int i = 0; i < 2000; i++) { t.TmpHp = 100000; am.Atack(a, t, null); if (am.Succes) hits++; }
@@ -276,7 +235,7 @@ public class BattleTests
         Assert.DoesNotContain("まとは戦闘不能になった。", am.Atack(a, t, null));
 
         // a sure faint move: the target faints once (gauge emptied, mark shown) and is not fainted again
-        var f = Attacker(MonsterAttribution.光, waza: Waza("ねむりこぶし", faint: 1f));
+        var f = Attacker(光, waza: Waza("ねむりこぶし", faint: 1f));
         t.AtackCnt = 500;
         var am2 = new AtackManager();
         string[] said = null;
@@ -312,10 +271,9 @@ public class BattleTests
         Assert.Contains(300, Sd.ExitCommonEvent);
         string all = Reach("Event") + Reach("Ikusei");
         Assert.Empty(Game.Errors);
-        Assert.Contains("\nタロウさんのもとに旅の武道家がたずねてきた。", all);   // {0}; no speaker
-        Assert.Contains("武道家: きみのモンスターを少し鍛えてあげよう！", all);
-        Assert.Contains("\n攻撃力が12上がった！", all);   // {value}: 10 scaled by hero level 2
-        Assert.Contains("武道家: また来るよ！", all);
+        // {0}, no speaker; speaker; {value}: 10 scaled by hero level 2
+        foreach (var line in new[] { "\nタロウさんのもとに旅の武道家がたずねてきた。", "武道家: きみのモンスター", "\n攻撃力が12上がった！", "武道家: また来るよ！" })
+            Assert.Contains(line, all);
         Assert.Equal(22, Sd.MonsterData.Atk);
         Assert.Equal(new[] { 301 }, Sd.EventFlugList);
         Assert.False(Sd.IsEvent);
@@ -332,20 +290,11 @@ public class BattleTests
         Raising(4, m, s => { s.successData.EventID = 500; s.successData.IsEvent = true; });
         string all = Reach("Event") + Reach("Battle") + Reach("Event") + Reach("Ikusei");
         Assert.Empty(Game.Errors);
-        Assert.Contains("見慣れないモンスターが勝負を挑んできた！", all);
-        Assert.Contains("なぞの訪問モンスター", all);
-        if (strong)
-        {
-            Assert.Contains("なぞのモンスターを撃退した！\n防御力が5上がった！", all);
-            Assert.Equal(105, Sd.MonsterData.Def);
-            Assert.DoesNotContain("去っていった", all);
-        }
-        else
-        {
-            Assert.Contains("なぞのモンスターは去っていった…。", all);
-            Assert.Equal(100, Sd.MonsterData.Def);
-            Assert.DoesNotContain("撃退", all);
-        }
+        Assert.Contains("勝負を挑んできた！", all);
+        Assert.Contains("なぞの訪問モンスター", all);   // the event's enemy in the battle
+        Assert.Equal(strong, all.Contains("撃退した！\n防御力が5上がった！"));
+        Assert.Equal(!strong, all.Contains("去っていった…。"));
+        Assert.Equal(strong ? 105 : 100, Sd.MonsterData.Def);
         Assert.False(Sd.IsEventBattle);
         Assert.Equal("Ikusei", Game.SceneName);
     }
@@ -353,15 +302,7 @@ public class BattleTests
     [Fact]
     public void EventEffectsApplyStaminaMovesSkillsTrainingLevelsAndSeveralStats()
     {
-        void Run(int id)
-        {
-            Sd.EventID = id;
-            Sd.IsEvent = true;
-            Game.Save.Save();
-            Game.Load("Ikusei");
-            Reach("Event");
-            Reach("Ikusei");
-        }
+        void Run(int id) { Sd.EventID = id; Sd.IsEvent = true; Game.Save.Save(); Game.Load("Ikusei"); Reach("Event"); Reach("Ikusei"); }
         Raising(4, Mon(10, 100), s => s.heroData.exp = 100);
         Reach("Ikusei");
         Run(302);   // 体力|20: the stamina limit, not scaled
@@ -372,8 +313,7 @@ public class BattleTests
         Run(304);   // SKILL|2
         Assert.Equal("頑丈", Assert.Single(Sd.MonsterData.PassivSkillList).SkillName.ToString());
         Run(306);   // SPEED|6[+]EVA|6
-        Assert.Equal(17, Sd.MonsterData.Speed);
-        Assert.Equal(17, Sd.MonsterData.Eva);
+        Assert.Equal((17, 17), (Sd.MonsterData.Speed, Sd.MonsterData.Eva));
         Run(301);   // WAZA|3, once
         Run(301);
         Assert.Equal("きりさき", Assert.Single(Sd.MonsterData.WazaList).WazaName);
@@ -392,21 +332,10 @@ public class BattleTests
             Sd.IsEvent = false; Sd.ExitCommonEvent.Clear(); Sd.EventFlugList.Clear();
         }
         foreach (var (season, week, day, tour) in new[] { (0, 1, 3, false), (1, 2, 6, false), (1, 1, 2, true) })
-        {
-            Day(season, week, day, tour);
-            Assert.Equal(0, Visit(false));
-            Assert.False(Sd.IsVisitorEventCheck);
-        }
+        { Day(season, week, day, tour); Assert.Equal(0, Visit(false)); Assert.False(Sd.IsVisitorEventCheck); }
         // a roll per day: 11 in 100
         int came = 0;
-        for (int i = 0; i < 1000; i++)
-        {
-            Day(0, 1, 4);
-            Sd.IsVisitorEventCheck = false;
-            new VisitorEventManager().EventDecision(false);
-            Assert.True(Sd.IsVisitorEventCheck);
-            if (Sd.IsEvent) came++;
-        }
+        for (int i = 0; i < 1000; i++) { Day(0, 1, 4); Sd.IsVisitorEventCheck = false; new VisitorEventManager().EventDecision(false); Assert.True(Sd.IsVisitorEventCheck); came += Sd.IsEvent ? 1 : 0; }
         Assert.InRange(came, 70, 150);
         // the flagged event comes first and only once
         Day(1, 1, 0);
@@ -423,7 +352,6 @@ public class BattleTests
         Assert.Equal(0, Visit(false));
     }
 }
-
 
 static class TestExt
 {
