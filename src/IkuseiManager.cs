@@ -71,6 +71,7 @@ public class IkuseiManager : MonoBehaviour
             load.name = "LoadCanvas";
             lc = load.GetComponent<LoadCanvas>();
         }
+        lc.CloseChild();
         // Tapping the monster is disabled during tournaments and once the season is past the last
         // training section, or past Tamago in debug mode.
         if (SavableSingleton<SaveData>.Instance.successData.IsTournament || SavableSingleton<SaveData>.Instance.successData.Season > Model.Section.Trainning3 || (SavableSingleton<SaveData>.Instance.successData.IsDebugMode && SavableSingleton<SaveData>.Instance.successData.Season > Model.Section.Tamago))

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Model;
 using UnityEngine;
@@ -160,50 +161,19 @@ public class ItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Changes one status of the monster in training by value (negative lowers it). Monster stats
-    /// stay within 0..999; STAMINA changes the stamina limit (at least 1) and keeps the stamina
-    /// under it. Returns the line to show.
+    /// Changes one status of the monster in training by value (negative lowers it) through
+    /// StatusManager and returns the line to show.
     /// </summary>
     private string ChangeStatus(StatusKind kind, int value)
     {
         SuccessData successData = SavableSingleton<SaveData>.Instance.successData;
         MonsterData monster = successData.MonsterData;
-        string label;
-        int before;
-        int after;
-        switch (kind)
-        {
-            case StatusKind.HP:
-                label = "HP"; before = monster.Hp; after = Mathf.Clamp(before + value, 0, 999); monster.Hp = after;
-                break;
-            case StatusKind.ATK:
-                label = "攻撃力"; before = monster.Atk; after = Mathf.Clamp(before + value, 0, 999); monster.Atk = after;
-                break;
-            case StatusKind.DEF:
-                label = "守備力"; before = monster.Def; after = Mathf.Clamp(before + value, 0, 999); monster.Def = after;
-                break;
-            case StatusKind.SPEED:
-                label = "素早さ"; before = monster.Speed; after = Mathf.Clamp(before + value, 0, 999); monster.Speed = after;
-                break;
-            case StatusKind.WIS:
-                label = "賢さ"; before = monster.Wis; after = Mathf.Clamp(before + value, 0, 999); monster.Wis = after;
-                break;
-            case StatusKind.ACC:
-                label = "命中率"; before = monster.Acc; after = Mathf.Clamp(before + value, 0, 999); monster.Acc = after;
-                break;
-            case StatusKind.EVA:
-                label = "回避率"; before = monster.Eva; after = Mathf.Clamp(before + value, 0, 999); monster.Eva = after;
-                break;
-            default:
-                // STAMINA (体力 names the same value).
-                label = "体力の上限";
-                before = (int)successData.MaxStamina;
-                after = Mathf.Max(1, before + value);
-                successData.MaxStamina = after;
-                successData.Stamina = Mathf.Min(successData.Stamina, successData.MaxStamina);
-                break;
-        }
-        int diff = after - before;
+        // In StatusKind order; STAMINA (体力 names the same value) is the stamina limit.
+        Func<int> current = () => new[] { monster.Hp, monster.Atk, monster.Def, monster.Speed, monster.Wis, monster.Acc, monster.Eva, (int)successData.MaxStamina }[(int)kind];
+        string label = new[] { "HP", "攻撃力", "守備力", "素早さ", "賢さ", "命中率", "回避率", "体力の上限" }[(int)kind];
+        int before = current();
+        StatusManager.Instance.StatusUp(value, kind);
+        int diff = current() - before;
         if (diff >= 0)
         {
             return monster.Name + "は" + label + "が" + diff + "上がった。";

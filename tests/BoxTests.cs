@@ -12,8 +12,6 @@ public class BoxTests
     static string Raising(int stored, Section season = Section.Trainning1, int pvp = 0)
     {
         string data = Game.Start(null);
-        MonsterBoxManager.end = MonsterBoxManager.isMymonsterDisp = false;   // a new process starts these unset
-        IkuseiDataManager.Instance.SelectMonsterNo = 0;
         var s = Game.Save;
         s.userName = "タロウ";
         s.userId = "u1";

@@ -31,6 +31,11 @@ public static class Game
         Scenes.Install();
         // a new process reads the save again from PlayerPrefs
         typeof(SavableSingleton<SaveData>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // and starts the game's static flags afresh
+        MonsterBoxManager.end = MonsterBoxManager.isMymonsterDisp = false;
+        IkuseiDataManager.Instance.SelectMonsterNo = 0;
+        TamagoCanvas.isSomeThingPanelOpen = false;
+        TouchPoint.isHeroWalking = false;
     }
 
     public static void Load(string scene)

@@ -27,7 +27,6 @@ public class RankedTests
         s.myMonsterList.Add(new MonsterData(2));
         s.successData.MonsterData = new MonsterData(0);
         s.Save();
-        MonsterBoxManager.isMymonsterDisp = false;
         Game.Do("call TitleMaster.PressStart", "wait 2");
         Assert.Equal("Ikusei", Game.SceneName);
     }
@@ -102,7 +101,9 @@ public class RankedTests
         Talk();
         Assert.Equal(2, Game.Save.myMonsterList.Count);
         Assert.Equal("タロウ", Record("me0000000000").name);
-        MonsterBoxManager.isMymonsterDisp = MonsterBoxManager.end = false;   // as the box's end button leaves them
+        // a new process starts these afresh (Game.Start does not): the box flags and the selected stored monster
+        MonsterBoxManager.isMymonsterDisp = MonsterBoxManager.end = false;
+        IkuseiDataManager.Instance.SelectMonsterNo = 0;
     }
 
     [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 public class ShopTests
 {
-    public ShopTests() { UnityPurchasing.NextPurchasePaid = false; TamagoCanvas.isSomeThingPanelOpen = false; TouchPoint.isHeroWalking = false; }
+    public ShopTests() { UnityPurchasing.NextPurchasePaid = false; }
 
     /// <summary>From a fresh install through the first egg into Ikusei, the first tutorial lines clicked away.</summary>
     static string ToIkusei()

@@ -8,7 +8,6 @@ using Xunit;
 public class TamagoTests
 {
     // statics a new process starts with
-    public TamagoTests() { TamagoCanvas.isSomeThingPanelOpen = false; TouchPoint.isHeroWalking = false; }
 
     static string ToHub(System.Action beforeTamago = null)
     {
