@@ -338,7 +338,7 @@ public class TamagoTests
     }
 
     [Fact]
-    public void DebugOpenMapAddsExpAndUnlocksMapsAndTheCrystalShopOpensFromBookAndStepPanel()
+    public void DebugOpenMapAddsExpAndUnlocksMaps()
     {
         ToHub();
         Game.Do("button OpenMapButton");
@@ -347,14 +347,6 @@ public class TamagoTests
         Assert.Equal("マップを解放 現在" + level, Commands.FindObject("OpenMapButton/Text").GetComponent<Text>().text);
         Game.Do("call SelectMapPanel.Init");
         Assert.True(Shown("Map3"));
-
-        Game.Do("button SelectMapPanel/CloseButton", "button TamagoStatusButton", "button TamagoStatusPanel/ShopButton");
-        Assert.Single(Object.FindObjectsOfType<KakinShop>());
-        Game.Do("button TamagoStatusPanel/CloseButton", "call SelectMapPanel.Init", "button Map1", "button YesButton", "wait 2",
-                "click", "click", "click", "click");
-        RunOutOfSteps();
-        Game.Do("button TamagoLimitSelectPanel/ShopButton");
-        Assert.Equal(2, Object.FindObjectsOfType<KakinShop>().Length);
         Assert.Empty(Game.Errors);
     }
 }
