@@ -1,12 +1,5 @@
 // The host's scene table, Event and Battle.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
-
 
 public static partial class Scenes
 {

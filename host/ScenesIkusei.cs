@@ -1,12 +1,6 @@
 // The host's scene table, raising: NewAreaSelect and Ikusei.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
-
 
 public static partial class Scenes
 {

@@ -1,12 +1,7 @@
 // The host's scene table, egg hunt: Tamago and the maps.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
-
 
 public static partial class Scenes
 {
