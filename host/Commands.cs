@@ -1,4 +1,4 @@
-// The host's typed input: one command a line, run against the live scene (see README / HOST-README).
+// The host's typed input: one command a line, run against the live scene (see README.md).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,7 +14,7 @@ public static class Commands
     public static int SettleFrames = 3;
 
     public const string Help =
-        "commands: call Type.Method [args] | button <path> | click | tap x y | type <path> <text> | slide <path> <value>\n" +
+        "commands: call Type.Method [args] | button <path> [index] | click | tap x y | type <path> <text> | slide <path> <value>\n" +
         "          wait <seconds> | pause on|off | scene <Name> | show | quit";
 
     /// <summary>Runs one command line, writing what happened to output. Returns false for quit.</summary>
@@ -120,9 +120,11 @@ public static class Commands
     /// <summary>An object by full path ("Canvas/Panel/Button"), path suffix or name; active ones first.</summary>
     public static GameObject FindObject(string path)
     {
-        var matches = AllObjects().Where(g => { string p = PathOf(g); return p == path || p.EndsWith("/" + path); }).ToList();
+        var matches = AllObjects().Where(g => Matches(g, path)).ToList();
         return matches.FirstOrDefault(g => g.activeInHierarchy) ?? matches.FirstOrDefault();
     }
+
+    static bool Matches(GameObject g, string path) { string p = PathOf(g); return p == path || p.EndsWith("/" + path); }
 
     static Type FindType(string name)
     {
@@ -137,16 +139,10 @@ public static class Commands
     /// <summary>The live component of a type: an active one if any, else an inactive one (panels open themselves).</summary>
     static object FindTarget(Type type)
     {
-        if (typeof(Component).IsAssignableFrom(type))
-        {
-            var found = AllObjects().Select(g => g.GetComponents(type).FirstOrDefault())
-                                    .Where(c => c != null).ToList();
-            var target = found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? found.FirstOrDefault();
-            if (target != null) return target;
-        }
-        var inst = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
-        if (inst != null && inst.GetValue(null) != null) return inst.GetValue(null);
-        throw new ArgumentException("no live " + type.Name);
+        var found = AllObjects().Select(g => g.GetComponents(type).FirstOrDefault())
+                                .Where(c => c != null).ToList();
+        return found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? found.FirstOrDefault()
+            ?? throw new ArgumentException("no live " + type.Name);
     }
 
     // ---- call Type.Method args ----
@@ -159,11 +155,12 @@ public static class Commands
         var type = FindType(words[0].Substring(0, dot));
         string methodName = words[0].Substring(dot + 1);
         var args = words.Skip(1).ToArray();
-        var method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
-                         .Where(m => m.Name == methodName && m.GetParameters().Length == args.Length)
-                         .OrderBy(m => m.IsPublic ? 0 : 1).FirstOrDefault()
-                     ?? throw new ArgumentException("no method " + type.Name + "." + methodName + " with " + args.Length + " argument(s)");
-        object target = method.IsStatic ? null : FindTarget(type);
+        // only what a scene's button could press: a public method of a live component
+        if (!typeof(Component).IsAssignableFrom(type)) throw new ArgumentException(type.Name + " is not a component");
+        var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                         .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+                     ?? throw new ArgumentException("no public method " + type.Name + "." + methodName + " with " + args.Length + " argument(s)");
+        object target = FindTarget(type);
         var ps = method.GetParameters();
         var values = new object[ps.Length];
         for (int i = 0; i < ps.Length; i++) values[i] = Parse(args[i], ps[i].ParameterType, method);
@@ -188,11 +185,21 @@ public static class Commands
         return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
-    // ---- button <path> ----
+    // ---- button <path> [index] ----
 
-    static void PressButton(string path, TextWriter output)
+    static void PressButton(string rest, TextWriter output)
     {
-        var go = FindObject(path) ?? throw new ArgumentException("no object " + path);
+        // an index picks one of several shown objects of that path (a list's rows, from 0)
+        var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string path = rest;
+        GameObject go;
+        if (words.Length == 2 && int.TryParse(words[1], out int index))
+        {
+            path = words[0];
+            go = AllObjects().Where(g => g.activeInHierarchy && Matches(g, path)).ElementAtOrDefault(index)
+                 ?? throw new ArgumentException("no shown object " + path + " " + index);
+        }
+        else go = FindObject(path) ?? throw new ArgumentException("no object " + path);
         var button = Has<Button>(go) ?? throw new ArgumentException(path + " has no Button");
         if (!go.activeInHierarchy) { output.WriteLine(path + " is not shown"); return; }
         if (!button.interactable) { output.WriteLine(path + " cannot be pressed now"); return; }

@@ -58,12 +58,17 @@ public static class Prefabs
         return w;
     }
 
-    /// <summary>The crystal shop: its buttons call the panel's own handlers (BuyCrystal(n) is called by number).</summary>
+    /// <summary>The crystal shop: its buttons call the panel's own handlers, one BuyCrystal(n) button per pack.</summary>
     static GameObject KakinShopPanel()
     {
         var p = Prefab("KakinShopPanel", typeof(KakinShop));
         var shop = p.GetComponent<KakinShop>();
         Scenes.Field(shop, "crystalAmountText");
+        for (int i = 0; i < Scenes.CrystalPacks.Length; i++)
+        {
+            int pack = i;
+            Scenes.Btn(p, "CrystalButton" + i, "魔光石 x " + Scenes.CrystalPacks[i], () => shop.BuyCrystal(pack));
+        }
         Scenes.Field(shop, "koukokuBuyButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(shop.BuyAdsRemove);
         Scenes.Field(shop, "reStoreButton").GetComponent<Button>().onClick.AddListener(shop.PressReStoreButton);
         Child(p, "closeButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(shop.SelfDestroy);

@@ -11,7 +11,12 @@ public static partial class Scenes
         var m = Add<AreaSlectManager>(Obj("AreaSlectManager", canvas));
         Field(m, "tournamentPanel").SetActive(false);
         Field(m, "text");
-        Field(m, "nextButton").GetComponent<Button>().interactable = false;
+        var next = Field(m, "nextButton").GetComponent<Button>();
+        next.interactable = false;
+        next.onClick.AddListener(m.NextTap);
+        var back = Add<BackButton>(Obj("BackButton", canvas, typeof(Button)));
+        back.GetComponent<Button>().onClick.AddListener(back.Tap);
+        Add<Text>(Obj("Text", back.gameObject)).text = "戻る";
         string[] areas = { "闘技場", "城下町", "港町", "池", "山", "森" };
         for (int i = 0; i < areas.Length; i++)
         {
@@ -49,6 +54,7 @@ public static partial class Scenes
             anim.SetClip("monster@" + t.animationName + "Error", 1.5f, "AnimationEnd");
         }
         anim.SetClip("monster@wait", 1f);
+        Btn(canvas, "MonsterButton", "", root.GetComponent<ButtonTapManager>().MonsterTap);   // over the monster
 
         var hp = Obj("Hpver", canvas, typeof(Slider), typeof(VerControl));
         ui.HpVer = hp.GetComponent<Slider>();
@@ -93,6 +99,12 @@ public static partial class Scenes
 
         foreach (var p in new[] { "ItemPanal", "ShopPanal", "StatusPanal", "StatusEndPanal", "TournamentPanal", "TrainingSubPanal" })
             Field(ui, p).SetActive(false);
+        Btn(canvas, "TournamentButton", "大会", () => tap.MenuButton((int)ButtonType.大会));
+        Btn(canvas, "CrystalShopButton", "魔光石ショップ", tap.CrystalShopOpen);
+        // debug
+        Btn(canvas, "DebugButton", "モンスター生成", tap.DebugButton);
+        Btn(canvas, "DebugModeButton", "デバッグモード", tap.DebugModeTap);
+        Btn(canvas, "TitleBackButton", "タイトルへ", tap.TitleBackButton);
 
         // the list managers stay active (their Awake sets Instance); their UI sits in the panels they fill
         var tournament = Field(ui, "TournamentPanal");
@@ -111,6 +123,8 @@ public static partial class Scenes
         kirikae.onClick.AddListener(colour.PressKirikae);
         Field(shop, "buyButton").GetComponent<Button>().onClick.AddListener(tap.BuyClick);
         Obj("ShopCloseButton", Field(ui, "ShopPanal"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.ShopClose);
+        Btn(Field(ui, "ShopPanal"), "CountUpButton", "+", () => tap.ItemCountUP(1));
+        Btn(Field(ui, "ShopPanal"), "CountDownButton", "-", () => tap.ItemCountUP(-1));
         Field(item, "useButton").GetComponent<Button>().onClick.AddListener(tap.ItemUse);
         Obj("ItemCloseButton", Field(ui, "ItemPanal"), typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.ItemClose);
         Obj("SkillListManager", canvas, typeof(SkillListManager));
@@ -118,11 +132,10 @@ public static partial class Scenes
         MonsterBox(ui, tap);
     }
 
-    /// <summary>Ikusei's ranked-battle part: the 対戦 button and panel wiring, the ranking panel (one entry per ranked
-    /// player the server lists, 100) and TestManager's send buttons.</summary>
+    /// <summary>Ikusei's ranked-battle part: the 対戦 panel wiring (the box status panel's taisenButton opens it), the
+    /// ranking panel (one entry per ranked player the server lists, 100) and TestManager's send buttons.</summary>
     static void RankedBattle(GameObject canvas, IkuseiUIManager ui, ButtonTapManager tap)
     {
-        Obj("TaisenTapButton", canvas, typeof(Button)).GetComponent<Button>().onClick.AddListener(tap.TaisenTap);
         var taisen = Field(ui, "TaisenPanelView").GetComponent<TaisenPanelView>();
         Field(taisen, "closeButton").GetComponent<Button>().onClick.AddListener(tap.TaisenCloseTap);
         var buyPanel = Field(taisen, "buyPanel");

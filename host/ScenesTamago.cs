@@ -117,6 +117,7 @@ public static partial class Scenes
     static void TamagoMap(int n)
     {
         Camera();
+        KakinManagerIfMissing();
         Obj("StartPoint", null, new Vector2(0, 0), typeof(StartPoint));
         Set(GameObject.Find("StartPoint").GetComponent<StartPoint>(), "bgmNumber", 2);
         var canvas = Obj("MapCanvas", null);   // Fade and dialogue go to the kept "Canvas"
@@ -178,7 +179,11 @@ public static partial class Scenes
         Set(levelGold.GetComponent<GoldObject>(), "appearRate", 100f);
         var bush = Obj("Bush", null, new Vector2(9, -4), typeof(RateDestroyer));
         Collider(bush, 1, 1, false);
-        Set(bush.GetComponent<RateDestroyer>(), "rate", 50f);
+        Set(bush.GetComponent<RateDestroyer>(), "rate", 30f);
+        var chanceGold = Obj("ChanceGold", null, new Vector2(-12, 8), typeof(GoldObject));
+        Collider(chanceGold, 1, 1, true);
+        Set(chanceGold.GetComponent<GoldObject>(), "amount", 1000);
+        Set(chanceGold.GetComponent<GoldObject>(), "appearRate", 20f);
 
         Obj("MoveFloor", null, new Vector2(0, -8), typeof(MoveFloor));
         Collider(GameObject.Find("MoveFloor"), 2, 1, false);

@@ -5,8 +5,8 @@ public class BackButton : MonoBehaviour
 {
     public void Tap()
     {
-        // Only the AreaSelect scene returns to Ikusei; in other scenes the tap does nothing.
-        if(SceneManager.GetActiveScene().name == "AreaSelect")
+        // Only the outing's NewAreaSelect scene returns to Ikusei; in other scenes the tap does nothing.
+        if(SceneManager.GetActiveScene().name == "NewAreaSelect")
         {
             SceneLoder.Instance.FadeLoad("Ikusei");
         }

@@ -35,8 +35,7 @@ public class EventNPC : NPC
     public void CallbackYes ()
     {
         //消滅
-        Destroy(Hero.s_hero.gameObject);
-        Hero.s_hero = null;
+        TamagoCanvas.s_TamagoCanvas.DestroyOfDontDestroyObjects();
 
         //抽選・遷移
         int i = Random.Range(0, eventIDList.Length);

@@ -9,13 +9,13 @@ using UnityEngine.SceneManagement;
 public class MonsterBoxManager
 {
     /// <summary>
-    /// Set once a status panel for the just-raised monster has been shown; cleared only when the
-    /// box-overflow exit runs.
+    /// Set once a status panel for the just-raised monster has been shown; cleared where raising is
+    /// left for Tamago (the end button, deleting on the end panel, the box-overflow exit).
     /// </summary>
     public static bool isMymonsterDisp;
 
     /// <summary>
-    /// True from the moment raising ends until the overflow exit clears it; while set, picking a
+    /// True from the moment raising ends until raising is left for Tamago; while set, picking a
     /// stored monster hides the battle button.
     /// </summary>
     public static bool end;

@@ -160,6 +160,7 @@ public class TrainingManager
             tmpText += "#体力の上限が" + vitStatus + "上がった。";
         }
         tmpText += "#体力が少し減った。";
+        IkuseiManager.Instance.DayAdvance();
         if (SavableSingleton<SaveData>.Instance.successData.ItemCorrectionTurn == 0 && SavableSingleton<SaveData>.Instance.successData.ItemCorrection != 1f)
         {
             SavableSingleton<SaveData>.Instance.successData.ItemCorrection = 1f;
@@ -167,7 +168,6 @@ public class TrainingManager
         }
         // Looked up by name on every call, so an object named "Hpver" must exist in the scene.
         GameObject.Find("Hpver").GetComponent<VerControl>().SetValue(SavableSingleton<SaveData>.Instance.successData.Stamina);
-        IkuseiManager.Instance.DayAdvance();
         IkuseiDataManager.Instance.TrainingResultText = tmpText.Split('#');
         return tmpText.Split('#');
     }

@@ -29,7 +29,7 @@ public class BattleTests
         prep?.Invoke(s);
         s.Save();
         Game.Load("Title");
-        Game.Do("call TitleMaster.PressStart", "wait 3");
+        Game.Do("button StartButton", "wait 3");
     }
 
     /// <summary>Clicks through windows (collecting what they showed) until the test holds, at most n times.</summary>

@@ -25,7 +25,7 @@ public class BoxTests
         for (int i = 0; i < stored; i++) s.myMonsterList.Add(new MonsterData(i % 8) { Name = "box" + i });
         s.Save();
         Game.Load("Title");
-        Game.Do("call TitleMaster.PressStart", "wait 3");
+        Game.Do("button StartButton", "wait 3");
         return data;
     }
 
@@ -52,7 +52,7 @@ public class BoxTests
         Assert.Contains("MonsterBoxContent(Clone) \"box1\" 対戦", list);   // the ranked-battle mark on index 1 only
         Assert.DoesNotContain("\"box0\" 対戦", list);
 
-        Game.Do("call ButtonTapManager.IkuseizumiMonsterClick 1");
+        Game.Do("button MonsterBoxContent(Clone) 1");
         string one = Game.Screen();
         Assert.Contains("myMonsterName: box1", one);
         Assert.Contains("monsterName: No.1 植物系/草属性/はっぱまる", one);
@@ -85,7 +85,7 @@ public class BoxTests
     public void DeletingAStoredMonsterAsksRemovesItKeepsTheRankedChoiceAndSaves()
     {
         string data = Raising(3, pvp: 2);
-        Game.Do("button listButton", "call ButtonTapManager.IkuseizumiMonsterClick 1", "button deleteButton");
+        Game.Do("button listButton", "button MonsterBoxContent(Clone) 1", "button deleteButton");
         Assert.Contains("deletePanel/deleteYesButton", Game.Screen());
         Game.Do("button deleteNoButton");
         Assert.False(Shown(Box.DeletePanel));
@@ -111,7 +111,7 @@ public class BoxTests
     public void DeleteKeepsTheRankedChoiceOnTheSameMonster(int pvp, int deleted, int after)
     {
         Raising(4, pvp: pvp);
-        Game.Do("button listButton", "call ButtonTapManager.IkuseizumiMonsterClick " + deleted, "call ButtonTapManager.MonsterDeleteConfirm");
+        Game.Do("button listButton", "button MonsterBoxContent(Clone) " + deleted, "button deleteButton", "button deleteYesButton");
         Assert.Equal(after, Game.Save.pvpSelectMonsterIndex);
     }
 
@@ -166,7 +166,7 @@ public class BoxTests
         Assert.True(Game.Save.successData.IsMonsterAmountOver);
 
         Talk();
-        Game.Do("call ButtonTapManager.IkuseizumiMonsterClick 0", "button deleteButton", "button deleteYesButton", "wait 2");
+        Game.Do("button MonsterBoxContent(Clone) 0", "button deleteButton", "button deleteYesButton", "wait 2");
         Clicks(1);
         Assert.Contains("monsterStatusCloseButton \"終了\"", Game.Screen());
         Assert.Equal(5, Game.Save.myMonsterList.Count);
@@ -182,7 +182,7 @@ public class BoxTests
         Game.Save.successData.Exp = 50;
         int exp = Game.Save.heroData.exp;
         Talk();
-        Game.Do("call ButtonTapManager.IkuseizumiMonsterClick 5", "button deleteButton", "button deleteYesButton", "wait 2");
+        Game.Do("button MonsterBoxContent(Clone) 5", "button deleteButton", "button deleteYesButton", "wait 2");
         Clicks(1);
         Game.Do("wait 3");
         Assert.Equal("Tamago", Game.SceneName);
@@ -236,13 +236,13 @@ public class BoxTests
         var moves = Game.Save.myMonsterList[0].WazaList;
         moves.Add(new WazaData(WazaManager.Instance.WazaMasters[0]));
         moves.Add(new WazaData(WazaManager.Instance.WazaMasters[4]));
-        Game.Do("button listButton", "call ButtonTapManager.IkuseizumiMonsterClick 0", "button wazaButton");
+        Game.Do("button listButton", "button MonsterBoxContent(Clone) 0", "button wazaButton");
         string list = Game.Screen();
         Assert.Contains("\"たいあたり\" 物理", list);
         Assert.Contains("\"ほのおの息\" 魔法", list);
         Assert.Contains("powerText: 威力:" + WazaManager.Instance.WazaMasters[0].Power * 100, list);
 
-        Game.Do("call ButtonTapManager.WazaSelect 1");
+        Game.Do("button ListButton(Clone) 1");
         var m = WazaManager.Instance.WazaMasters[4];
         Assert.Contains("powerText: 威力:" + m.Power * 100, Game.Screen());
         Assert.Contains("accuracyText: 命中率:" + m.Acc * 100, Game.Screen());
@@ -276,12 +276,12 @@ public class BoxTests
         var skills = CSVLoader.Instance.GetSkillMasters();
         Game.Save.myMonsterList[0].ActiveSkillList.Add(skills[0]);
         Game.Save.myMonsterList[0].PassivSkillList.Add(skills[2]);
-        Game.Do("button listButton", "call ButtonTapManager.IkuseizumiMonsterClick 0", "button skillButton");
+        Game.Do("button listButton", "button MonsterBoxContent(Clone) 0", "button skillButton");
         string list = Game.Screen();
         Assert.Contains("\"" + skills[0].SkillName + "\" アクティブ", list);
         Assert.Contains("\"" + skills[2].SkillName + "\" パッシブ", list);
         Assert.Contains("descriptionText: " + skills[0].SkillDescription, list);
-        Game.Do("call ButtonTapManager.SkillSelect 1");
+        Game.Do("button ListButton(Clone) 1");
         Assert.Contains("descriptionText: " + skills[2].SkillDescription, Game.Screen());
         Game.Do("button skillCloseButton");
         Assert.False(Shown(IkuseiUIManager.Instance.SkillPanelView.gameObject));

@@ -38,6 +38,29 @@ public static class Game
         TouchPoint.isHeroWalking = false;
     }
 
+    /// <summary>A fresh install through the title's and the prologue's buttons to the egg hunt's hub.</summary>
+    public static string ToHub(Action beforeTamago = null)
+    {
+        string data = Start();
+        Do("button StartButton", "button DouiStartButton", "button NameOpenButton", "type nameInputField タロウ");
+        beforeTamago?.Invoke();
+        Do("button nameButton", "wait 1");
+        Assert.Equal("Tamago", SceneName);
+        return data;
+    }
+
+    /// <summary>On through the floor changer to map 1, its first egg hatched and named: Ikusei.</summary>
+    public static string ToIkusei(Action beforeTamago = null)
+    {
+        string data = ToHub(beforeTamago);
+        Do("tap 0 -4", "wait 2", "button Map1", "button YesButton", "wait 2", "click", "click", "click", "click", "tap 6 0", "wait 3",
+           "click", "click", "click", "button fukaButton", "wait 2", "button closeButton", "wait 3");
+        Assert.Equal("Ikusei", SceneName);
+        return data;
+    }
+
+    public static void Clicks(int n) { for (int i = 0; i < n; i++) Do("click"); }
+
     public static void Load(string scene)
     {
         Engine.LoadScene(scene);

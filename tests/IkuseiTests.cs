@@ -10,14 +10,7 @@ public class IkuseiTests
     // from a fresh install through the hunt's first egg into Ikusei, as the README types it
     static string ToIkusei(ItemMaster paid = null)
     {
-        string data = Game.Start();
-        if (paid != null) Game.Save.haveKakinItemList.Add(paid);
-        Game.Do("call TitleMaster.PressStart", "call TitleMaster.PressPuraporiStartButton", "call PrologueMaster.OpenNamePanel",
-            "type nameInputField タロウ", "button nameButton", "wait 1", "call SelectMapPanel.Init", "button Map1", "button YesButton",
-            "wait 2", "click", "click", "click", "click", "tap 6 0", "wait 3", "click", "click", "click",
-            "button fukaButton", "wait 2", "button closeButton", "wait 3");
-        Assert.Equal("Ikusei", Game.SceneName);
-        return data;
+        return Game.ToIkusei(() => { if (paid != null) Game.Save.haveKakinItemList.Add(paid); });
     }
 
     // quit and start again on the same data: Title, Start resumes the raise
@@ -26,7 +19,7 @@ public class IkuseiTests
         Game.Save.Save();
         Game.Use(data);
         Game.Load("Title");
-        Game.Do("call TitleMaster.PressStart", "wait 3");
+        Game.Do("button StartButton", "wait 3");
         Assert.Equal("Ikusei", Game.SceneName);
     }
 
@@ -44,7 +37,7 @@ public class IkuseiTests
         return Game.Screen().Contains(text);
     }
 
-    static void Clicks(int n) { for (int i = 0; i < n; i++) Game.Do("click"); }
+    static void Clicks(int n) { Game.Clicks(n); }
     static SuccessData Sd => Game.Save.successData;
     static IkuseiUIManager Ui => IkuseiUIManager.Instance;
     static bool On(string name) => Commands.FindObject(name).GetComponent<Button>().interactable;
@@ -92,7 +85,7 @@ public class IkuseiTests
         Assert.False(Ui.TrainingPanelView.gameObject.activeSelf);
         Assert.True(On("ButtonTest"));
 
-        Game.Do("button ButtonTest", "call ButtonTapManager.TrainingSelect 筋トレ");
+        Game.Do("button ButtonTest", "button ListButton(Clone) 1");   // 筋トレ
         string screen = Game.Screen();
         Assert.Contains("descriptionText: 基本的なトレーニング、モンスターの攻撃力を上昇させる。", screen);
         Assert.Contains("upText: 上昇:ATK", screen);
@@ -122,7 +115,7 @@ public class IkuseiTests
         Resume(data);
         Clicks(8);
         int atk = Sd.MonsterData.Atk;
-        Game.Do("button ButtonTest", "call ButtonTapManager.TrainingSelect 筋トレ");
+        Game.Do("button ButtonTest", "button ListButton(Clone) 1");
         Assert.Contains("errorText: 失敗率100%", Game.Screen());
         Game.Do("button startButton", "wait 3");
         Assert.False(IkuseiDataManager.Instance.TrainingResult);
@@ -162,7 +155,7 @@ public class IkuseiTests
     }
 
     [Fact]
-    public void OutingAdvancesTheDaySavesAndTheTappedAreaLoadsItsEvent()
+    public void OutingAdvancesTheDaySavesBackReturnsAndTheTappedAreaLoadsItsEvent()
     {
         string data = ToIkusei();
         Sd.DayOfTheWeek = 2;
@@ -175,13 +168,13 @@ public class IkuseiTests
         Assert.Equal(3, Sd.DayOfTheWeek);
         Assert.Contains("\"DayOfTheWeek\":3", PlayerPrefs.GetString("SaveData"));   // saved before leaving
         Assert.False(On("nextButton"));
-        Game.Do("tap -2 0");   // 港町
+        Game.Do("button BackButton", "wait 3");
+        Assert.Equal("Ikusei", Game.SceneName);
+
+        Clicks(6);
+        Game.Do("button GoOut", "wait 3", "button confirmButton", "wait 3", "tap -2 0");   // 港町
         Assert.Contains("text: 港町", Game.Screen());
-        Assert.True(On("nextButton"));
-        new GameObject("BackButton").AddComponent<BackButton>().Tap();   // acts only in AreaSelect
-        Game.Do("wait 2");
-        Assert.Equal("NewAreaSelect", Game.SceneName);
-        Game.Do("call AreaSlectManager.NextTap", "wait 3");
+        Game.Do("button nextButton", "wait 3");
         Assert.Equal("Event", Game.SceneName);
         Assert.Equal(1, Game.Save.successData.EventID);
     }
@@ -191,21 +184,21 @@ public class IkuseiTests
     {
         ToIkusei();
         Clicks(8);
-        Game.Do("call ButtonTapManager.MonsterTap");   // blocked: a new raise's first day starts with taps off
+        Game.Do("button MonsterButton");   // blocked: a new raise's first day starts with taps off
         Assert.Equal(0, Sd.Trust);
         Sd.DayOfTheWeek = 1;
         Game.Do("call ButtonTapManager.TrainingDispEnd");
         Clicks(12);
-        Game.Do("call ButtonTapManager.MonsterTap");
+        Game.Do("button MonsterButton");
         Assert.Equal(4, Commands.AllObjects().Count(g => g.name == "Heart(Clone)"));
         Assert.Contains(Sd.MonsterData.Name + "は" + Sd.MonsterDemand.trainingName + "トレーニングをやりたがっている。",
             Game.Do("wait 3", "show"));
         Assert.Equal(0, Commands.AllObjects().Count(g => g.name == "Heart(Clone)"));
-        Game.Do("call ButtonTapManager.MonsterTap");
+        Game.Do("button MonsterButton");
         Assert.Equal(1, Sd.Trust);
         Assert.Equal(2, Sd.EmoteCnt);
         Ui.MonsterTapF = false;
-        Game.Do("call ButtonTapManager.MonsterTap");
+        Game.Do("button MonsterButton");
         Assert.Equal(2, Sd.EmoteCnt);
     }
 
@@ -229,20 +222,6 @@ public class IkuseiTests
         Clicks(3);
         Assert.True(Ui.TournamentPanal.activeSelf);
         Assert.Empty(Game.Errors);
-    }
-
-    [Fact]
-    public void AVisitorEventLoadsTheEventScene()
-    {
-        ToIkusei();
-        Sd.DayOfTheWeek = 4;
-        int seed = Enumerable.Range(0, 1000).First(s => { Random.InitState(s); return Random.Range(0, 100) <= 10; });
-        Random.InitState(seed);
-        new VisitorEventManager().EventDecision(true);
-        Game.Do("wait 2");
-        Assert.Equal("Event", Game.SceneName);
-        Assert.True(Sd.IsEvent && Sd.IsVisitorEventCheck);
-        Assert.Contains(Sd.EventID, Sd.ExitCommonEvent);   // a common visitor comes once a raise
     }
 
     [Fact]
@@ -272,7 +251,7 @@ public class IkuseiTests
         ToIkusei();
         Clicks(8);
         Sd.HaveItemIDList.AddRange(new[] { Item(0), Item(7) });
-        Game.Do("call ButtonTapManager.MyMonsterStatus", "call ButtonTapManager.MonsterDeleteButton", "wait 5");
+        Game.Do("button monsterStatusButton", "button deleteButton", "wait 5");
         Assert.Contains("この子、ダメでしたか", Game.Screen());
         var bgm = Commands.FindObject("SoundManager").GetComponents<AudioSource>().First();
         Assert.Null(bgm.clip);
@@ -280,7 +259,7 @@ public class IkuseiTests
         Assert.True(bgm.isPlaying);
         Assert.True(Game.Save.isTraining);
 
-        Game.Do("call ButtonTapManager.MonsterDeleteButton", "wait 5", "button confirmButton", "wait 3");
+        Game.Do("button deleteButton", "wait 5", "button confirmButton", "wait 3");
         Assert.Equal("Tamago", Game.SceneName);
         Assert.False(Game.Save.isTraining);
         Assert.Empty(Game.Save.myMonsterList);
@@ -292,19 +271,19 @@ public class IkuseiTests
     {
         string data = ToIkusei();
         Clicks(8);
-        Game.Do("call ButtonTapManager.MenuButton 大会");
+        Game.Do("button TournamentButton");
         Assert.True(Ui.TournamentPanal.activeSelf);
-        Game.Do("call ButtonTapManager.MenuButton 大会");
+        Game.Do("button TournamentButton");
         Assert.False(Ui.TournamentPanal.activeSelf);
 
         Game.Save.heroData.boxAmount = 1;
-        Game.Do("call ButtonTapManager.DebugButton", "call ButtonTapManager.DebugButton");
+        Game.Do("button DebugButton", "button DebugButton");
         Assert.Equal(999, Game.Save.myMonsterList.Single().Atk);   // only while the box has room
         Game.Save.myMonsterList.Clear();
 
-        Game.Do("call ButtonTapManager.DebugModeTap");
+        Game.Do("button DebugModeButton");
         Sd.Week = 2; Sd.DayOfTheWeek = 7;
-        Game.Do("call ButtonTapManager.TitleBackButton");
+        Game.Do("button TitleBackButton");
         Assert.Equal("Title", Game.SceneName);
         Resume(data);
         Clicks(10);

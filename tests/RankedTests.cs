@@ -27,7 +27,7 @@ public class RankedTests
         s.myMonsterList.Add(new MonsterData(2));
         s.successData.MonsterData = new MonsterData(0);
         s.Save();
-        Game.Do("call TitleMaster.PressStart", "wait 2");
+        Game.Do("button StartButton", "wait 2");
         Assert.Equal("Ikusei", Game.SceneName);
     }
 
@@ -51,6 +51,9 @@ public class RankedTests
 
     /// <summary>Clicks through the open windows.</summary>
     static void Talk() { for (int i = 0; i < 30 && Game.Screen().Contains("[window]"); i++) Game.Do("click", "wait 0.5"); }
+
+    /// <summary>The 対戦 entry: the box's stored monster, its status panel's taisenButton.</summary>
+    static readonly string[] Taisen = { "button listButton", "button MonsterBoxContent(Clone)", "button monsterPanelBG/taisenButton", "wait 1" };
 
     static TaisenPanelView Panel { get { return IkuseiUIManager.Instance.TaisenPanelView; } }
 
@@ -76,7 +79,7 @@ public class RankedTests
         s.successData.Season = (Section)4;
         s.successData.IsVisitorEventCheck = true;   // no visitor today
         s.Save();
-        Game.Do("call TitleMaster.PressStart", "wait 2");
+        Game.Do("button StartButton", "wait 2");
         Talk();
 
         Assert.Equal(1, Game.Save.sendServerDataBoolInt);
@@ -95,15 +98,11 @@ public class RankedTests
         Game.Save.successData.Season = (Section)4;
         Game.Save.successData.IsVisitorEventCheck = true;
         Game.Save.Save();
-        MonsterBoxManager.isMymonsterDisp = false;
         Game.Load("Title");
-        Game.Do("call TitleMaster.PressStart", "wait 2");
+        Game.Do("button StartButton", "wait 2");
         Talk();
         Assert.Equal(2, Game.Save.myMonsterList.Count);
         Assert.Equal("タロウ", Record("me0000000000").name);
-        // a new process starts these afresh (Game.Start does not): the box flags and the selected stored monster
-        MonsterBoxManager.isMymonsterDisp = MonsterBoxManager.end = false;
-        IkuseiDataManager.Instance.SelectMonsterNo = 0;
     }
 
     [Fact]
@@ -128,7 +127,7 @@ public class RankedTests
     {
         Player(points: 50);
         Opponent("a", 140); Opponent("b", 100); Opponent("c", 60); Opponent("d", 0); Opponent("far", 151);
-        Game.Do("button TaisenTapButton", "wait 1");
+        Game.Do(Taisen);
 
         Assert.True(Panel.gameObject.activeSelf);
         Assert.Equal("ランク: 50  0戦0勝0敗", Panel.PlayerStatusText.text);
@@ -139,14 +138,14 @@ public class RankedTests
         Assert.True(BattleData.Instance.monsterList[0].IsMyMonster);
 
         // no ticket: the ticket panel; a crystal buys three
-        Game.Do("button taisenButton");
+        Game.Do("button TaisenPanelView/taisenButton");
         Assert.True(Panel.BuyPanel.activeSelf);
         Assert.Equal("Ikusei", Game.SceneName);
         Game.Do("button buyButton", "wait 1", "click", "click");
         Assert.Equal((29, 3), (Game.Save.crystal, Game.Save.pvpTicket));
         Assert.False(Panel.BuyPanel.activeSelf);
 
-        Game.Do("button taisenButton", "wait 2");
+        Game.Do("button TaisenPanelView/taisenButton", "wait 2");
         Assert.Equal("Battle", Game.SceneName);
         Assert.Equal(2, Game.Save.pvpTicket);
         UntilScene("Ikusei");
@@ -188,12 +187,13 @@ public class RankedTests
         // a battle left for good (the game quit in the Battle scene) is settled on the next start
         Opponent("a", 10);
         Game.Save.pvpTicket = 1;
-        Game.Do("button TaisenTapButton", "wait 1", "button taisenButton", "wait 2");
+        Game.Do(Taisen);
+        Game.Do("button TaisenPanelView/taisenButton", "wait 2");
         Assert.Equal("Battle", Game.SceneName);
         string data = UnityEngine.Engine.DataPath;
         Game.Use(data);
         Game.Load("Title");
-        Game.Do("call TitleMaster.PressStart", "wait 3");
+        Game.Do("button StartButton", "wait 3");
         Assert.Equal((0, 2, 1), (Game.Save.pvpTicket, Game.Save.lose, Game.Save.userRankPoint));
         Assert.Contains("敗北扱い", Game.Screen());
     }
@@ -202,17 +202,18 @@ public class RankedTests
     public void RankedBattleIsBlockedOrLimitedAndClosingClearsTheFetchedData()
     {
         Player(crystal: 0);
-        // a stored monster is shown
-        MonsterBoxManager.isMymonsterDisp = true;
-        Game.Do("button TaisenTapButton", "wait 2");
+        // the monster in training is shown (the button stays from a stored monster's panel)
+        Game.Do("button listButton", "button MonsterBoxContent(Clone)", "button monsterStatusCloseButton", "button monsterStatusButton",
+            "button monsterPanelBG/taisenButton", "wait 2");
         Assert.Contains("育成中のモンスターでは対戦できません。", Game.Screen());
         Assert.False(Panel.gameObject.activeSelf);
-        MonsterBoxManager.isMymonsterDisp = false;
         Talk();
+        Game.Do("button monsterStatusCloseButton");
 
         // after the season
         Game.Save.successData.Season = (Section)4;
-        Game.Do("button TaisenTapButton", "wait 2");
+        Game.Do(Taisen);
+        Game.Do("wait 1");
         Assert.Contains("現在は対戦できません。", Game.Screen());
         Assert.False(Panel.gameObject.activeSelf);
         Game.Save.successData.Season = Section.Trainning1;
@@ -221,11 +222,11 @@ public class RankedTests
         // no server: only the player is listed; no crystal: the ticket can't be bought
         Opponent("a", 10);
         GameServer.Offline = true;
-        try { Game.Do("button TaisenTapButton", "wait 1"); }
+        try { Game.Do(Taisen); }
         finally { GameServer.Offline = false; }
         Assert.True(Panel.gameObject.activeSelf);
         Assert.Single(BattleData.Instance.monsterList);
-        Game.Do("button taisenButton");
+        Game.Do("button TaisenPanelView/taisenButton");
         Assert.True(Panel.BuyPanel.activeSelf);
         Assert.False(Panel.BuyButton.interactable);
 

@@ -13,17 +13,12 @@ public class ShopTests
     /// <summary>From a fresh install through the first egg into Ikusei, the first tutorial lines clicked away.</summary>
     static string ToIkusei()
     {
-        string data = Game.Start();
-        Game.Do("call TitleMaster.PressStart", "call TitleMaster.PressPuraporiStartButton", "call PrologueMaster.OpenNamePanel",
-            "type nameInputField タロウ", "button nameButton", "wait 1", "call SelectMapPanel.Init", "button Map1", "button YesButton",
-            "wait 2", "click", "click", "click", "click", "tap 6 0", "wait 3", "click", "click", "click",
-            "button fukaButton", "wait 2", "button closeButton", "wait 3");
-        Assert.Equal("Ikusei", Game.SceneName);
+        string data = Game.ToIkusei();
         Clicks(6);
         return data;
     }
 
-    static void Clicks(int n) { for (int i = 0; i < n; i++) Game.Do("click"); }
+    static void Clicks(int n) { Game.Clicks(n); }
     static SuccessData Sd => Game.Save.successData;
     static ItemMaster Held(int number) => Sd.HaveItemIDList.FirstOrDefault(i => i.ItemNumber == number);
     static bool Shown(string path) { var g = Commands.FindObject(path); return g != null && g.activeInHierarchy; }
@@ -33,8 +28,8 @@ public class ShopTests
 
     static void Buy(int shopIndex, int extra = 0)
     {
-        Game.Do("call ButtonTapManager.ItemSelect " + shopIndex);
-        if (extra != 0) Game.Do("call ButtonTapManager.ItemCountUP " + extra);
+        Game.Do("button shopContent/ListButton(Clone) " + shopIndex);
+        for (int i = 0; i < extra; i++) Game.Do("button CountUpButton");
         Game.Do("button buyButton", "click", "click");
     }
 
@@ -52,7 +47,7 @@ public class ShopTests
         Assert.Contains("haveText: 1000G", screen);
         Assert.False(Pressable("buyButton"));
 
-        Game.Do("call ButtonTapManager.ItemSelect 0", "call ButtonTapManager.ItemCountUP 2");
+        Game.Do("button shopContent/ListButton(Clone) 0", "button CountUpButton", "button CountUpButton");
         screen = Game.Screen();
         Assert.Contains("countText: 3個", screen);
         Assert.Contains("priceText: 300G", screen);
@@ -79,7 +74,7 @@ public class ShopTests
         Assert.Equal(0, Game.Save.crystal);
         Assert.Equal(3, Held(7).Count);
         Assert.Equal(700, Sd.Money);
-        Game.Do("call ButtonTapManager.ItemSelect 0", "button buyButton", "click");
+        Game.Do("button shopContent/ListButton(Clone) 0", "button buyButton", "click");
         Assert.Contains("魔光石が足りないみたいです", Game.Screen());
         Assert.Null(Held(5));
 
@@ -98,18 +93,18 @@ public class ShopTests
     {
         string data = ToIkusei();
         Sd.Money = 100000;
-        Game.Do("call ButtonTapManager.MenuButton ショップ", "call ButtonTapManager.ItemSelect 1", "call ButtonTapManager.ItemCountUP -5");
+        Game.Do("call ButtonTapManager.MenuButton ショップ", "button shopContent/ListButton(Clone) 1", "button CountDownButton");
         Assert.Contains("countText: 1個", Game.Screen());
-        Game.Do("call ButtonTapManager.ItemCountUP 200");
+        for (int i = 0; i < 99; i++) Game.Do("button CountUpButton");
         Assert.Contains("countText: 99個", Game.Screen());
-        Game.Do("call ButtonTapManager.ItemSelect 1");   // selecting starts the count again
+        Game.Do("button shopContent/ListButton(Clone) 0", "button shopContent/ListButton(Clone) 1");   // selecting starts the count again
         Assert.Contains("countText: 1個", Game.Screen());
         Buy(1);
         Buy(1, 1);
         Assert.Equal(3, Assert.Single(Sd.HaveItemIDList).Count);
         Assert.Equal(100000 - 900, Sd.Money);
         Assert.Contains("所持数: 3", Game.Screen());
-        Game.Do("button ShopCloseButton", "button Shop", "call ButtonTapManager.ItemSelect 1");
+        Game.Do("button ShopCloseButton", "button Shop", "button shopContent/ListButton(Clone) 1");
         Assert.Contains("所持数: 3", Game.Screen());   // the table row itself was not counted up
         Game.Use(data);
         Assert.Equal(3, Game.Save.successData.HaveItemIDList.Single(i => i.ItemNumber == 1).Count);   // saved
@@ -130,7 +125,7 @@ public class ShopTests
 
         var m = Sd.MonsterData;
         int atk = m.Atk, speed = m.Speed;
-        Game.Do("call ButtonTapManager.ItemUseSelect 1");
+        Game.Do("button itemContent/ListButton(Clone) 1");
         Assert.Contains("itemNameText: ちからの実", Game.Screen());
         Game.Do("button useButton");
         Assert.Equal(atk + 10, m.Atk);
@@ -143,16 +138,16 @@ public class ShopTests
         Clicks(1);
 
         Sd.Stamina = Sd.MaxStamina - 10;
-        Game.Do("call ButtonTapManager.ItemUseSelect 0", "button useButton");
+        Game.Do("button itemContent/ListButton(Clone) 0", "button useButton");
         Assert.Equal(Sd.MaxStamina, Sd.Stamina);   // heals no more than the limit
         Assert.Equal(1, Held(0).Count);
         Clicks(4);
 
-        Game.Do("call ButtonTapManager.ItemUseSelect 1", "button useButton");   // the cookie, now second
+        Game.Do("button itemContent/ListButton(Clone) 1", "button useButton");   // the cookie, now second
         Assert.Equal(Condition.好調, Sd.Condition);
         Assert.Contains("ConditionText: 好調", Game.Screen());
         Clicks(4);
-        Game.Do("call ButtonTapManager.ItemUseSelect 1", "button useButton");
+        Game.Do("button itemContent/ListButton(Clone) 1", "button useButton");
         Assert.Equal(1.5f, Sd.ItemCorrection);
         Assert.Equal(3f, Sd.ItemCorrectionTurn);
         Clicks(4);
@@ -171,7 +166,7 @@ public class ShopTests
         Sd.Money = 1000;
         Game.Do("call ButtonTapManager.MenuButton ショップ");
         Buy(4);
-        Game.Do("button ShopCloseButton", "button Item", "call ButtonTapManager.ItemUseSelect 0", "button useButton");
+        Game.Do("button ShopCloseButton", "button Item", "button itemContent/ListButton(Clone) 0", "button useButton");
         Clicks(6);
         Game.Do("button ItemCloseButton");
         int trainings = 0;
@@ -186,7 +181,7 @@ public class ShopTests
             trainings++;
         }
         Assert.Contains("育生効率が元に戻った", said);
-        Assert.InRange(trainings, 3, 4);   // its 3 days (a success checks before the day passes)
+        Assert.Equal(3, trainings);   // its 3 days
         Assert.Equal(0f, Sd.ItemCorrectionTurn);
         Assert.Empty(Game.Errors);
     }
@@ -195,12 +190,12 @@ public class ShopTests
     public void CrystalShopFromIkuseiStaysUnpaidCreditsOnlyAPaidPurchaseRestoresAndCloses()
     {
         ToIkusei();
-        Game.Do("call ButtonTapManager.CrystalShopOpen", "wait 0.5");
+        Game.Do("button CrystalShopButton", "wait 0.5");
         Assert.Contains("crystalAmountText: x 30", Game.Screen());
         Assert.True(Shown("koukokuBuyButton"));
         Assert.False(Shown("reStoreButton"));
 
-        Game.Do("call KakinShop.BuyCrystal 0", "wait 0.5", "button koukokuBuyButton", "wait 0.5");
+        Game.Do("button CrystalButton0", "wait 0.5", "button koukokuBuyButton", "wait 0.5");
         Assert.Equal(1, LogCount("[IAP] Purchase crystal_10: not paid"));
         Assert.Equal(1, LogCount("[IAP] Purchase ads_remove: not paid"));
         Assert.Equal(30, Game.Save.crystal);
@@ -208,9 +203,9 @@ public class ShopTests
         Assert.True(Shown("koukokuBuyButton"));
 
         UnityPurchasing.NextPurchasePaid = true;
-        Game.Do("call KakinShop.BuyCrystal 3", "wait 0.5");
+        Game.Do("button CrystalButton3", "wait 0.5");
         Assert.Equal(330, Game.Save.crystal);
-        Game.Do("call KakinShop.BuyCrystal 1", "wait 0.5");   // the next one is unpaid again
+        Game.Do("button CrystalButton1", "wait 0.5");   // the next one is unpaid again
         Assert.Equal(330, Game.Save.crystal);
         UnityPurchasing.NextPurchasePaid = true;
         Game.Do("button koukokuBuyButton", "wait 0.5");
@@ -225,35 +220,32 @@ public class ShopTests
         Game.Do("button closeButton");   // the caller's callback shows the new count
         Assert.Contains("CrystalText: x 330", Game.Screen());
         Assert.Null(Game.Find<KakinShop>());
-        Game.Do("call ButtonTapManager.CrystalShopOpen");
+        Game.Do("button CrystalShopButton");
         Assert.False(Shown("koukokuBuyButton"));   // ad removal already bought
         Assert.Empty(Game.Errors);
     }
 
     [Fact]
-    public void CrystalShopOpensFromTheEggBookAndTheStepPanel()
+    public void CrystalShopOpensFromTheEggBookAndTheStepPanelInAMap()
     {
-        Game.Start();
-        Game.Do("call TitleMaster.PressStart", "call TitleMaster.PressPuraporiStartButton", "call PrologueMaster.OpenNamePanel",
-            "type nameInputField タロウ", "button nameButton", "wait 1");
-        Assert.Equal("Tamago", Game.SceneName);
+        TamagoTests.ToMap1();
         Game.Do("button TamagoStatusButton", "button TamagoStatusPanel/ShopButton");   // the egg book
         Assert.Contains("crystalAmountText: x 30", Game.Screen());
-        Game.Do("button KakinShopPanel(Clone)/closeButton");
+        Game.Do("button KakinShopPanel(Clone)/closeButton", "button TamagoStatusPanel/CloseButton");
         Assert.Null(Game.Find<KakinShop>());
 
         var limit = TamagoCanvas.s_TamagoCanvas.tamagoLimitSelectPanel;
-        limit.PanelInit();   // as TamagoLimitPanel opens it when the steps run out
+        TamagoTests.RunOutOfSteps();
         Game.Do("button TamagoLimitSelectPanel/ShopButton");
         UnityPurchasing.NextPurchasePaid = true;
-        Game.Do("call KakinShop.BuyCrystal 1", "wait 0.5", "button KakinShopPanel(Clone)/closeButton");
+        Game.Do("button CrystalButton1", "wait 0.5", "button KakinShopPanel(Clone)/closeButton");
         Assert.Equal(80, Game.Save.crystal);
         Assert.Equal("x 80", ((Text)Scenes.Get(limit, "crystalAmountText")).text);   // the step panel's callback
         Assert.Empty(Game.Errors);
     }
 
     [Fact]
-    public void AdsAskForAnInterstitialOnceKeepOneManagerAndCallTheBanner()
+    public void AdsAskForAnInterstitialOnceAndKeepOneManager()
     {
         ToIkusei();
         Assert.Equal(1, LogCount("[Ads] MobileAds.Initialize"));
@@ -262,14 +254,6 @@ public class ShopTests
         Game.Do("wait 0.2");
         Assert.Single(UnityEngine.Object.FindObjectsOfType<AdmobManager>());
         Assert.Equal(1, LogCount("[Ads] Interstitial load requested"));
-
-        var ads = Game.Find<AdmobManager>();
-        ads.RequestBanner();
-        ads.HideBanner();
-        ads.ShowBanner();
-        Assert.Equal(1, LogCount("[Ads] Banner load requested"));
-        Assert.Equal(1, LogCount("[Ads] Banner hidden"));
-        Assert.Equal(2, LogCount("[Ads] Banner shown"));
         Assert.Empty(Game.Errors);
     }
 

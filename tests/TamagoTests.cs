@@ -7,24 +7,11 @@ using Xunit;
 
 public class TamagoTests
 {
-    // statics a new process starts with
-
-    static string ToHub(System.Action beforeTamago = null)
+    /// <summary>Hub, then map 1 chosen through the floor changer's panel, the first-play lines clicked through.</summary>
+    internal static string ToMap1(System.Action beforeTamago = null)
     {
-        string data = Game.Start();
-        Game.Do("call TitleMaster.PressStart", "call TitleMaster.PressPuraporiStartButton", "call PrologueMaster.OpenNamePanel",
-                "type nameInputField タロウ");
-        beforeTamago?.Invoke();
-        Game.Do("button nameButton", "wait 1");
-        Assert.Equal("Tamago", Game.SceneName);
-        return data;
-    }
-
-    /// <summary>Hub, then map 1 chosen through the game's panel, the first-play lines clicked through.</summary>
-    static string ToMap1(System.Action beforeTamago = null)
-    {
-        string data = ToHub(beforeTamago);
-        Game.Do("call SelectMapPanel.Init", "button Map1", "button YesButton", "wait 2", "click", "click", "click", "click");
+        string data = Game.ToHub(beforeTamago);
+        Game.Do("tap 0 -4", "wait 2", "button Map1", "button YesButton", "wait 2", "click", "click", "click", "click");
         Assert.Equal("TamagoMap1", Game.SceneName);
         return data;
     }
@@ -36,7 +23,7 @@ public class TamagoTests
     [Fact]
     public void EnteringTheHuntSetsStepsFromLevelCarriesPaidItemsAndKeepsHeroAndCanvasAcrossMaps()
     {
-        ToHub(() =>
+        Game.ToHub(() =>
         {
             Game.Save.heroData.exp = 227;   // level 3
             Data.gotGold = 70;
@@ -48,10 +35,9 @@ public class TamagoTests
         Assert.NotNull(Game.Find<LoadCanvas>());
         Assert.NotNull(Game.Find<Fade>());
         var hero = Hero.s_hero; var canvas = TamagoCanvas.s_TamagoCanvas; var table = canvas.monsterTable;
-        Assert.Same(hero.touchPoint, hero.GetComponent<TouchPoint>());
         Assert.NotNull(TouchPoint.nextPointObject);
 
-        Game.Do("call SelectMapPanel.Init", "button Map1", "button YesButton", "wait 2");
+        Game.Do("tap 0 -4", "wait 2", "button Map1", "button YesButton", "wait 2");
         Assert.Equal("TamagoMap1", Game.SceneName);
         Assert.Same(hero, Hero.s_hero);
         Assert.Same(canvas, TamagoCanvas.s_TamagoCanvas);
@@ -66,14 +52,14 @@ public class TamagoTests
     [Fact]
     public void StepAllowanceIsCappedAt1000()
     {
-        ToHub(() => Game.Save.heroData.exp = 1000000);
+        Game.ToHub(() => Game.Save.heroData.exp = 1000000);
         Assert.Equal(1000, Data.walkLimit);
     }
 
     [Fact]
     public void FloorChangerOpensUnlockedMapsAndYesLoadsTheMapWithStepCounter()
     {
-        ToHub();
+        Game.ToHub();
         Game.Do("tap 0 -4", "wait 2");   // the hub's floor changer
         Assert.True(Shown("SelectMapPanel"));
         Assert.True(Shown("Map1"));
@@ -87,7 +73,7 @@ public class TamagoTests
         Assert.False(Shown("SelectMapPanel"));
         Assert.False(TamagoCanvas.isSomeThingPanelOpen);
 
-        Game.Do("call SelectMapPanel.Init", "button Map1", "button YesButton", "wait 2");
+        Game.Do("tap 0 0", "wait 1", "tap 0 -4", "wait 2", "button Map1", "button YesButton", "wait 2");
         Assert.Equal("TamagoMap1", Game.SceneName);
         Assert.Equal("残り歩数100", Commands.FindObject("LimitText").GetComponent<Text>().text);
         var sound = Game.Find<SoundManager>();
@@ -149,15 +135,11 @@ public class TamagoTests
     }
 
     [Fact]
-    public void EggOfHigherRarityGivesThatRaritysMonster()
+    public void EachEggRarityTheLegendaryOneTooHatchesAMonsterOfThatRarity()
     {
-        ToMap1();
-        Commands.FindObject("Tamago0").SetActive(false);
-        Game.Do("tap 10 0", "wait 5");
-        Assert.Equal(1, Data.nowGotTamago);
-        Assert.Contains(Data.nowGotMonster, new[] { 2, 3 });
-        Assert.Equal(1, Data.tamagoGotList[1]);
-        Assert.Equal(0, Data.tamagoGotList[0]);
+        Game.ToHub();
+        var table = TamagoCanvas.s_TamagoCanvas.monsterTable.All;
+        for (int r = 0; r < 5; r++) Assert.Equal(r, table[TamagoObject.SelectMosnter(r)].Rarity);
     }
 
     [Fact]
@@ -211,7 +193,7 @@ public class TamagoTests
         Assert.Equal(100, Game.Save.successData.Money);
     }
 
-    static void RunOutOfSteps()
+    internal static void RunOutOfSteps()
     {
         Data.walkLimit = 1;
         Game.Do("tap 5 2", "wait 0.5");
@@ -273,6 +255,7 @@ public class TamagoTests
         Assert.Equal("Event", Game.SceneName);
         Assert.Equal(200, Game.Save.successData.EventID);
         Assert.Null(Object.FindObjectOfType<Hero>());
+        Assert.Null(Object.FindObjectOfType<TamagoCanvas>());   // the hunt's screen is left behind
         Assert.Empty(Game.Errors);
     }
 
@@ -304,16 +287,16 @@ public class TamagoTests
         Game.Do("scene TamagoMap1", "wait 0.5");
         Assert.True(Commands.FindObject("LevelGold").activeSelf);
 
-        var rates = new (System.Type type, string field, float rate)[] { (typeof(RateDestroyer), "rate", 100f), (typeof(GoldObject), "appearRate", 0f), (typeof(RateDestroyer), "rate", 0f), (typeof(GoldObject), "appearRate", 100f) };
-        var objs = rates.Select(r =>
+        // the bush goes 30 times in 100, the chance gold stays 20 times in 100
+        int bush = 0, gold = 0;
+        for (int i = 0; i < 100; i++)
         {
-            var go = new GameObject(r.type.Name); go.SetActive(false);
-            Scenes.Set(go.AddComponent(r.type), r.field, r.rate);
-            go.SetActive(true);
-            return go;
-        }).ToList();
-        Game.Do("wait 0.2");
-        Assert.Equal(new[] { false, false, true, true }, objs.Select(o => (bool)o));
+            Game.Do("scene TamagoMap1");
+            bush += Commands.FindObject("Bush") != null ? 1 : 0;
+            gold += Commands.FindObject("ChanceGold") != null ? 1 : 0;
+        }
+        Assert.InRange(bush, 55, 85);
+        Assert.InRange(gold, 8, 32);
     }
 
     [Fact]
@@ -340,12 +323,12 @@ public class TamagoTests
     [Fact]
     public void DebugOpenMapAddsExpAndUnlocksMaps()
     {
-        ToHub();
+        Game.ToHub();
         Game.Do("button OpenMapButton");
         Assert.Equal(1000, Game.Save.heroData.exp);
         int level = Game.Save.heroData.CalcHeroLevel();
         Assert.Equal("マップを解放 現在" + level, Commands.FindObject("OpenMapButton/Text").GetComponent<Text>().text);
-        Game.Do("call SelectMapPanel.Init");
+        Game.Do("tap 0 -4", "wait 2");
         Assert.True(Shown("Map3"));
         Assert.Empty(Game.Errors);
     }

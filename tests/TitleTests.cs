@@ -15,11 +15,11 @@ public class TitleTests
         Assert.True(((GameObject)Scenes.Get(title, "tokutenPanel")).activeSelf);
         Assert.Equal("Ver." + Application.version, ((Text)Scenes.Get(title, "versionText")).text);
 
-        Game.Do("call TitleMaster.PressStart");
+        Game.Do("button StartButton");
         Assert.True(((GameObject)Scenes.Get(title, "douiPanel")).activeSelf);
         Assert.Equal("Title", Game.SceneName);
 
-        Game.Do("call TitleMaster.PressPuraporiStartButton");
+        Game.Do("button DouiStartButton");
         Assert.Equal("Prologue", Game.SceneName);
         Assert.Empty(Game.Errors);
         Game.Use(data);
@@ -209,7 +209,7 @@ public class TitleTests
         Assert.Equal("ポチ", Game.Save.successData.MonsterData.Name);
 
         Game.Load("Title");
-        Game.Do("call TitleMaster.Reset");
+        Game.Do("button ResetButton");
         Game.Use(data);
         Assert.Equal(LitJson.JsonMapper.ToJson(new SaveData()), LitJson.JsonMapper.ToJson(Game.Save));
 
