@@ -54,7 +54,6 @@ public static partial class Scenes
             anim.SetClip("monster@" + t.animationName + "Error", 1.5f, "AnimationEnd");
         }
         anim.SetClip("monster@wait", 1f);
-        Btn(canvas, "MonsterButton", "", root.GetComponent<ButtonTapManager>().MonsterTap);   // over the monster
 
         var hp = Obj("Hpver", canvas, typeof(Slider), typeof(VerControl));
         ui.HpVer = hp.GetComponent<Slider>();
@@ -78,6 +77,7 @@ public static partial class Scenes
         // the tutorial's menu buttons (tag "menuButton", names the tutorial enables one by one)
         var footer = Field(ui, "FooterView").GetComponent<FooterView>();
         var tap = root.GetComponent<ButtonTapManager>();
+        Btn(canvas, "MonsterButton", "", tap.MonsterTap);   // over the monster
         var menu = new (string field, string name, ButtonType type)[]
         {
             ("trainingButton", "ButtonTest", ButtonType.トレーニング), ("restButton", "Rest", ButtonType.休養),

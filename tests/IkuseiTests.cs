@@ -37,7 +37,6 @@ public class IkuseiTests
         return Game.Screen().Contains(text);
     }
 
-    static void Clicks(int n) { Game.Clicks(n); }
     static SuccessData Sd => Game.Save.successData;
     static IkuseiUIManager Ui => IkuseiUIManager.Instance;
     static bool On(string name) => Commands.FindObject(name).GetComponent<Button>().interactable;
@@ -73,7 +72,7 @@ public class IkuseiTests
     public void TrainingListsSevenSelectShowsRatesStartRaisesStatResultWindowThenNextDay()
     {
         ToIkusei();
-        Clicks(8);
+        Game.Clicks(8);
         Game.Do("button ButtonTest");
         var rows = Ui.TrainingPanelView.RectContent.transform.Cast<Transform>().ToList();
         Assert.Equal(7, rows.Count);
@@ -98,7 +97,7 @@ public class IkuseiTests
         Game.Do("wait 2");   // the clip ends with IkuseiMonster.AnimationEnd: the result window
         Assert.Contains("攻撃力が" + (Sd.MonsterData.Atk - atk) + "上がった。", string.Join("", IkuseiDataManager.Instance.TrainingResultText));
         Assert.Contains("[window] " + Sd.MonsterData.Name + "は攻撃力", Game.Screen());
-        Clicks(6);
+        Game.Clicks(6);
         Game.Do("wait 1");
         Assert.Equal(1, Sd.DayOfTheWeek);
         Assert.Contains("DayOfTheWeek: 火", Game.Screen());
@@ -113,7 +112,7 @@ public class IkuseiTests
         string data = ToIkusei();
         Sd.Stamina = 0; Sd.Trust = 10;
         Resume(data);
-        Clicks(8);
+        Game.Clicks(8);
         int atk = Sd.MonsterData.Atk;
         Game.Do("button ButtonTest", "button ListButton(Clone) 1");
         Assert.Contains("errorText: 失敗率100%", Game.Screen());
@@ -133,7 +132,7 @@ public class IkuseiTests
         string data = ToIkusei();
         Sd.DayOfTheWeek = 1; Sd.Stamina = 10;
         Resume(data);
-        Clicks(10);
+        Game.Clicks(10);
         Game.Do("button Rest", "wait 3");
         Assert.Contains("一日休んでモンスターの体力を回復させますか？", Game.Screen());
         Assert.False(On("Rest"));
@@ -145,7 +144,7 @@ public class IkuseiTests
         Assert.Contains(Sd.Stamina, new float[] { 40, 60, 80 });
         Assert.Equal(Sd.Stamina == 40 ? Condition.普通 : Condition.好調, Sd.Condition);
         Assert.Equal(2, Sd.DayOfTheWeek);
-        Clicks(12);
+        Game.Clicks(12);
         Assert.True(On("GoOut"));   // next day began: the tutorial asks for an outing
 
         Sd.Stamina = 90;
@@ -160,7 +159,7 @@ public class IkuseiTests
         string data = ToIkusei();
         Sd.DayOfTheWeek = 2;
         Resume(data);
-        Clicks(12);
+        Game.Clicks(12);
         Game.Do("button GoOut", "wait 3");
         Assert.Contains("一日使用して外に出ますか？", Game.Screen());
         Game.Do("button confirmButton", "wait 3");
@@ -171,7 +170,7 @@ public class IkuseiTests
         Game.Do("button BackButton", "wait 3");
         Assert.Equal("Ikusei", Game.SceneName);
 
-        Clicks(6);
+        Game.Clicks(6);
         Game.Do("button GoOut", "wait 3", "button confirmButton", "wait 3", "tap -2 0");   // 港町
         Assert.Contains("text: 港町", Game.Screen());
         Game.Do("button nextButton", "wait 3");
@@ -183,12 +182,12 @@ public class IkuseiTests
     public void TappingTheMonsterSendsHeartsSaysTheWishAndRaisesTrustOnceADay()
     {
         ToIkusei();
-        Clicks(8);
+        Game.Clicks(8);
         Game.Do("button MonsterButton");   // blocked: a new raise's first day starts with taps off
         Assert.Equal(0, Sd.Trust);
         Sd.DayOfTheWeek = 1;
         Game.Do("call ButtonTapManager.TrainingDispEnd");
-        Clicks(12);
+        Game.Clicks(12);
         Game.Do("button MonsterButton");
         Assert.Equal(4, Commands.AllObjects().Count(g => g.name == "Heart(Clone)"));
         Assert.Contains(Sd.MonsterData.Name + "は" + Sd.MonsterDemand.trainingName + "トレーニングをやりたがっている。",
@@ -219,7 +218,7 @@ public class IkuseiTests
         Game.Do("call ButtonTapManager.MenuButton 休養", "wait 3", "button confirmButton");
         Assert.True(ClickUntil("今日は週に一度のモンスター大会の日ですね！"));
         Assert.False(Ui.TournamentPanal.activeSelf);
-        Clicks(3);
+        Game.Clicks(3);
         Assert.True(Ui.TournamentPanal.activeSelf);
         Assert.Empty(Game.Errors);
     }
@@ -233,7 +232,7 @@ public class IkuseiTests
         string name = Sd.MonsterData.Name;
         Resume(data);
         Assert.Contains("ミーナ: お疲れ様です！", Game.Screen());
-        Clicks(10);
+        Game.Clicks(10);
         Assert.Equal(name, Game.Save.myMonsterList.Single().Name);
         Assert.Contains("myMonsterName: " + name, Game.Screen());
         Assert.False(Game.Save.isTraining);
@@ -249,7 +248,7 @@ public class IkuseiTests
     public void GivingUpAsksAndYesKeepsOnlyPaidItemsAndReturnsToTamagoNoRestoresTheBgm()
     {
         ToIkusei();
-        Clicks(8);
+        Game.Clicks(8);
         Sd.HaveItemIDList.AddRange(new[] { Item(0), Item(7) });
         Game.Do("button monsterStatusButton", "button deleteButton", "wait 5");
         Assert.Contains("この子、ダメでしたか", Game.Screen());
@@ -270,7 +269,7 @@ public class IkuseiTests
     public void TitleBackDebugMonsterDebugModeAndTournamentToggle()
     {
         string data = ToIkusei();
-        Clicks(8);
+        Game.Clicks(8);
         Game.Do("button TournamentButton");
         Assert.True(Ui.TournamentPanal.activeSelf);
         Game.Do("button TournamentButton");
@@ -286,7 +285,7 @@ public class IkuseiTests
         Game.Do("button TitleBackButton");
         Assert.Equal("Title", Game.SceneName);
         Resume(data);
-        Clicks(10);
+        Game.Clicks(10);
         Assert.Single(Game.Save.myMonsterList);   // debug mode: the raise ends after the first season
         Assert.False(Game.Save.isTraining);
         PressEndButton();

@@ -14,11 +14,10 @@ public class ShopTests
     static string ToIkusei()
     {
         string data = Game.ToIkusei();
-        Clicks(6);
+        Game.Clicks(6);
         return data;
     }
 
-    static void Clicks(int n) { Game.Clicks(n); }
     static SuccessData Sd => Game.Save.successData;
     static ItemMaster Held(int number) => Sd.HaveItemIDList.FirstOrDefault(i => i.ItemNumber == number);
     static bool Shown(string path) { var g = Commands.FindObject(path); return g != null && g.activeInHierarchy; }
@@ -135,22 +134,22 @@ public class ShopTests
         Assert.Contains("攻撃力が10上がった。", Game.Screen());
         Game.Do("click", "click");
         Assert.Contains("素早さが5下がった。", Game.Screen());
-        Clicks(1);
+        Game.Clicks(1);
 
         Sd.Stamina = Sd.MaxStamina - 10;
         Game.Do("button itemContent/ListButton(Clone) 0", "button useButton");
         Assert.Equal(Sd.MaxStamina, Sd.Stamina);   // heals no more than the limit
         Assert.Equal(1, Held(0).Count);
-        Clicks(4);
+        Game.Clicks(4);
 
         Game.Do("button itemContent/ListButton(Clone) 1", "button useButton");   // the cookie, now second
         Assert.Equal(Condition.好調, Sd.Condition);
         Assert.Contains("ConditionText: 好調", Game.Screen());
-        Clicks(4);
+        Game.Clicks(4);
         Game.Do("button itemContent/ListButton(Clone) 1", "button useButton");
         Assert.Equal(1.5f, Sd.ItemCorrection);
         Assert.Equal(3f, Sd.ItemCorrectionTurn);
-        Clicks(4);
+        Game.Clicks(4);
         Assert.Equal(1, Assert.Single(Sd.HaveItemIDList).Count);
 
         Game.Do("button ItemCloseButton");
@@ -167,7 +166,7 @@ public class ShopTests
         Game.Do("call ButtonTapManager.MenuButton ショップ");
         Buy(4);
         Game.Do("button ShopCloseButton", "button Item", "button itemContent/ListButton(Clone) 0", "button useButton");
-        Clicks(6);
+        Game.Clicks(6);
         Game.Do("button ItemCloseButton");
         int trainings = 0;
         string said = "";
@@ -177,7 +176,7 @@ public class ShopTests
             Game.Do("call ButtonTapManager.MenuButton トレーニング", "call ButtonTapManager.TrainingSelect ランニング",
                 "call ButtonTapManager.TrainingStart", "wait 3");
             said = string.Join("|", IkuseiDataManager.Instance.TrainingResultText);
-            Clicks(24);
+            Game.Clicks(24);
             trainings++;
         }
         Assert.Contains("育生効率が元に戻った", said);
