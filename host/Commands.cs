@@ -238,6 +238,9 @@ public static class Commands
                     lines.Add("  [hero] at " + go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + go.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture));
                 if (text != null && !string.IsNullOrEmpty(text.text) && input == null && go.GetComponentInParent<InputField>() == null && go.GetComponentInParent<Button>() == null)
                     lines.Add("  " + go.name + ": " + Flat(text.text));
+                var tmp = Has<TMPro.TMP_Text>(go);   // the popups' and cut-ins' letters
+                if (tmp != null && !string.IsNullOrEmpty(tmp.text) && go.GetComponentInParent<Button>() == null)
+                    lines.Add("  " + go.name + ": " + Flat(tmp.text));
                 AddButton(go, lines);
             }
             if (lines.Count > 0)

@@ -9,7 +9,7 @@ using Model;
 public class BattleManager : MonoBehaviour
 {
     [SerializeField]
-    private static BattleManager instance = new BattleManager();
+    private static BattleManager instance;
     public static BattleManager Instance
     {
         get
@@ -63,6 +63,7 @@ public class BattleManager : MonoBehaviour
     private MonsterSkillManager skillManager;
     private void Start()
     {
+        instance = this;
         SoundManager.Instance.PlayBGM(5);
         lc = FindObjectOfType<LoadCanvas>();
         fade = FindObjectOfType<Fade>();
@@ -79,7 +80,7 @@ public class BattleManager : MonoBehaviour
         }
         else
         {
-            TurnCutIn("BattlStart", () => {
+            TurnCutIn("BattleStart", () => {
                 // In tournaments the announcement window must close before turns start. Otherwise
                 // turns start right after the cut-in.
                 if (SavableSingleton<SaveData>.Instance.successData.IsTournament)
@@ -271,7 +272,7 @@ public class BattleManager : MonoBehaviour
             }
         }
         WindowControl.Instance.ShowWindow(() => {
-            fade.FadeIn(fadeTime, () =>
+            Action load = () =>
             {
                 AdmobManager am = FindObjectOfType<AdmobManager>();
                 if (am != null)
@@ -285,7 +286,9 @@ public class BattleManager : MonoBehaviour
                 }
                 // Event battles go back to the Event scene. All other battles return to Ikusei.
                 SceneManager.LoadScene(sceneName);
-            });
+            };
+            // Without a fade object, as at the start, the scene loads at once.
+            if (fade) fade.FadeIn(fadeTime, load); else load();
         }, endText);
     }
     private void RankingSort()

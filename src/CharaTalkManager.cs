@@ -206,7 +206,7 @@ public class CharaTalkManager
             result = "Sランク大会優勝おめでとうございます！";
             result += "\nすごいです！！ついに優勝です！#";
             result += "魔王ですよ！魔王！！わーーーーーい！#";
-            result += "いつまでもついて行きますからね！#";
+            result += "いつまでもついて行きますからね！";
             break;
             default:
             break;

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -112,7 +113,7 @@ public class MasterBase
         }
         else if(prop.PropertyType == typeof(float))
         {
-            prop.SetValue(this, float.Parse(value), null);
+            prop.SetValue(this, float.Parse(value, CultureInfo.InvariantCulture), null);
         }
         else if(prop.PropertyType == typeof(bool))
         {

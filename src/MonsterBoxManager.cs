@@ -142,40 +142,36 @@ public class MonsterBoxManager
         //モンスターコンテントプレファブの参照
         GameObject obj = (GameObject)Resources.Load("Prefabs/UI/MonsterBoxContent");
 
-        // Rebuilds only when the child count differs from the list size. A change that keeps the
-        // same count, such as one monster swapped for another, leaves the old entries in place.
-        if (IkuseiUIManager.Instance.MonsterBoxView.ScrollRect.transform.childCount != SavableSingleton<SaveData>.Instance.myMonsterList.Count)
+        // Rebuilt on every opening, so a monster swapped for another or renamed shows as it is now.
+        foreach(GameObject destroyObj in IkuseiDataManager.Instance.IkuseizumiMonsterList)
         {
-            foreach(GameObject destroyObj in IkuseiDataManager.Instance.IkuseizumiMonsterList)
+            // Destroy is deferred to the end of the frame, so the old children still count in
+            // childCount until then.
+            UnityEngine.Object.Destroy(destroyObj);
+        }
+        IkuseiDataManager.Instance.IkuseizumiMonsterList.Clear();
+
+        int i = 0;
+        foreach(Model.MonsterData monsterData in SavableSingleton<SaveData>.Instance.myMonsterList)
+        {
+            //参照の元となる物体を作る。
+            GameObject contentObject = GameObject.Instantiate(obj);
+            IkuseiDataManager.Instance.IkuseizumiMonsterList.Add(contentObject);
+            contentObject.transform.SetParent(IkuseiUIManager.Instance.MonsterBoxView.ScrollRect.transform, false);
+
+            // オブジェクトに画像と名前＆対戦編成中かどうかの表示
+            contentObject.GetComponent<MonsterContentView>().image.sprite = Resources.Load<Sprite>(monsterData.Pass);
+            contentObject.GetComponent<MonsterContentView>().nameText.text = monsterData.Name;
+            // Marks the entry chosen for battle; an index that matches no entry marks none.
+            if(i == SavableSingleton<SaveData>.Instance.pvpSelectMonsterIndex)
             {
-                // Destroy is deferred to the end of the frame, so the old children still count in
-                // childCount until then.
-                UnityEngine.Object.Destroy(destroyObj);
+                contentObject.GetComponent<MonsterContentView>().selectImage.SetActive(true);
             }
-            IkuseiDataManager.Instance.IkuseizumiMonsterList.Clear();
 
-            int i = 0;
-            foreach(Model.MonsterData monsterData in SavableSingleton<SaveData>.Instance.myMonsterList)
-            {
-                //参照の元となる物体を作る。
-                GameObject contentObject = GameObject.Instantiate(obj);
-                IkuseiDataManager.Instance.IkuseizumiMonsterList.Add(contentObject);
-                contentObject.transform.SetParent(IkuseiUIManager.Instance.MonsterBoxView.ScrollRect.transform, false);
-
-                // オブジェクトに画像と名前＆対戦編成中かどうかの表示
-                contentObject.GetComponent<MonsterContentView>().image.sprite = Resources.Load<Sprite>(monsterData.Pass);
-                contentObject.GetComponent<MonsterContentView>().nameText.text = monsterData.Name;
-                // Marks the entry chosen for battle; an index that matches no entry marks none.
-                if(i == SavableSingleton<SaveData>.Instance.pvpSelectMonsterIndex)
-                {
-                    contentObject.GetComponent<MonsterContentView>().selectImage.SetActive(true);
-                }
-
-                //インデックスを指定しましょう。
-                int tmpNo = i;
-                contentObject.GetComponent<Button>().onClick.AddListener((delegate { ButtonTapManager.Instance.IkuseizumiMonsterClick(tmpNo); }));
-                i++;
-            }
+            //インデックスを指定しましょう。
+            int tmpNo = i;
+            contentObject.GetComponent<Button>().onClick.AddListener((delegate { ButtonTapManager.Instance.IkuseizumiMonsterClick(tmpNo); }));
+            i++;
         }
     }
 

@@ -4,6 +4,10 @@ using UnityEngine;
 
 public class ShakeObj : MonoBehaviour
 {
+    // The rest position, taken by the first of overlapping shakes and restored by the last.
+    private Vector3 pos;
+    private int shakes;
+
     public void Shake(float duration, float magnitude)
     {
         StartCoroutine(DoShake(duration, magnitude));
@@ -12,7 +16,7 @@ public class ShakeObj : MonoBehaviour
     private IEnumerator DoShake(float duration, float magnitude)
     {
         // The start position is restored at the end.
-        Vector3 pos = transform.localPosition;
+        if (shakes++ == 0) pos = transform.localPosition;
 
         float elapsed = 0.0F;
 
@@ -28,6 +32,6 @@ public class ShakeObj : MonoBehaviour
             yield return null;
         }
 
-        transform.localPosition = pos;
+        if (--shakes == 0) transform.localPosition = pos;
     }
 }

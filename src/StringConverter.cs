@@ -76,6 +76,7 @@ public class StringConverter
         monsterData.Acc = Int32.Parse(statusData[6]);
         monsterData.Eva = Int32.Parse(statusData[7]);
         monsterData.Pass = statusData[8];
+        monsterData.MonsterNumber = Int32.Parse(statusData[9]);
 
         // Attribution and Type are not stored in the text. They are looked up from the monster
         // master entry at index MonsterNumber.

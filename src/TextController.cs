@@ -135,7 +135,7 @@ public class TextController : MonoBehaviour
         timeUntilDisplay = currentSentence.Length * intervalForCharDisplay;
         timeBeganDisplay = Time.time;
         currentSentenceNum++;
-        lastUpdateCharCount = 0;
+        lastUpdateCharCount = -1;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using DG.Tweening;
 
 /// <summary>
 /// Tip popup: each letter of succesText bounces in, settles and fades; the object destroys itself
-/// after an animation finishes.
+/// once the last letter has finished.
 /// </summary>
 public class TipText : MonoBehaviour
 {
@@ -25,9 +25,7 @@ public class TipText : MonoBehaviour
         Sequence seq = DOTween.Sequence();
 
         int firstChar = 0;
-        // The loop bound uses ToString().Length of the component, not its character count, and the
-        // loop includes that index.
-        int lastChar = tmpText.ToString().Length;
+        int lastChar = charCount - 1;
 
         for (int i = firstChar; i <= lastChar; i++)
         {
@@ -53,18 +51,19 @@ public class TipText : MonoBehaviour
             )
             .Append(
                 tweener.DOFade(i, 0, 0.5f)
-            ).OnComplete(() => 
-            {
-                if (endCallback != null)
-                {
-                    endCallback();
-                }
-                Destroy(gameObject);
-            });
+            );
 
             seq.Insert(normalized, seq2);
 
         }
+        seq.OnComplete(() => 
+        {
+            if (endCallback != null)
+            {
+                endCallback();
+            }
+            Destroy(gameObject);
+        });
     }
 
     public void SetCallBack(EndCallback endCallback)

@@ -175,6 +175,23 @@ public class BattleTests
         Assert.Empty(Game.Errors);
     }
 
+    [Fact]
+    public void BattleWithoutAFadeCanvasStartsAndEndsBackInIkusei()
+    {
+        Game.Start();   // the title's kept objects, no fade canvas yet
+        var s = Game.Save;
+        s.userName = "タロウ"; s.titleDouiBoolInt = 1; s.isTraining = true;
+        s.successData.MonsterData = Mon(10, 100); s.successData.IsVisitorEventCheck = true;
+        s.Save();
+        BattleData.Instance.monsterList = new List<MonsterData> { Fighter("はやい", 600), Fighter("のろい", 0) };
+        BattleData.Instance.monsterList[0].IsMyMonster = true;
+        Game.Do("scene Battle");
+        Assert.Null(Game.Find<Fade>());
+        Assert.Same(Game.Find<BattleManager>(), BattleManager.Instance);
+        Reach("Ikusei");
+        Assert.Empty(Game.Errors);
+    }
+
     static MonsterData Target(MonsterAttribution at) =>
         Mon(50, 100000, "まと").Also(t => { t.Eva = 0; t.Attribution = at; t.TmpHp = 100000; t.Image = new GameObject("まと", typeof(MonsterState)); });
 
@@ -245,6 +262,12 @@ public class BattleTests
         Assert.True(t.Image.GetComponent<MonsterState>().transform.Find("icon").gameObject.activeSelf);
         Assert.Equal(new[] { t }, am2.SwoonList);
         Assert.Single(am2.Atack(f, t, null));   // already fainted: no second faint line
+
+        // the move table reads the same on a device whose locale writes 0,95
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { var moves = new WazaTable(); moves.Load(); Assert.Equal((1.0f, 0.95f), (moves.All[0].Power, moves.All[0].Acc)); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 
     static readonly int[] Common = { 300, 302, 303, 304, 306, 500 };

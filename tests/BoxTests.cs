@@ -71,14 +71,20 @@ public class BoxTests
     }
 
     [Fact]
-    public void EmptyBoxSaysSoAndClosesWithTheMessage()
+    public void EmptyBoxSaysSoAndClosesWithTheMessageAndAMonsterAddedLaterIsListedAsItIs()
     {
-        Raising(0);
-        Game.Do("button listButton", "wait 2");
+        Raising(1);
+        Game.Do("button listButton", "button MonsterBoxContent(Clone) 0", "button deleteButton", "button deleteYesButton", "wait 2");
+        Clicks(1);
+        Game.Do("wait 1");
         Assert.Contains("[window] 育成済みのモンスターがいません。", Game.Screen());
         Clicks(1);
         Assert.False(Shown(Box.gameObject));
         Assert.False(Shown(Box.MonstersPanelBG));
+
+        Game.Do("button DebugButton", "button listButton");
+        Assert.Contains("MonsterBoxContent(Clone)", Game.Screen());
+        Assert.DoesNotContain("box0", Game.Screen());   // the new monster's entry, not the deleted one's
     }
 
     [Fact]

@@ -94,7 +94,15 @@ public class IkuseiTests
         Assert.True(Sd.MonsterData.Atk > atk);
         Assert.Equal(80, Sd.Stamina);
         Assert.False(Ui.MonsterTapF);
-        Game.Do("wait 2");   // the clip ends with IkuseiMonster.AnimationEnd: the result window
+        // the clip ends with IkuseiMonster.AnimationEnd: "成功" pops letter by letter (0.5 s apart, 1.5 s each) and
+        // goes after the last; the result window opens
+        float popped = 0;
+        for (int i = 0; i < 150 && (popped == 0 || Game.Find<TipText>() != null); i++)
+        {
+            if (popped == 0 && Game.Find<TipText>() != null) popped = Time.time;
+            UnityEngine.Engine.Frame();
+        }
+        Assert.InRange(Time.time - popped, 1.9f, 2.1f);
         Assert.Contains("攻撃力が" + (Sd.MonsterData.Atk - atk) + "上がった。", string.Join("", IkuseiDataManager.Instance.TrainingResultText));
         Assert.Contains("[window] " + Sd.MonsterData.Name + "は攻撃力", Game.Screen());
         Game.Clicks(6);

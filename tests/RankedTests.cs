@@ -132,7 +132,7 @@ public class RankedTests
         Assert.True(Panel.gameObject.activeSelf);
         Assert.Equal("ランク: 50  0戦0勝0敗", Panel.PlayerStatusText.text);
         // the player first, then the highest opponents up to 100 points above (never "far")
-        Assert.Equal(4, BattleData.Instance.monsterList.Count);
+        Assert.Equal(new[] { 2, 1, 1, 1 }, BattleData.Instance.monsterList.Select(m => m.MonsterNumber));   // read back from the sent text
         Assert.Equal(new[] { "タロウ", "a", "b", "c" }, Panel.MonsterStatusSets.Select(m => ((Text)Scenes.Get(m, "userName")).text));
         Assert.Equal("R: 140", ((Text)Scenes.Get(Panel.MonsterStatusSets[1], "userRank")).text);
         Assert.True(BattleData.Instance.monsterList[0].IsMyMonster);

@@ -94,9 +94,11 @@ namespace Model
         {
             int_userRank = Convert.ToInt32(userRank);
             int_userRankPoint = Convert.ToInt32(userRankPoint);
+            int_crystal = Convert.ToInt32(crystal);
             int_battle = Convert.ToInt32(battle);
             int_win = Convert.ToInt32(win);
             int_lose = Convert.ToInt32(lose);
+            int_version = Convert.ToInt32(version);
             _monsterData = new StringConverter().StringToMonsterdata(monsterData);
         }
     }
