@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Model;
 using UnityEngine;
-using Scene;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using GrblMsg;
 
 /// <summary>
 /// 育成シーンのボタンタップ処理を担う
