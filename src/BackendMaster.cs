@@ -68,18 +68,18 @@ public class BackendMaster : MonoBehaviour
         // checks below.
         if (request.isNetworkError)
         {
-            callback(0);
+            callback((int)ConnectStatus.NoConnect);
         }
         else
         {
             // The server answers with the literal text "null" when no record exists for this uid.
             if(request.downloadHandler.text == "null")
             {
-                callback(1);
+                callback((int)ConnectStatus.NoData);
             }
             else
             {
-                callback(2);
+                callback((int)ConnectStatus.Success);
             }      
         }
     }
@@ -109,11 +109,11 @@ public class BackendMaster : MonoBehaviour
 
             if (www.isNetworkError)
             {
-                callback(0);
+                callback((int)ConnectStatus.NoConnect);
             }
             else
             {
-                callback(2);
+                callback((int)ConnectStatus.Success);
             }
         }
     }
@@ -140,11 +140,11 @@ public class BackendMaster : MonoBehaviour
 
             if (www.isNetworkError)
             {
-                callback(0);
+                callback((int)ConnectStatus.NoConnect);
             }
             else
             {
-                callback(2);
+                callback((int)ConnectStatus.Success);
             }
         }
 
@@ -161,13 +161,13 @@ public class BackendMaster : MonoBehaviour
         yield return request.SendWebRequest();
         if (request.isNetworkError)
         {
-            callback(0);
+            callback((int)ConnectStatus.NoConnect);
         }
         else
         {
             if (request.downloadHandler.text == "null")
             {
-                callback(1);
+                callback((int)ConnectStatus.NoData);
             }
             else
             {
@@ -176,11 +176,11 @@ public class BackendMaster : MonoBehaviour
                 // Two or fewer matches are reported as 1, the same as no data.
                 if (taisenDataList.Length <= 2)
                 {
-                    callback(1);
+                    callback((int)ConnectStatus.NoData);
                 }
                 else
                 {
-                    callback(2);
+                    callback((int)ConnectStatus.Success);
                 }
             }
         }
@@ -198,19 +198,19 @@ public class BackendMaster : MonoBehaviour
         yield return request.SendWebRequest();
         if (request.isNetworkError)
         {
-            callback(0);
+            callback((int)ConnectStatus.NoConnect);
         }
         else
         {
             if (request.downloadHandler.text == "null")
             {
-                callback(1);
+                callback((int)ConnectStatus.NoData);
             }
             else
             {
                 taisenDataList = JsonMapper.ToObject<ServerData[]>(request.downloadHandler.text);
 
-                callback(2);
+                callback((int)ConnectStatus.Success);
             }
         }
     }
@@ -224,7 +224,7 @@ public class BackendMaster : MonoBehaviour
         yield return request.SendWebRequest();
         if (request.isNetworkError)
         {
-            callback(0);
+            callback((int)ConnectStatus.NoConnect);
         }
         else
         {
@@ -233,7 +233,7 @@ public class BackendMaster : MonoBehaviour
             // Turns the server value into a 1-based rank, e.g. 0 becomes 1st. Convert.ToInt32
             // throws if the text is not a number.
             myJyuni++;
-            callback(2);
+            callback((int)ConnectStatus.Success);
 
 
 
@@ -248,7 +248,7 @@ public class BackendMaster : MonoBehaviour
         yield return request.SendWebRequest();
         if (request.isNetworkError)
         {
-            callback(0);
+            callback((int)ConnectStatus.NoConnect);
         }
         else
         {
@@ -259,7 +259,7 @@ public class BackendMaster : MonoBehaviour
             {
                 s.SetIntegerData();
             }
-            callback(2);
+            callback((int)ConnectStatus.Success);
         }
     }
 }

@@ -513,13 +513,13 @@ public class ButtonTapManager : MonoBehaviour
             Debug.Log("モンスターを生成しました。");
 
             MonsterData data = new MonsterData(0);
-            data.Acc = 999;
-            data.Hp = 9999;
-            data.Atk = 999;
-            data.Def = 999;
-            data.Speed = 999;
-            data.Wis = 999;
-            data.Eva = 999;
+            data.Acc = ConstData.MAXACC;
+            data.Hp = ConstData.MAXHP;
+            data.Atk = ConstData.MAXATK;
+            data.Def = ConstData.MAXDIF;
+            data.Speed = ConstData.MAXSPEED;
+            data.Wis = ConstData.MAXWIS;
+            data.Eva = ConstData.MAXEVA;
             // Takes the first skill master and the first waza master; both lists must be
             // non-empty.
             data.ActiveSkillList.Add(CSVLoader.Instance.GetSkillMasters()[0]);
@@ -694,7 +694,7 @@ public class ButtonTapManager : MonoBehaviour
         }
 
         //シーズン終了している場合
-        if ((int)SavableSingleton<SaveData>.Instance.successData.Season > 3)
+        if (SavableSingleton<SaveData>.Instance.successData.Season > Section.Trainning3)
         {
             WindowControl.Instance.ShowWindow(null, "現在は対戦できません。");
             return;
@@ -711,18 +711,18 @@ public class ButtonTapManager : MonoBehaviour
     /// <summary>
     /// TaisenStatusDispInistまで行ったら処理を継続する為の処理
     /// </summary>
-    /// <param name="num"></param>
-    void TaisenInstancePosition(int num)
+    /// <param name="status"></param>
+    void TaisenInstancePosition(int status)
     {
         // Without a connection the status panel is drawn straight away; otherwise all battle data
         // is fetched first and the panel is drawn in the callback, whatever its result.
-        if (num == (int)BackendMaster.ConnectStatus.NoConnect)
+        if (status == (int)BackendMaster.ConnectStatus.NoConnect)
         {
             new TaisenManeger().TaisenStatusDispInit();
         }
         else
         {
-            StartCoroutine(BackendMaster.s_BackEndMaster.GetAllTaisenDataCoroutine((int num2) =>
+            StartCoroutine(BackendMaster.s_BackEndMaster.GetAllTaisenDataCoroutine((int allStatus) =>
             {
                 new TaisenManeger().TaisenStatusDispInit();
             }));

@@ -27,7 +27,7 @@ public class CharaTalkManager
     {
         string talk = string.Empty;
         //チュートリアル
-        if (SavableSingleton<SaveData>.Instance.successData.Season == 0
+        if (SavableSingleton<SaveData>.Instance.successData.Season == Model.Section.Tamago
             && SavableSingleton<SaveData>.Instance.successData.Week == 1
             && !SavableSingleton<SaveData>.Instance.successData.IsPVP)
         {

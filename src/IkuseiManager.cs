@@ -260,21 +260,21 @@ public class IkuseiManager : MonoBehaviour
             }
         }
         // Player data is sent only while the flag is 0; the flag is set to 1 only when the
-        // callback returns 2.
+        // callback returns Success.
         if (SavableSingleton<SaveData>.Instance.sendServerDataBoolInt == 0)
         {
             // The send runs as a coroutine and is not awaited before the monster box ends.
             ServerData sendData = new ServerData().GetMyData();
             StartCoroutine(
-                BackendMaster.s_BackEndMaster.NewMyDataCoroutine(sendData, (int num) => PressNewCallBack(num)));
+                BackendMaster.s_BackEndMaster.NewMyDataCoroutine(sendData, PressNewCallBack));
         }
         new MonsterBoxManager().End();
     }
 
-    void PressNewCallBack(int num)
+    void PressNewCallBack(int status)
     {
         //新規登録
-        if (num == 2)
+        if (status == (int)BackendMaster.ConnectStatus.Success)
         {
             SavableSingleton<SaveData>.Instance.sendServerDataBoolInt = 1;
             SavableSingleton<SaveData>.Instance.Save();

@@ -49,13 +49,13 @@ public class MonsterStatusSet : MonoBehaviour
         statusList[6].text = serverData._monsterData.Eva.ToString();
 
         //バー
-        barList[0].localScale = new Vector3(serverData._monsterData.Hp / 9999f, 1);
-        barList[1].localScale = new Vector3(serverData._monsterData.Atk / 999f, 1);
-        barList[2].localScale = new Vector3(serverData._monsterData.Def / 999f, 1);
-        barList[3].localScale = new Vector3(serverData._monsterData.Speed / 999f, 1);
-        barList[4].localScale = new Vector3(serverData._monsterData.Wis / 999f, 1);
-        barList[5].localScale = new Vector3(serverData._monsterData.Acc / 999f, 1);
-        barList[6].localScale = new Vector3(serverData._monsterData.Eva / 999f, 1);
+        barList[0].localScale = new Vector3(serverData._monsterData.Hp / (float)Model.ConstData.MAXHP, 1);
+        barList[1].localScale = new Vector3(serverData._monsterData.Atk / (float)Model.ConstData.MAXATK, 1);
+        barList[2].localScale = new Vector3(serverData._monsterData.Def / (float)Model.ConstData.MAXDIF, 1);
+        barList[3].localScale = new Vector3(serverData._monsterData.Speed / (float)Model.ConstData.MAXSPEED, 1);
+        barList[4].localScale = new Vector3(serverData._monsterData.Wis / (float)Model.ConstData.MAXWIS, 1);
+        barList[5].localScale = new Vector3(serverData._monsterData.Acc / (float)Model.ConstData.MAXACC, 1);
+        barList[6].localScale = new Vector3(serverData._monsterData.Eva / (float)Model.ConstData.MAXEVA, 1);
 
     }
 

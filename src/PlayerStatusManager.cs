@@ -38,13 +38,13 @@ public class PlayerStatusManager
         IkuseiUIManager.Instance.PlayerStatusView.PlayerNameText.text = SavableSingleton<SaveData>.Instance.userName;
 
         // 育生レベル
-        IkuseiUIManager.Instance.PlayerStatusView.HpLvText.text = "体力育生Lv" + ":" + trainingLevelManager.GetTrainingLevel(0).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.AtkLvText.text = "筋力育成Lv" + ":" + trainingLevelManager.GetTrainingLevel(1).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.DifLvText.text = "守備育成Lv" + ":" + trainingLevelManager.GetTrainingLevel(2).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.SpeedLvText.text = "素早さ育成Lv" +":" + trainingLevelManager.GetTrainingLevel(3).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.WisLvText.text = "賢さ育成Lv" + ":" + trainingLevelManager.GetTrainingLevel(4).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.AccLvText.text = "命中率育成Lv" + ":" + trainingLevelManager.GetTrainingLevel(5).ToString();
-        IkuseiUIManager.Instance.PlayerStatusView.EvaLvText.text = "回避率育成Lv"+ ":" + trainingLevelManager.GetTrainingLevel(6).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.HpLvText.text = "体力育生Lv" + ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.体力).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.AtkLvText.text = "筋力育成Lv" + ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.筋力).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.DifLvText.text = "守備育成Lv" + ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.守備).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.SpeedLvText.text = "素早さ育成Lv" +":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.素早さ).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.WisLvText.text = "賢さ育成Lv" + ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.賢さ).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.AccLvText.text = "命中率育成Lv" + ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.命中率).ToString();
+        IkuseiUIManager.Instance.PlayerStatusView.EvaLvText.text = "回避率育成Lv"+ ":" + trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.回避率).ToString();
 
         // プレイヤーのレベル
         IkuseiUIManager.Instance.PlayerStatusView.PlayerLvText.text =

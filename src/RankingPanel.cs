@@ -32,10 +32,10 @@ public class RankingPanel : MonoBehaviour
 /// <summary>
 /// 順位データが取得できたら
 /// </summary>
-/// <param name="num"></param>
-    public void OnJyuniGetFinishedCoroutine(int num)
+/// <param name="status"></param>
+    public void OnJyuniGetFinishedCoroutine(int status)
     {
-        if(num == 2)
+        if(status == (int)BackendMaster.ConnectStatus.Success)
         {
             //ランキングデータを取得する
             StartCoroutine(BackendMaster.s_BackEndMaster.GetRankingDataCoroutine(this.OnDataGetFinishedCoroutine));
@@ -50,10 +50,10 @@ public class RankingPanel : MonoBehaviour
 /// <summary>
 /// ランキングデータが取得できたら
 /// </summary>
-/// <param name="num"></param>
-    public void OnDataGetFinishedCoroutine(int num)
+/// <param name="status"></param>
+    public void OnDataGetFinishedCoroutine(int status)
     {
-        if(num == 2)
+        if(status == (int)BackendMaster.ConnectStatus.Success)
         {
             //ランキングデータの取得完了
             isRankingDataGot = true;

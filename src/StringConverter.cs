@@ -15,13 +15,13 @@ public class StringConverter
 
         // The clamps change the passed object as well as the text. For example, Hp 12000 becomes
         // 9999 and Atk 1500 becomes 999.
-        monsterData.Hp = Math.Min(9999, monsterData.Hp);
-        monsterData.Atk = Math.Min(999, monsterData.Atk);
-        monsterData.Def = Math.Min(999, monsterData.Def);
-        monsterData.Speed = Math.Min(999, monsterData.Speed);
-        monsterData.Wis = Math.Min(999, monsterData.Wis);
-        monsterData.Acc = Math.Min(999, monsterData.Acc);
-        monsterData.Eva = Math.Min(999, monsterData.Eva);
+        monsterData.Hp = Math.Min(ConstData.MAXHP, monsterData.Hp);
+        monsterData.Atk = Math.Min(ConstData.MAXATK, monsterData.Atk);
+        monsterData.Def = Math.Min(ConstData.MAXDIF, monsterData.Def);
+        monsterData.Speed = Math.Min(ConstData.MAXSPEED, monsterData.Speed);
+        monsterData.Wis = Math.Min(ConstData.MAXWIS, monsterData.Wis);
+        monsterData.Acc = Math.Min(ConstData.MAXACC, monsterData.Acc);
+        monsterData.Eva = Math.Min(ConstData.MAXEVA, monsterData.Eva);
 
         builder.Append(monsterData.Name + ",");
         builder.Append(monsterData.Hp + ",");

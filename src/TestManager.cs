@@ -14,7 +14,7 @@ public class TestManager : MonoBehaviour
 
         StartCoroutine(BackendMaster.s_BackEndMaster.NewMyDataCoroutine(data, PressNewCallBack));
     }
-    void PressNewCallBack(int num)
+    void PressNewCallBack(int status)
     {
 
     }
@@ -27,7 +27,7 @@ public class TestManager : MonoBehaviour
         StartCoroutine(BackendMaster.s_BackEndMaster.PostMyDataCoroutine(data, PressPushCallBack));
 
     }
-    void PressPushCallBack(int num)
+    void PressPushCallBack(int status)
     {
 
     }

@@ -243,7 +243,7 @@ public class TrainingManager
                 // Example: level 4, amount 3, correction 1.1, Hp cor 1.0, heroLevel 10, bonus 2
                 // gives (2+1+3)*1.1 = 6.6, plus 5, plus 2*2 = 15.6, truncated to 15. Multiplied by
                 // 10 that is 150, and the dice then make it 140 to 159.
-                statusValue = (int)((((trainingLevelManager.GetTrainingLevel(0) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Hp) + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)((((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.体力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Hp) + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue *= 10;
                 // The int overload excludes the maximum, so dice is 0 to 19 and the shift is -10
                 // to +9.
@@ -252,87 +252,87 @@ public class TrainingManager
                 // The floor of 1 is applied before the cap. Once the stat reaches the cap, the
                 // gain becomes 0.
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (9999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp + statusValue)
+                if (ConstData.MAXHP < SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 9999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp;
+                    statusValue = ConstData.MAXHP - SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp = (SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp + statusValue);
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "はHPが" + statusValue + "上がった。";
                 // Index 0 to 6 follows the same kind order as the trainingNo cases in SetStatus.
-                outputString += trainingLevelManager.TrainingCountUp(0);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.体力);
                 break;
 
             case "ATK":
                 // Same formula as HP, without the ×10 and dice; capped at 999.
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(1) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Atk + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.筋力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Atk + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk + statusValue)
+                if (ConstData.MAXATK < SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk;
+                    statusValue = ConstData.MAXATK - SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は攻撃力が" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(1);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.筋力);
                 break;
 
             case "DEF":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(2) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Def + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.守備) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Def + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Def + statusValue)
+                if (ConstData.MAXDIF < SavableSingleton<SaveData>.Instance.successData.MonsterData.Def + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Def;
+                    statusValue = ConstData.MAXDIF - SavableSingleton<SaveData>.Instance.successData.MonsterData.Def;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Def += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は守備力が" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(2);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.守備);
                 break;
 
             case "SPEED":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(3) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Speed + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.素早さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Speed + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed + statusValue)
+                if (ConstData.MAXSPEED < SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed;
+                    statusValue = ConstData.MAXSPEED - SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は素早さが" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(3);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.素早さ);
                 break;
 
             case "WIS":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(4) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Wis + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.賢さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Wis + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis + statusValue)
+                if (ConstData.MAXWIS < SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis;
+                    statusValue = ConstData.MAXWIS - SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は賢さが" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(4);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.賢さ);
                 break;
 
             case "ACC":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(5) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Acc + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.命中率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Acc + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc + statusValue)
+                if (ConstData.MAXACC < SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc;
+                    statusValue = ConstData.MAXACC - SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は命中率が" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(5);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.命中率);
                 break;
 
             case "EVA":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel(6) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Eva + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.回避率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Eva + heroLevel / 2 + (heroLevel / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
-                if (999 < SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva + statusValue)
+                if (ConstData.MAXEVA < SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva + statusValue)
                 {//最大値超えてたら最大値に
-                    statusValue = 999 - SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva;
+                    statusValue = ConstData.MAXEVA - SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva;
                 }
                 SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva += statusValue;
                 outputString = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は回避率が" + statusValue + "上がった。";
-                outputString += trainingLevelManager.TrainingCountUp(6);
+                outputString += trainingLevelManager.TrainingCountUp((int)Define.TRAINING.TYPE.回避率);
                 break;
         }
 
@@ -421,31 +421,31 @@ public class TrainingManager
         {
             case 0:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Hp;
-                maxValue = 9999;
+                maxValue = ConstData.MAXHP;
                 break;
             case 1:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk;
-                maxValue = 999;
+                maxValue = ConstData.MAXATK;
                 break;
             case 2:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Def;
-                maxValue = 999;
+                maxValue = ConstData.MAXDIF;
                 break;
             case 3:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed;
-                maxValue = 999;
+                maxValue = ConstData.MAXSPEED;
                 break;
             case 4:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis;
-                maxValue = 999;
+                maxValue = ConstData.MAXWIS;
                 break;
             case 5:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc;
-                maxValue = 999;
+                maxValue = ConstData.MAXACC;
                 break;
             case 6:
                 value = SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva;
-                maxValue = 999;
+                maxValue = ConstData.MAXEVA;
                 break;
         }
 

@@ -31,12 +31,12 @@ public class VisitorEventManager
     public void EventDecision(bool fade)
     {
         // Skips if already checked, an event is pending, a tournament is on, DayOfTheWeek is 6 or
-        // more, or it is week 1 of season 0 before day 4.
+        // more, or it is week 1 of the Tamago season before day 4.
         if (SavableSingleton<SaveData>.Instance.successData.IsVisitorEventCheck
             || SavableSingleton<SaveData>.Instance.successData.IsEvent
             || SavableSingleton<SaveData>.Instance.successData.IsTournament
             || SavableSingleton<SaveData>.Instance.successData.DayOfTheWeek >= 6
-            || (SavableSingleton<SaveData>.Instance.successData.Week) == 1 && (int)SavableSingleton<SaveData>.Instance.successData.Season == 0 && SavableSingleton<SaveData>.Instance.successData.DayOfTheWeek < 4)
+            || (SavableSingleton<SaveData>.Instance.successData.Week) == 1 && SavableSingleton<SaveData>.Instance.successData.Season == Model.Section.Tamago && SavableSingleton<SaveData>.Instance.successData.DayOfTheWeek < 4)
         { //訪問者イベントの有無のチェック　訪問者イベントが出たら終わり, とかく色々やってたら処理処理
             return;
         }
