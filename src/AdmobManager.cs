@@ -22,9 +22,9 @@ public class AdmobManager : MonoBehaviour
     {
         string appID = "ADMOB_APP_ID";
 
-        var obj = FindObjectsOfType<AdmobManager>();
+        var managers = FindObjectsOfType<AdmobManager>();
         
-        if(obj.Length > 1)
+        if(managers.Length > 1)
         {
             Destroy(this.gameObject);
         }

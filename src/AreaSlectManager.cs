@@ -32,12 +32,12 @@ public class AreaSlectManager : MonoBehaviour
         TapAreaCheck(tapChecker.TapCheck());
     }
 
-    private void TapAreaCheck(string name)
+    private void TapAreaCheck(string areaName)
     {
         // Every area currently maps to event 1. An empty name means nothing was tapped and leaves
         // the UI unchanged. Any other unlisted name keeps the previous id but still updates the
         // label and enables Next.
-        switch (name)
+        switch (areaName)
         {
             case "闘技場":
                 loadEventId = 1;
@@ -61,7 +61,7 @@ public class AreaSlectManager : MonoBehaviour
                 return;
         }
 
-        text.text = name;
+        text.text = areaName;
         nextButton.interactable = true;
     }
 

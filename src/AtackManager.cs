@@ -29,7 +29,7 @@ public class AtackManager
         // sound index -1, which later means SE 14.
         float wazaBasePow = 1;
         float wazaBaseAcc = 0.9f;
-        float FaintRate = 0;
+        float faintRate = 0;
 
         string effectName = "Normal";
 
@@ -40,7 +40,7 @@ public class AtackManager
         //最初から通常攻撃に設定する。
 
         //効果と説明文を格納する
-        List<string> AtackText = new List<string>();
+        List<string> atackTexts = new List<string>();
 
         //わざリストが0でない場合
         if(attacker.WazaList.Count != 0)
@@ -60,7 +60,7 @@ public class AtackManager
                 attackerSE =  attacker.WazaList[wazaSelectNum].Sound;
                 effectName = attacker.WazaList[wazaSelectNum].EffectName;
                 wazaMagicBool = attacker.WazaList[wazaSelectNum].MagicFlug;
-                FaintRate = attacker.WazaList[wazaSelectNum].FaintRate;
+                faintRate = attacker.WazaList[wazaSelectNum].FaintRate;
             }
         }
 
@@ -94,28 +94,28 @@ public class AtackManager
             //属性の相性に対応した攻撃力に補正をかける
             damage = comp.AtackCorrection(attacker.Attribution, target.Attribution, damage);
             // By this point damage includes the element correction and is at least 1.
-            AtackText.Add(attacker.Name + "は" + wazaName + "をした。\n" + target.Name + "に" + damage + "ダメージを与えた。");
+            atackTexts.Add(attacker.Name + "は" + wazaName + "をした。\n" + target.Name + "に" + damage + "ダメージを与えた。");
             target.TmpHp -= damage;
 
             if(targetImage != null)
             {
                 atackEffect = Resources.Load<GameObject>("Prefabs/Effects/AtackEffect");
-                GameObject obj = GameObject.Instantiate(atackEffect, targetImage.transform);
-                obj.GetComponent<AtackEffect>().SetAnim(effectName);
+                GameObject effect = GameObject.Instantiate(atackEffect, targetImage.transform);
+                effect.GetComponent<AtackEffect>().SetAnim(effectName);
                 // Passes the Damage property, which holds the same value just taken from TmpHp.
                 targetImage.GetComponent<DamagePer>().Damage(Damage);
             }
 
             if(target.TmpHp <= 0)
             {
-                AtackText.Add(target.Name + "は戦闘不能になった。");
+                atackTexts.Add(target.Name + "は戦闘不能になった。");
             }
             else
             {
-                string f = FainCheck(FaintRate, target);
-                if(f.Length > 0)
+                string faintText = FainCheck(faintRate, target);
+                if(faintText.Length > 0)
                 {
-                    AtackText.Add(f);
+                    atackTexts.Add(faintText);
                 }
             }
 
@@ -123,12 +123,12 @@ public class AtackManager
         else
         {
             SoundManager.Instance.PlayBattleSE(13);
-            AtackText.Add(attacker.Name + "は" + wazaName + "をした。\n" + target.Name + "には当たらなかった。");
+            atackTexts.Add(attacker.Name + "は" + wazaName + "をした。\n" + target.Name + "には当たらなかった。");
         }
 
 
 
-        return AtackText.ToArray();
+        return atackTexts.ToArray();
     }
 
     //ダメージ計算
@@ -137,10 +137,9 @@ public class AtackManager
 
     private int DamageCal(int pow, int dif)
     {
-        int damage = 0;
         // pow*pow is int arithmetic, so pow must stay below 46341. For example, pow 100 and dif 50
         // give 10000 / (150 × 0.3 = 45) = 222.
-        damage = (int)(pow * pow / ((pow + dif) * CORRECTION));
+        int damage = (int)(pow * pow / ((pow + dif) * CORRECTION));
 
         damage = damage <= 0 ? 1 : damage;
 
@@ -153,14 +152,14 @@ public class AtackManager
         succes = false;
         
         //回避率は補正するところ
-        float hitRate = ((float)eva - acc) * 0.001f;
-        float sample = Random.Range(0f, 1f);
+        float evaPenalty = ((float)eva - acc) * 0.001f;
+        float roll = Random.Range(0f, 1f);
         // Evasion above accuracy lowers the hit chance by 0.001 per point, e.g. Eva 300 and Acc
         // 100 with base 0.9 give 0.7. The chance never drops below 0.1.
-        baseAcc -= hitRate;
+        baseAcc -= evaPenalty;
         baseAcc = baseAcc < 0.1f ? 0.1f : baseAcc;
 
-        if (baseAcc >= sample)
+        if (baseAcc >= roll)
            succes = true;
 
         return succes;
@@ -178,8 +177,8 @@ public class AtackManager
             return text;
         }
 
-        float f = Random.Range(0, 1f);
-        if(fainRate > f)
+        float roll = Random.Range(0, 1f);
+        if(fainRate > roll)
         {
             swoonList.Add(target);
             // Fainting resets the target's attack count to 0 and sets the faint state on its
@@ -198,8 +197,7 @@ public class AtackManager
         // The int overload excludes the maximum, so the result runs from 0 to Count. Count itself
         // means the normal attack is kept, e.g. with two waza each of the three outcomes has a 1/3
         // chance.
-        int result = Random.Range(0, waza.Count + 1);
-        return  result;
+        return Random.Range(0, waza.Count + 1);
     }
 
     public bool Succes

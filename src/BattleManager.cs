@@ -169,18 +169,18 @@ public class BattleManager : MonoBehaviour
             return;
         }
         monsterList[turnPlayer].Image.GetComponent<Animator>().SetTrigger("Atk");
-        GameObject defence = monsterList[selectIndex].Image;
-        string[] text = atackManager.Atack(monsterList[turnPlayer], monsterList[selectIndex], defence);
-        if (defence == null && atackManager.Succes)
+        GameObject targetImage = monsterList[selectIndex].Image;
+        string[] atackTexts = atackManager.Atack(monsterList[turnPlayer], monsterList[selectIndex], targetImage);
+        if (targetImage == null && atackManager.Succes)
         {
             contents.GetComponent<ShakeObj>().Shake(0.25f, 2f);
             cameraShake.Shake(0.25f, 0.25f);
         }
-        if (defence != null && atackManager.Succes)
+        if (targetImage != null && atackManager.Succes)
         {
             CreateDamageText(atackManager.Damage);
         }
-        WindowControl.Instance.ShowWindow(TurnEndProcess, text);
+        WindowControl.Instance.ShowWindow(TurnEndProcess, atackTexts);
         WindowControl.Instance.GetWindow().transform.SetParent(contents.transform);
     }
     private void TurnStartProcces()
@@ -306,7 +306,7 @@ public class BattleManager : MonoBehaviour
             {
                 // Remaining HP as a whole percent, truncated: 37 of 120 gives 30. A living monster
                 // with very low HP can reach 0 and tie with others.
-                monster.HpRatio = (int)((float)monster.TmpHp / (float)monster.Hp * 100);
+                monster.HpRatio = (int)((float)monster.TmpHp / monster.Hp * 100);
             }
         }
         monsterList.Sort(delegate (Model.MonsterData a, Model.MonsterData b)
@@ -359,27 +359,27 @@ public class BattleManager : MonoBehaviour
         GameObject mob = (GameObject)Resources.Load("Prefabs/Monster");
         for (int i = 0; i < monsterList.Count; i++)
         {
-            Sprite effect = Resources.Load<Sprite>(monsterList[i].Pass);
-            Vector3 vec = new Vector3(1f, 1f, 1f);
+            Sprite monsterSprite = Resources.Load<Sprite>(monsterList[i].Pass);
+            Vector3 scale = new Vector3(1f, 1f, 1f);
             // The scale comes from the sprite path: small 0.7, medium 0.73, large 0.78, anything
             // else 1.
             if (monsterList[i].Pass.IndexOf("small") >= 0)
             {
-                vec = new Vector3(0.7f, 0.7f, 0.7f);
+                scale = new Vector3(0.7f, 0.7f, 0.7f);
             }
             else if (monsterList[i].Pass.IndexOf("medium") >= 0)
             {
-                vec = new Vector3(0.73f, 0.73f, 0.73f);
+                scale = new Vector3(0.73f, 0.73f, 0.73f);
             }
             else if (monsterList[i].Pass.IndexOf("large") >= 0)
             {
-                vec = new Vector3(0.78f, 0.78f, 0.78f);
+                scale = new Vector3(0.78f, 0.78f, 0.78f);
             }
             var monster = Instantiate(mob, monsterPosition[i].transform.position, Quaternion.identity);
             monster.GetComponent<AtackCnt>().MonsterData = monsterList[i];
-            monster.transform.localScale = vec;
+            monster.transform.localScale = scale;
             monster.GetComponent<DamagePer>().SetMaxValue(monsterList[i].Hp);
-            monster.GetComponent<BattleMonster>().sp.sprite = effect;
+            monster.GetComponent<BattleMonster>().sp.sprite = monsterSprite;
             monsterList[i].Image = monster;
             skillManager.PlayPassiveSkill(monsterList[i]);
             // HP is reset to full after passive skills run.

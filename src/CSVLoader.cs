@@ -94,9 +94,9 @@ public class CSVLoader
     {
         if(wazaMasters == null)
         {
-            WazaTable wardData = new WazaTable();
-            wardData.Load();
-            wazaMasters = wardData.All;
+            WazaTable wazaTable = new WazaTable();
+            wazaTable.Load();
+            wazaMasters = wazaTable.All;
         }
         return wazaMasters;
     }

@@ -92,10 +92,10 @@ public class CharaTalkManager
     {
         SavableSingleton<SaveData>.Instance.successData.EventCorrection = 1.0f;
         SavableSingleton<SaveData>.Instance.successData.EventCorrectionRest = 1.0f;
-        int talkLength = Random.Range(0, Instance.talkList.Length - 2);
-        if (talkLength == 1) { SavableSingleton<SaveData>.Instance.successData.EventCorrection += 0.5f; }
-        if (talkLength == 0) { SavableSingleton<SaveData>.Instance.successData.EventCorrectionRest = 1.2f; }
-        WindowControl.Instance.ShowWindowAndCharacter(endMethod, "ミーナ", "Assistant/01", new string[]{"こんにちは！", talkList[talkLength]});
+        int talkIndex = Random.Range(0, Instance.talkList.Length - 2);
+        if (talkIndex == 1) { SavableSingleton<SaveData>.Instance.successData.EventCorrection += 0.5f; }
+        if (talkIndex == 0) { SavableSingleton<SaveData>.Instance.successData.EventCorrectionRest = 1.2f; }
+        WindowControl.Instance.ShowWindowAndCharacter(endMethod, "ミーナ", "Assistant/01", new string[]{"こんにちは！", talkList[talkIndex]});
     }
     /// <summary>
     /// エンディングのスクリプト
@@ -217,11 +217,11 @@ public class CharaTalkManager
     {
         // Enables the named button and disables every other "menuButton"-tagged object. Each
         // tagged object must have a Button component.
-        GameObject[] array = GameObject.FindGameObjectsWithTag("menuButton");
-        foreach (GameObject obj in array)
+        GameObject[] menuButtons = GameObject.FindGameObjectsWithTag("menuButton");
+        foreach (GameObject button in menuButtons)
         {
-            if (obj.name == name) { obj.GetComponent<Button>().interactable = true; }
-            else { obj.GetComponent<Button>().interactable = false; }
+            if (button.name == name) { button.GetComponent<Button>().interactable = true; }
+            else { button.GetComponent<Button>().interactable = false; }
         }
     }
 }

@@ -4,8 +4,8 @@ public class ComeBackManager : MonoBehaviour
 {
     private void Awake()
     {
-        ComeBackManager[] cbm = FindObjectsOfType<ComeBackManager>();
-        if (cbm.Length > 1)
+        ComeBackManager[] managers = FindObjectsOfType<ComeBackManager>();
+        if (managers.Length > 1)
         {
             Destroy(this.gameObject);
         }

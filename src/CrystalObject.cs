@@ -12,10 +12,10 @@ public class CrystalObject : MonoBehaviour
     void Start()
     {
         //出現率
-        float num = Random.Range(0f, 100f);
+        float roll = Random.Range(0f, 100f);
         // Keeps the object with a chance of appearRate percent; 10 means about one time in ten,
         // and 100 or more always keeps it.
-        if (appearRate < num)
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

@@ -15,8 +15,8 @@ public class DamagePer : MonoBehaviour
         if (isDamaged)
         {
             // Alpha follows |sin(10t)|, so the sprite blinks for the 0.5 seconds counted below.
-            float f = Mathf.Abs(Mathf.Sin(Time.time * 10));
-            gameObject.GetComponent<BattleMonster>().sp.color = new Color(1f, 1f, 1f, f);
+            float alpha = Mathf.Abs(Mathf.Sin(Time.time * 10));
+            gameObject.GetComponent<BattleMonster>().sp.color = new Color(1f, 1f, 1f, alpha);
             timeCnt += Time.deltaTime;
             if(timeCnt > 0.5f)
             {

@@ -7,9 +7,9 @@ public class DayOfTheWeek : MonoBehaviour
     string dayOfTheWeek;
     bool init;
 
-    public void SetDayOfTheWeek(Model.Week dayOfTheWeek)
+    public void SetDayOfTheWeek(Model.Week week)
     {
-        this.dayOfTheWeek = dayOfTheWeek.ToString();
+        this.dayOfTheWeek = week.ToString();
         // The first call writes the label at once. Later calls only store the name and replay the
         // change animation, and the label updates when ChangeText runs.
         if(init)
@@ -19,7 +19,7 @@ public class DayOfTheWeek : MonoBehaviour
         else
         {
             init = true;
-            GetComponent<Text>().text = dayOfTheWeek.ToString();
+            GetComponent<Text>().text = week.ToString();
         }
     }
 

@@ -12,9 +12,9 @@ public class EventGoldObject : MonoBehaviour
     void Start()
     {
         //出現率
-        float num = Random.Range(0f, 100f);
+        float roll = Random.Range(0f, 100f);
         // Kept with a chance of appearRate percent; at the default of 100 it is always kept.
-        if (appearRate < num)
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

@@ -17,8 +17,8 @@ public class EventNPC : NPC
     void Start()
     {
         //出現率
-        float num = Random.Range(0f, 100f);
-        if (appearRate < num)
+        float roll = Random.Range(0f, 100f);
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

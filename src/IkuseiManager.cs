@@ -63,15 +63,15 @@ public class IkuseiManager : MonoBehaviour
             }
         }
 
-        LoadCanvas lc = FindObjectOfType<LoadCanvas>();
+        LoadCanvas loadCanvas = FindObjectOfType<LoadCanvas>();
         IkuseiUIManager.Instance.Fade = FindObjectOfType<Fade>();
-        if (!lc)
+        if (!loadCanvas)
         {
             GameObject load = Instantiate(IkuseiUIManager.Instance.LoadCanvas);
             load.name = "LoadCanvas";
-            lc = load.GetComponent<LoadCanvas>();
+            loadCanvas = load.GetComponent<LoadCanvas>();
         }
-        lc.CloseChild();
+        loadCanvas.CloseChild();
         // Tapping the monster is disabled during tournaments and once the season is past the last
         // training section, or past Tamago in debug mode.
         if (SavableSingleton<SaveData>.Instance.successData.IsTournament || SavableSingleton<SaveData>.Instance.successData.Season > Model.Section.Trainning3 || (SavableSingleton<SaveData>.Instance.successData.IsDebugMode && SavableSingleton<SaveData>.Instance.successData.Season > Model.Section.Tamago))
@@ -82,9 +82,9 @@ public class IkuseiManager : MonoBehaviour
         // otherwise it waits until the fade-out finishes.
         if (!IkuseiUIManager.Instance.Fade)
         {
-            GameObject f = Instantiate(IkuseiUIManager.Instance.FadeCanvas);
-            IkuseiUIManager.Instance.Fade = f.GetComponent<Fade>();
-            f.name = "FadeCanvas";
+            GameObject fadeCanvas = Instantiate(IkuseiUIManager.Instance.FadeCanvas);
+            IkuseiUIManager.Instance.Fade = fadeCanvas.GetComponent<Fade>();
+            fadeCanvas.name = "FadeCanvas";
             StartCheck();
         }
         else
@@ -104,23 +104,23 @@ public class IkuseiManager : MonoBehaviour
         IkuseiUIManager.Instance.IkuseiUiUpdate();
 
         
-        Vector3 temp = new Vector3(1,1,1);
+        Vector3 scale = new Vector3(1,1,1);
         // The sprite path picks the scale: "small" 1.1, "medium" 1.2, "large" 1.3, anything else
         // 1. Order matters if a path holds more than one word.
         if (md.Pass.IndexOf("small") >= 0)
         {
-            temp = new Vector3(1.1f, 1.1f, 1.1f);
+            scale = new Vector3(1.1f, 1.1f, 1.1f);
         }
         else if (md.Pass.IndexOf("medium") >= 0)
         {
-            temp = new Vector3(1.2f, 1.2f, 1.2f);
+            scale = new Vector3(1.2f, 1.2f, 1.2f);
         }
         else if (md.Pass.IndexOf("large") >= 0)
         {
-            temp = new Vector3(1.3f, 1.3f, 1.3f);
+            scale = new Vector3(1.3f, 1.3f, 1.3f);
         }
 
-        IkuseiUIManager.Instance.MonsterGameObj.transform.localScale = temp;
+        IkuseiUIManager.Instance.MonsterGameObj.transform.localScale = scale;
     }
 
     void StartCheck()

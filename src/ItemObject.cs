@@ -20,8 +20,8 @@ public class ItemObject : MonoBehaviour
         sp.sprite = Resources.Load<Sprite>(myItem.Pass);
 
         //出現率
-        float num = Random.Range(0f, 100f);
-        if (appearRate < num)
+        float roll = Random.Range(0f, 100f);
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

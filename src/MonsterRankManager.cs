@@ -10,49 +10,49 @@ public class MonsterRankManager
         string rank = string.Empty;
 
         // 体力は大きな数値になるので10で割る
-        int powerCorrection = monsterData.Hp / 10;
-        powerCorrection += monsterData.Atk;
-        powerCorrection += monsterData.Def;
-        powerCorrection += monsterData.Speed;
-        powerCorrection += monsterData.Wis;
-        powerCorrection += monsterData.Acc;
-        powerCorrection += monsterData.Eva;
+        int totalPower = monsterData.Hp / 10;
+        totalPower += monsterData.Atk;
+        totalPower += monsterData.Def;
+        totalPower += monsterData.Speed;
+        totalPower += monsterData.Wis;
+        totalPower += monsterData.Acc;
+        totalPower += monsterData.Eva;
 
         // Each bound is exclusive: 199 is G and 200 is F. A total of 7000 or more matches no
         // branch and returns an empty string.
-        if (powerCorrection < 200)
+        if (totalPower < 200)
         {
             rank = "G";
         }
-        else if (powerCorrection < 500)
+        else if (totalPower < 500)
         {
             rank = "F";
         }
-        else if (powerCorrection < 1000)
+        else if (totalPower < 1000)
         {
             rank = "E";
         }
-        else if (powerCorrection < 2000)
+        else if (totalPower < 2000)
         {
             rank = "D";
         }
-        else if (powerCorrection < 3000)
+        else if (totalPower < 3000)
         {
             rank = "C";
         }
-        else if (powerCorrection < 4000)
+        else if (totalPower < 4000)
         {
             rank = "B";
         }
-        else if (powerCorrection < 5000)
+        else if (totalPower < 5000)
         {
             rank = "A";
         }
-        else if (powerCorrection < 6000)
+        else if (totalPower < 6000)
         {
             rank = "S";
         }
-        else if (powerCorrection < 7000)
+        else if (totalPower < 7000)
         {
             rank = "SS";
         }

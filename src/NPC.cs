@@ -88,22 +88,22 @@ public class NPC : MonoBehaviour
         if (col.gameObject.tag == "Hero")
         {
             //主人公との角度
-            float rad = GetAim(transform.position, Hero.s_hero.transform.position);
+            float angle = GetAim(transform.position, Hero.s_hero.transform.position);
 
             //右下、左下
-            if (rad < -45f && rad > -135f)
+            if (angle < -45f && angle > -135f)
             {
                 stateNumber = 3;
             }
-            else if (rad <= -135f || rad >= 135f)
+            else if (angle <= -135f || angle >= 135f)
             {
                 stateNumber = 6;
             }
-            else if (rad > 45f && rad < 135f)
+            else if (angle > 45f && angle < 135f)
             {
                 stateNumber = 0;
             }
-            else if (rad <= 45f && rad >= -45f)
+            else if (angle <= 45f && angle >= -45f)
             {
                 stateNumber = 9;
             }

@@ -12,8 +12,8 @@ public class PvpTicketObject : MonoBehaviour
     void Start()
     {
         //出現率
-        float num = Random.Range(0f, 100f);
-        if (appearRate < num)
+        float roll = Random.Range(0f, 100f);
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

@@ -16,17 +16,16 @@ public class RankingContent : MonoBehaviour
     /// 初期化する
     /// </summary>
     /// <param name="jyuni">順位</param>
-    /// <param name="s">ランキングデータ</param>
-    public void ContentInit(int jyuni,Model.ServerData s)
+    /// <param name="rankingData">ランキングデータ</param>
+    public void ContentInit(int jyuni,Model.ServerData rankingData)
     {
         this.jyuniText.text = jyuni + "位";
-        this.nameText.text = s.name;
-        this.rankText.text = s.userRankPoint;
+        this.nameText.text = rankingData.name;
+        this.rankText.text = rankingData.userRankPoint;
         
-        Sprite image = Resources.Load<Sprite>(s._monsterData.Pass);
-        this.monsterImage.sprite = image;
+        this.monsterImage.sprite = Resources.Load<Sprite>(rankingData._monsterData.Pass);
 
-        if(SavableSingleton<SaveData>.Instance.userId == s.uid)
+        if(SavableSingleton<SaveData>.Instance.userId == rankingData.uid)
         {
             //自分のランキングなら背景赤
             this.gameObject.GetComponent<Image>().color = new Color32(255, 50, 50, 255);

@@ -96,12 +96,12 @@ public class RankingPanel : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
-    private void SetParentHeight(int c)
+    private void SetParentHeight(int rowCount)
     {
         Vector2 size = contentParent.GetComponent<RectTransform>().sizeDelta;
-        if (c >= 8)
+        if (rowCount >= 8)
         {
-            contentParent.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, 47 * c + 5);
+            contentParent.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, 47 * rowCount + 5);
         }
     }
 }

@@ -9,8 +9,8 @@ public class RateDestroyer : MonoBehaviour
 
     void Awake()
     {
-        float x = Random.Range(0f, 100f);
-        if(x < rate)
+        float roll = Random.Range(0f, 100f);
+        if(roll < rate)
         {
             Destroy(this.gameObject);
         }

@@ -270,25 +270,25 @@ public class TaisenManeger
         SavableSingleton<SaveData>.Instance.successData.IsPVP = true;
         SavableSingleton<SaveData>.Instance.successData.Ranking = 0;
         SavableSingleton<SaveData>.Instance.Save();
-        LoadCanvas lc = Object.FindObjectOfType<LoadCanvas>();
+        LoadCanvas loadCanvas = Object.FindObjectOfType<LoadCanvas>();
         // With no fade canvas, the battle scene loads at once without a transition.
         if (GameObject.Find("FadeCanvas"))
         {
             var fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
             fade.FadeIn(1f, () =>
             {
-                if (lc != null)
+                if (loadCanvas != null)
                 {
-                    lc.ShowChild();
+                    loadCanvas.ShowChild();
                 }
                 SceneManager.LoadScene("Battle");
             });
         }
         else
         {
-            if (lc != null)
+            if (loadCanvas != null)
             {
-                lc.ShowChild();
+                loadCanvas.ShowChild();
             }
             SceneManager.LoadScene("Battle");
         }

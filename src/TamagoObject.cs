@@ -18,9 +18,9 @@ public class TamagoObject : MonoBehaviour
     void Start()
     {
         //出現率
-        float num = UnityEngine.Random.Range(0f, 100f);
+        float roll = UnityEngine.Random.Range(0f, 100f);
         // Kept with a chance of appearRate percent; at the default of 100 it is always kept.
-        if (appearRate < num)
+        if (appearRate < roll)
         {
             Destroy(this.gameObject);
         }

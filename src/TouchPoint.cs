@@ -117,22 +117,22 @@ public class TouchPoint : MonoBehaviour
             nextPointObject.SetActive(true);
 
             //タッチした場所との角度
-            float rad = GetAim(transform.position, vec);
+            float angle = GetAim(transform.position, vec);
 
             //右下、左下
-            if (rad < -45f && rad > -135f)
+            if (angle < -45f && angle > -135f)
             {
                 stateNumber = 3;
             }
-            else if (rad <= -135f || rad >= 135f)
+            else if (angle <= -135f || angle >= 135f)
             {
                 stateNumber = 6;
             }
-            else if (rad > 45f && rad < 135f)
+            else if (angle > 45f && angle < 135f)
             {
                 stateNumber = 0;
             }
-            else if (rad <= 45f && rad >= -45f)
+            else if (angle <= 45f && angle >= -45f)
             {
                 stateNumber = 9;
             }

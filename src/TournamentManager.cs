@@ -84,19 +84,19 @@ public class TournamentManager
         this.tournamentNo = tournamentNo;
         buttonList[tournamentNo].GetComponent<Image>().color = IkuseiUIManager.Instance.SelectColor;
         TournamentStruct data = tournamentDatas[tournamentNo];
-        bool isJoined = false;
+        bool canJoin = false;
         // Only the next uncleared tier is joinable. With ClearRank 2, only tournament 3 enables
         // Join, and lower tiers stay visible but locked.
         if (data.tournamentNumber == SavableSingleton<SaveData>.Instance.successData.ClearRank + 1)
         {
-            isJoined = true;
+            canJoin = true;
         }
         else
         {
-            isJoined = false;
+            canJoin = false;
         }
 
-        IkuseiUIManager.Instance.JoinButton.interactable = isJoined;
+        IkuseiUIManager.Instance.JoinButton.interactable = canJoin;
         IkuseiUIManager.Instance.TournamentDescriptionText.text = data.description;
     }
 
@@ -106,24 +106,24 @@ public class TournamentManager
         SavableSingleton<SaveData>.Instance.successData.IsTournament = true;
         // The week advances on every entry, regardless of the result.
         IkuseiManager.Instance.WeekAdvance();
-        LoadCanvas lc = Object.FindObjectOfType<LoadCanvas>();
+        LoadCanvas loadCanvas = Object.FindObjectOfType<LoadCanvas>();
         if (GameObject.Find("FadeCanvas"))
         {
             var fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
             fade.FadeIn(1f, () =>
             {
-                if (lc != null)
+                if (loadCanvas != null)
                 {
-                    lc.ShowChild();
+                    loadCanvas.ShowChild();
                 }
                 SceneManager.LoadScene("Battle");
             });
         }
         else
         {
-            if (lc != null)
+            if (loadCanvas != null)
             {
-                lc.ShowChild();
+                loadCanvas.ShowChild();
             }
             SceneManager.LoadScene("Battle");
         }

@@ -38,8 +38,8 @@ public class TrainingLevelManager
         {
             SavableSingleton<SaveData>.Instance.trainingCnt[trainingType]++;
             // A message is produced on every tenth count. Reaching 30 reports level 4.
-            int level = SavableSingleton<SaveData>.Instance.trainingCnt[trainingType] % 10;
-            if (level == 0)
+            int countInLevel = SavableSingleton<SaveData>.Instance.trainingCnt[trainingType] % 10;
+            if (countInLevel == 0)
                 levelUpText = "#" + Structs.trainingStructs[trainingType].ikuseiLvName + "のレベルが" + GetTrainingLevel(trainingType) + "になった。";
         }
         return levelUpText;

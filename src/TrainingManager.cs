@@ -176,13 +176,13 @@ public class TrainingManager
     /// upValue holds "KIND|amount" entries joined by "[+]". For example, "ATK|2[+]DEF|1" gives two
     /// StatusChenge calls and two lines.
     /// </summary>
-    private string StatusUp(string s)
+    private string StatusUp(string upValue)
     {
         string output = string.Empty;
-        string[] up = s.Split(new string[] { "[+]" }, System.StringSplitOptions.None);
-        foreach (string buff in up)
+        string[] entries = upValue.Split(new string[] { "[+]" }, System.StringSplitOptions.None);
+        foreach (string entry in entries)
         {
-            output += StatusChenge(buff.Split('|')) + "\n";
+            output += StatusChenge(entry.Split('|')) + "\n";
         }
 
         return output;
@@ -190,13 +190,13 @@ public class TrainingManager
     /// <summary>
     /// Shows kind names only: "ATK|2[+]DEF|1" becomes "ATK DEF ".
     /// </summary>
-    public string GetUPStatusPreview(string data)
+    public string GetUPStatusPreview(string upValue)
     {
         string output = string.Empty;
-        string[] up = data.Split(new string[] { "[+]" }, System.StringSplitOptions.None);
-        foreach (string buff in up)
+        string[] entries = upValue.Split(new string[] { "[+]" }, System.StringSplitOptions.None);
+        foreach (string entry in entries)
         {
-            output += buff.Split('|')[0] + " ";
+            output += entry.Split('|')[0] + " ";
         }
 
         return output;
@@ -233,17 +233,17 @@ public class TrainingManager
     {
         int statusValue = 0;//増減値格納用
         string outputString = string.Empty;
-        float heroLevel = SavableSingleton<SaveData>.Instance.heroData.HeroLevelCor();
+        float heroLevelCor = SavableSingleton<SaveData>.Instance.heroData.HeroLevelCor();
 
         // An unknown kind returns an empty string. int.Parse throws if the amount is not an
         // integer.
         switch (data[0])
         {
             case "HP":
-                // Example: level 4, amount 3, correction 1.1, Hp cor 1.0, heroLevel 10, bonus 2
+                // Example: level 4, amount 3, correction 1.1, Hp cor 1.0, heroLevelCor 10, bonus 2
                 // gives (2+1+3)*1.1 = 6.6, plus 5, plus 2*2 = 15.6, truncated to 15. Multiplied by
                 // 10 that is 150, and the dice then make it 140 to 159.
-                statusValue = (int)((((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.体力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Hp) + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)((((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.体力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Hp) + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue *= 10;
                 // The int overload excludes the maximum, so dice is 0 to 19 and the shift is -10
                 // to +9.
@@ -264,7 +264,7 @@ public class TrainingManager
 
             case "ATK":
                 // Same formula as HP, without the ×10 and dice; capped at 999.
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.筋力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Atk + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.筋力) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Atk + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXATK < SavableSingleton<SaveData>.Instance.successData.MonsterData.Atk + statusValue)
                 {//最大値超えてたら最大値に
@@ -276,7 +276,7 @@ public class TrainingManager
                 break;
 
             case "DEF":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.守備) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Def + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.守備) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Def + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXDIF < SavableSingleton<SaveData>.Instance.successData.MonsterData.Def + statusValue)
                 {//最大値超えてたら最大値に
@@ -288,7 +288,7 @@ public class TrainingManager
                 break;
 
             case "SPEED":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.素早さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Speed + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.素早さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Speed + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXSPEED < SavableSingleton<SaveData>.Instance.successData.MonsterData.Speed + statusValue)
                 {//最大値超えてたら最大値に
@@ -300,7 +300,7 @@ public class TrainingManager
                 break;
 
             case "WIS":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.賢さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Wis + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.賢さ) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Wis + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXWIS < SavableSingleton<SaveData>.Instance.successData.MonsterData.Wis + statusValue)
                 {//最大値超えてたら最大値に
@@ -312,7 +312,7 @@ public class TrainingManager
                 break;
 
             case "ACC":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.命中率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Acc + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.命中率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Acc + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXACC < SavableSingleton<SaveData>.Instance.successData.MonsterData.Acc + statusValue)
                 {//最大値超えてたら最大値に
@@ -324,7 +324,7 @@ public class TrainingManager
                 break;
 
             case "EVA":
-                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.回避率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Eva + heroLevel / 2 + (heroLevel / 5) * bonus);
+                statusValue = (int)(((trainingLevelManager.GetTrainingLevel((int)Define.TRAINING.TYPE.回避率) / 2) + 1 + int.Parse(data[1])) * correction * monsterCorData.Eva + heroLevelCor / 2 + (heroLevelCor / 5) * bonus);
                 statusValue = statusValue <= 0 ? 1 : statusValue;
                 if (ConstData.MAXEVA < SavableSingleton<SaveData>.Instance.successData.MonsterData.Eva + statusValue)
                 {//最大値超えてたら最大値に
@@ -358,10 +358,10 @@ public class TrainingManager
     public bool FailureCheck(int trainingNo)
     {
         //0-1の乱数
-        float fcor = Random.Range(0f, 1f);
+        float roll = Random.Range(0f, 1f);
 
         // Fails when the roll is not above the rate, so a rate of 1 always fails.
-        if (fcor > GetFailureRate(trainingNo))
+        if (roll > GetFailureRate(trainingNo))
         {
             return false;
         }
@@ -385,19 +385,19 @@ public class TrainingManager
         }
 
 
-        float stamina = SavableSingleton<SaveData>.Instance.successData.Stamina / SavableSingleton<SaveData>.Instance.successData.MaxStamina;
+        float staminaRatio = SavableSingleton<SaveData>.Instance.successData.Stamina / SavableSingleton<SaveData>.Instance.successData.MaxStamina;
         float tmpRate = 0.0f;
-        if (stamina < 0.3)
+        if (staminaRatio < 0.3)
         {
-            tmpRate = 1.0f - stamina;
+            tmpRate = 1.0f - staminaRatio;
         }
-        else if (stamina < 0.55)
+        else if (staminaRatio < 0.55)
         {
-            tmpRate = (1.0f - stamina) / (1.3f + 0.2f);
+            tmpRate = (1.0f - staminaRatio) / (1.3f + 0.2f);
         }
         else
         {
-            tmpRate = (1.0f - stamina) / (1.0f + 5.0f);
+            tmpRate = (1.0f - staminaRatio) / (1.0f + 5.0f);
         }
         // Scaled by the training's and the condition's factors; capped at 1 on return.
         tmpRate = tmpRate * Structs.trainingStructs[trainingNo].failureRate * ConditionManager.Instance.GetFailureRate();

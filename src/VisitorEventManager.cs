@@ -48,9 +48,9 @@ public class VisitorEventManager
         }
 
         // Range gives 0 to 99. Values 0 to 10 pass, which is 11 in 100.
-        int check = Random.Range(0, 100);
+        int roll = Random.Range(0, 100);
         SavableSingleton<SaveData>.Instance.Save();
-        if (check > 10)
+        if (roll > 10)
         {//訪問者イベント確定（10％）
             return;
         }

@@ -90,17 +90,17 @@ public class WazaListManager
         }
     }
 
-    public void WazaSelect(int wazaNo)
+    public void WazaSelect(int index)
     {
         // The disabled button marks the current selection.
         IkuseiDataManager.Instance.WazaButtonList[selectNo].GetComponent<Button>().interactable = true;
-        IkuseiDataManager.Instance.WazaButtonList[wazaNo].GetComponent<Button>().interactable = false;
-        selectNo = wazaNo;
+        IkuseiDataManager.Instance.WazaButtonList[index].GetComponent<Button>().interactable = false;
+        selectNo = index;
 
-        IkuseiUIManager.Instance.WazaPanelView.DescriptionText.text = monsterData.WazaList[wazaNo].Description;
+        IkuseiUIManager.Instance.WazaPanelView.DescriptionText.text = monsterData.WazaList[index].Description;
         // Power and Acc are shown ×100: 0.95 shows as 95.
-        IkuseiUIManager.Instance.WazaPanelView.PowerText.text = "威力:" + monsterData.WazaList[wazaNo].Power * 100;
-        IkuseiUIManager.Instance.WazaPanelView.AccuracyText.text = "命中率:" + monsterData.WazaList[wazaNo].Acc * 100;
+        IkuseiUIManager.Instance.WazaPanelView.PowerText.text = "威力:" + monsterData.WazaList[index].Power * 100;
+        IkuseiUIManager.Instance.WazaPanelView.AccuracyText.text = "命中率:" + monsterData.WazaList[index].Acc * 100;
         IkuseiUIManager.Instance.WazaPanelView.DestroyButton.interactable = true;
     }
 
