@@ -122,7 +122,7 @@ public class ButtonTapManager : MonoBehaviour
         SoundManager.Instance.PlaySystemSE(0);
         IkuseiUIManager.Instance.TrainingPanelView.gameObject.SetActive(false);
         // The result is not used here.
-        var ret = trainingManager.Training(IkuseiDataManager.Instance.TrainingSelectNo);
+        trainingManager.Training(IkuseiDataManager.Instance.TrainingSelectNo);
     }
 
     /// <summary>
@@ -185,23 +185,23 @@ public class ButtonTapManager : MonoBehaviour
                 // Range(0, 20) for integers returns 0 to 19: 0 (1 in 20) gives -20 to the
                 // recovery, 1 to 15 (15 in 20) no change, 16 to 19 (4 in 20) +20. Only the last
                 // two bands raise the condition.
-                int random = Random.Range(0, 20);
-                int val = 0;
-                if (random == 0)
+                int roll = Random.Range(0, 20);
+                int restBonus = 0;
+                if (roll == 0)
                 {
                     drawText += "あまり休めなかったようだ。#";
-                    val -= 20;
+                    restBonus -= 20;
                 }
-                if (random > 0 && random < 16)
+                if (roll > 0 && roll < 16)
                 {
                     drawText += "しっかり休めたようだ。#";
                     ConditionManager.Instance.ConditionUp(1);
                     drawText += "調子が" + SavableSingleton<SaveData>.Instance.successData.Condition + "になった。\n";
                 }
-                if (random >= 16)
+                if (roll >= 16)
                 {
                     drawText += "休みを満喫したようだ。#";
-                    val += 20;
+                    restBonus += 20;
                     ConditionManager.Instance.ConditionUp(1);
                     drawText += "調子が" + SavableSingleton<SaveData>.Instance.successData.Condition + "になった。\n";
                 }
@@ -209,7 +209,7 @@ public class ButtonTapManager : MonoBehaviour
                 // Base recovery is 50 scaled by the rest modifier, truncated to int. Example:
                 // modifier 1.2 and a good rest give 20 + 60 = 80; with modifier 0 and a poor rest
                 // the value is -20, and stamina goes down.
-                int heel = val + (int)(50 * SavableSingleton<SaveData>.Instance.successData.EventCorrectionRest);
+                int heel = restBonus + (int)(50 * SavableSingleton<SaveData>.Instance.successData.EventCorrectionRest);
                 drawText += SavableSingleton<SaveData>.Instance.successData.MonsterData.Name + "は体力が" + heel + "回復した。";
                 // Stamina is capped at MaxStamina; there is no lower bound here.
                 SavableSingleton<SaveData>.Instance.successData.Stamina = Mathf.Min(SavableSingleton<SaveData>.Instance.successData.Stamina + heel, SavableSingleton<SaveData>.Instance.successData.MaxStamina);

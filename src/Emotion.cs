@@ -8,11 +8,11 @@ public class Emotion : MonoBehaviour
 {
     public void heart()
     {
-        GameObject heartObj = (GameObject)Resources.Load("Prefabs/Heart");
+        GameObject heartPrefab = (GameObject)Resources.Load("Prefabs/Heart");
         GameObject[] heart = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            heart[i] = Instantiate(heartObj);
+            heart[i] = Instantiate(heartPrefab);
         }
 
         // Each heart fades only after its 0.8 s move, then is destroyed on fade completion.

@@ -182,16 +182,16 @@ public class EventManager : MonoBehaviour
     }
     private int GetOther(string s)
     {
-        int flagValue = 0;
+        int lastValue = 0;
         // Effects are joined with "[+]" and each one is "KEY|number". All of them are applied, but
         // only the last one's value is returned. For example, "ATK|10[+]WAZA|3" returns 0.
         string[] otherDatas = s.Split(new string[] { "[+]" }, System.StringSplitOptions.None);
         foreach (string item in otherDatas)
         {
             string[] otherData = item.Split('|');
-            flagValue = GetOtherProccess(otherData);
+            lastValue = GetOtherProccess(otherData);
         }
-        return flagValue;
+        return lastValue;
     }
     private int GetOtherProccess(string[] getData)
     {
@@ -208,9 +208,9 @@ public class EventManager : MonoBehaviour
             // Stat gains are scaled by the hero level and truncated. For example, 10 with a
             // correction of 0.25 gives 12.
             float heroCor = 1f + SavableSingleton<SaveData>.Instance.heroData.HeroLevelCor();
-            int sub = (int)(int.Parse(getData[1]) * heroCor);
-            result = sub;
-            StatusManager.Instance.StatusUp(sub, (StatusKind)System.Enum.Parse(typeof(StatusKind), getData[0], true));
+            int gain = (int)(int.Parse(getData[1]) * heroCor);
+            result = gain;
+            StatusManager.Instance.StatusUp(gain, (StatusKind)System.Enum.Parse(typeof(StatusKind), getData[0], true));
             break;
             case "体力":
             case "STAMINA":

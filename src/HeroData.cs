@@ -86,7 +86,7 @@
         public float HeroLevelCor()
         {
             // Example: level 25 gives 2.5.
-            return CalcHeroLevel() / (float)10;
+            return CalcHeroLevel() / 10f;
         }
 
     }

@@ -117,8 +117,8 @@ public class ItemManager : MonoBehaviour
             return;
         }
         ItemMaster item = successData.HaveItemIDList[selectNo];
-        string name = successData.MonsterData.Name;
-        List<string> messages = new List<string> { name + "に" + item.ItemName + "を使った。" };
+        string monsterName = successData.MonsterData.Name;
+        List<string> messages = new List<string> { monsterName + "に" + item.ItemName + "を使った。" };
 
         switch (item.Kind)
         {
@@ -128,18 +128,18 @@ public class ItemManager : MonoBehaviour
             case ItemKind.回復:
                 int heel = (int)Mathf.Max(0, Mathf.Min(item.UpValue, successData.MaxStamina - successData.Stamina));
                 successData.Stamina += heel;
-                messages.Add(name + "は体力が" + heel + "回復した。");
+                messages.Add(monsterName + "は体力が" + heel + "回復した。");
                 break;
             case ItemKind.調子:
                 ConditionManager.Instance.ConditionUp((int)item.UpValue);
-                messages.Add(name + "の調子が" + successData.Condition + "になった。");
+                messages.Add(monsterName + "の調子が" + successData.Condition + "になった。");
                 break;
             case ItemKind.効率:
                 // TrainingManager multiplies training gains by ItemCorrection and puts it back to 1
                 // once DayAdvance has counted ItemCorrectionTurn down to 0.
                 successData.ItemCorrection = item.UpValue;
                 successData.ItemCorrectionTurn = item.Turn;
-                messages.Add(name + "の育生効率が" + item.Turn + "日間上がった。");
+                messages.Add(monsterName + "の育生効率が" + item.Turn + "日間上がった。");
                 break;
         }
 

@@ -48,7 +48,7 @@ public class KakinShopControl
     public void ShowKakinShop (UnityAction callback)
     {
         //生成
-        window = GameObject.Instantiate(shopPrefab) as GameObject;
+        window = GameObject.Instantiate(shopPrefab);
         // Passing false keeps the prefab's UI layout instead of keeping its world position.
         window.transform.SetParent(KakinShopControl.canvas.transform, false);
         window.GetComponent<KakinShop>().PanelInit (callback);

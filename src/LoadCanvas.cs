@@ -16,8 +16,8 @@ public class LoadCanvas : MonoBehaviour
 
         // Only the first loading canvas survives scene changes; any copy in a newly loaded scene
         // destroys itself.
-        LoadCanvas[] children = FindObjectsOfType<LoadCanvas>();
-        if (children.Length > 1)
+        LoadCanvas[] loadCanvases = FindObjectsOfType<LoadCanvas>();
+        if (loadCanvases.Length > 1)
         {
             Destroy(this.gameObject);
         }

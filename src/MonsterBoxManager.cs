@@ -54,7 +54,7 @@ public class MonsterBoxManager
         IkuseiUIManager.Instance.MonsterBoxView.gameObject.SetActive(true);
         IkuseiUIManager.Instance.MonsterBoxView.MonsterPanelBG.SetActive(true);
         MonsterStatusView.MonsterName.text = 
-            'N' + "o." + SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterNumber + " " + 
+            "No." + SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterNumber + " " + 
             SavableSingleton<SaveData>.Instance.successData.MonsterData.Type + "系/" +  
             SavableSingleton<SaveData>.Instance.successData.MonsterData.Attribution + "属性/" + 
             SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterName;
@@ -140,7 +140,7 @@ public class MonsterBoxManager
             SavableSingleton<SaveData>.Instance.myMonsterList.Count + "/" + SavableSingleton<SaveData>.Instance.heroData.boxAmount;
 
         //モンスターコンテントプレファブの参照
-        GameObject obj = (GameObject)Resources.Load("Prefabs/UI/MonsterBoxContent");
+        GameObject contentPrefab = (GameObject)Resources.Load("Prefabs/UI/MonsterBoxContent");
 
         // Rebuilt on every opening, so a monster swapped for another or renamed shows as it is now.
         foreach(GameObject destroyObj in IkuseiDataManager.Instance.IkuseizumiMonsterList)
@@ -155,7 +155,7 @@ public class MonsterBoxManager
         foreach(Model.MonsterData monsterData in SavableSingleton<SaveData>.Instance.myMonsterList)
         {
             //参照の元となる物体を作る。
-            GameObject contentObject = GameObject.Instantiate(obj);
+            GameObject contentObject = GameObject.Instantiate(contentPrefab);
             IkuseiDataManager.Instance.IkuseizumiMonsterList.Add(contentObject);
             contentObject.transform.SetParent(IkuseiUIManager.Instance.MonsterBoxView.ScrollRect.transform, false);
 
@@ -205,7 +205,7 @@ public class MonsterBoxManager
         //オブジェクトの中に値を入れる
         MonsterStatusView.MyMonsterName.text = SavableSingleton<SaveData>.Instance.myMonsterList[no].Name;
         MonsterStatusView.MonsterName.text =
-            'N' + "o." + SavableSingleton<SaveData>.Instance.myMonsterList[no].MonsterNumber + " " +
+            "No." + SavableSingleton<SaveData>.Instance.myMonsterList[no].MonsterNumber + " " +
             SavableSingleton<SaveData>.Instance.myMonsterList[no].Type + "系/" +
             SavableSingleton<SaveData>.Instance.myMonsterList[no].Attribution + "属性/" +
             SavableSingleton<SaveData>.Instance.myMonsterList[no].MonsterName;
@@ -245,7 +245,7 @@ public class MonsterBoxManager
         //オブジェクトの中に値を入れる
         MonsterStatusView.MyMonsterName.text = SavableSingleton<SaveData>.Instance.successData.MonsterData.Name;
         MonsterStatusView.MonsterName.text = 
-            'N' + "o." + SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterNumber + " " +
+            "No." + SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterNumber + " " +
             SavableSingleton<SaveData>.Instance.successData.MonsterData.Type + "系/" +
             SavableSingleton<SaveData>.Instance.successData.MonsterData.Attribution + "属性/" +
             SavableSingleton<SaveData>.Instance.successData.MonsterData.MonsterName;

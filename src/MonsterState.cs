@@ -6,10 +6,10 @@ public class MonsterState : MonoBehaviour
     private GameObject icon;
 
     /// <summary>
-    /// Shows the icon when b is true, hides it otherwise.
+    /// Shows the icon when visible is true, hides it otherwise.
     /// </summary>
-    public void SetState(bool b)
+    public void SetState(bool visible)
     {
-        icon.SetActive(b);
+        icon.SetActive(visible);
     }
 }

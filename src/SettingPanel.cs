@@ -18,8 +18,8 @@ public class SettingPanel : MonoBehaviour
     public void PanelInit()
     {
         SoundManager.Instance.PlaySystemSE(0);
-        this.bgmSlider.value = (float)SavableSingleton<SaveData>.Instance.bgmVolume;
-        this.seSlider.value = (float)SavableSingleton<SaveData>.Instance.seVolume;
+        this.bgmSlider.value = SavableSingleton<SaveData>.Instance.bgmVolume;
+        this.seSlider.value = SavableSingleton<SaveData>.Instance.seVolume;
         this.gameObject.SetActive(true);
     }
 

@@ -14,9 +14,9 @@ public class SocialCI : MonoBehaviour
         text = "ちくちく遊べる元祖モンスター育成＆ドット絵の世界でタマゴ探し！  #ポケファーム ";
         StartCoroutine(Share());
     }
-    public void _share(string ms)
+    public void _share(string message)
     {
-        text = ms;
+        text = message;
         StartCoroutine(Share());
     }
   

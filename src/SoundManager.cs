@@ -255,12 +255,12 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        foreach (var loop in LongSEsources)
+        foreach (var source in LongSEsources)
         {
-            if (!loop.isPlaying)
+            if (!source.isPlaying)
             {
-                loop.clip = LongSE[index];
-                loop.Play();
+                source.clip = LongSE[index];
+                source.Play();
                 return;
             }
         }
@@ -288,10 +288,10 @@ public class SoundManager : MonoBehaviour
 
     public void StopLongSE()
     {
-        foreach(var loop in LongSEsources)
+        foreach(var source in LongSEsources)
         {
-            loop.Stop();
-            loop.clip = null;
+            source.Stop();
+            source.clip = null;
         }
     }
 }

@@ -96,15 +96,13 @@ public class StringConverter
         List<SkillMaster> skillMasterList = CSVLoader.Instance.GetSkillMasters();
         foreach (string passiveSkillId in passiveSkillIdArray)
         {
-            SkillMaster skill = skillMasterList[Int32.Parse(passiveSkillId)];
-            monsterData.PassivSkillList.Add(skill);
+            monsterData.PassivSkillList.Add(skillMasterList[Int32.Parse(passiveSkillId)]);
         }
 
         string[] activeSkillIdArray = lineSplit[3].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string activeSkillId in activeSkillIdArray)
         {
-            SkillMaster skill = skillMasterList[Int32.Parse(activeSkillId)];
-            monsterData.ActiveSkillList.Add(skill);
+            monsterData.ActiveSkillList.Add(skillMasterList[Int32.Parse(activeSkillId)]);
         }
 
         return monsterData;

@@ -22,20 +22,20 @@ public class TaisenManeger
         IkuseiUIManager.Instance.TaisenPanelView.TicketBG.SetActive(true);
         IkuseiUIManager.Instance.TaisenPanelView.HaveTicketAmount.text = "x" + SavableSingleton<SaveData>.Instance.pvpTicket;
         IkuseiUIManager.Instance.TaisenPanelView.TicketImage.SetActive(true);
-        List<ServerData> _serverDatas = new List<ServerData>();
+        List<ServerData> serverDatas = new List<ServerData>();
         BattleData.Instance.monsterList = new List<MonsterData>();
-        _serverDatas.Add(IkuseiDataManager.Instance.MyServerData);
+        serverDatas.Add(IkuseiDataManager.Instance.MyServerData);
         // With no fetched opponent list, only the player's own entry is shown and the battle list
         // holds just that monster.
         if (BackendMaster.s_BackEndMaster.taisenDataList != null)
         {
-            _serverDatas.AddRange(BackendMaster.s_BackEndMaster.taisenDataList);
+            serverDatas.AddRange(BackendMaster.s_BackEndMaster.taisenDataList);
         }
         // Entry 0 is always the player's data, so the rank and the win/loss line describe the
         // player. Total battles are shown as wins plus losses.
-        IkuseiUIManager.Instance.TaisenPanelView.PlayerStatusText.text = string.Format("ランク: {0}  {1}戦{2}勝{3}敗", _serverDatas[0].int_userRankPoint, _serverDatas[0].int_win + _serverDatas[0].int_lose, _serverDatas[0].int_win, _serverDatas[0].int_lose);
+        IkuseiUIManager.Instance.TaisenPanelView.PlayerStatusText.text = string.Format("ランク: {0}  {1}戦{2}勝{3}敗", serverDatas[0].int_userRankPoint, serverDatas[0].int_win + serverDatas[0].int_lose, serverDatas[0].int_win, serverDatas[0].int_lose);
         IkuseiUIManager.Instance.TaisenPanelView.TitleText.text = "対戦";
-        IkuseiDataManager.Instance.ServerDatas = _serverDatas;
+        IkuseiDataManager.Instance.ServerDatas = serverDatas;
         // Capped at four entries to match the four status slots used on this panel. Extra fetched
         // entries are neither shown nor added to the battle list.
         for (int i = 0; i < IkuseiDataManager.Instance.ServerDatas.Count && i < 4; i++)
@@ -67,10 +67,10 @@ public class TaisenManeger
         IkuseiUIManager.Instance.TaisenPanelView.PlayerStatusText.text = string.Empty;
         IkuseiUIManager.Instance.TaisenPanelView.TicketBG.SetActive(false);
         IkuseiUIManager.Instance.TaisenPanelView.TicketImage.SetActive(false);
-        List<ServerData> _serverDatas = new List<ServerData>();
+        List<ServerData> serverDatas = new List<ServerData>();
         IkuseiDataManager.Instance.SelectMonsterNo = 0;
         IkuseiDataManager.Instance.MyServerData = new ServerData().GetTournamentMyData();
-        _serverDatas.Add(IkuseiDataManager.Instance.MyServerData);
+        serverDatas.Add(IkuseiDataManager.Instance.MyServerData);
         // Slot 0 is the player. Opponents go in slots id + 1, named A to C for ids 0 to 2.
         if (BattleData.Instance.monsterList.Count == 0)
         {

@@ -29,9 +29,9 @@ public class TamagoCanvas : MonoBehaviour
             this.monsterTable = new MonsterTable();
             this.monsterTable.Load();
 
-            ItemDataTable idt = new ItemDataTable();
-            idt.Load();
-            itemList = idt.All;
+            ItemDataTable itemDataTable = new ItemDataTable();
+            itemDataTable.Load();
+            itemList = itemDataTable.All;
 
             //ショップデータのリソースロード
             ShopManager.ManagerInit();

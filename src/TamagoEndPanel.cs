@@ -48,7 +48,7 @@ public class TamagoEndPanel : MonoBehaviour
         tamagoImage.sprite = Resources.Load<Sprite>("TamagoImage/" + SavableSingleton<SaveData>.Instance.tamagoData.nowGotTamago);
 
         //なまえ
-        tamagoNameText.text = TamagoCanvas.s_TamagoCanvas.tamagoStatusPanel.tamagoNameList[SavableSingleton<SaveData>.Instance.tamagoData.nowGotTamago]; ;
+        tamagoNameText.text = TamagoCanvas.s_TamagoCanvas.tamagoStatusPanel.tamagoNameList[SavableSingleton<SaveData>.Instance.tamagoData.nowGotTamago];
         //ゴールド
         gotGoldText.text = "獲得ゴールド + " + SavableSingleton<SaveData>.Instance.tamagoData.gotGold + " G";
 

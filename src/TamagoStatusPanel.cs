@@ -25,13 +25,13 @@ public class TamagoStatusPanel : MonoBehaviour
 
         int normalMonsterAmount = SavableSingleton<SaveData>.Instance.heroData.CalcHeroLevel();
 
-        int num = 0;
+        int tamagoNumber = 0;
         // Child order under tamagoParent sets the egg number: the first child is egg 0. Every
         // child needs a TamagoStatus, and the count must not exceed tamagoGotList's 100 slots.
-        foreach (Transform thisTamagoParent in tamagoParent)
+        foreach (Transform tamagoStatus in tamagoParent)
         {
-            thisTamagoParent.GetComponent<TamagoStatus>().StatusInit(num);
-            num++;
+            tamagoStatus.GetComponent<TamagoStatus>().StatusInit(tamagoNumber);
+            tamagoNumber++;
         }
 
         gameObject.SetActive(true);

@@ -8,7 +8,7 @@ public class TapChecker
     /// </summary>
     public string TapCheck()
     {
-        string name = string.Empty;
+        string hitName = string.Empty;
 
         //タップながしてみた
         if (0 < Input.touchCount)
@@ -16,18 +16,16 @@ public class TapChecker
             for (int i = 0; i < Input.touchCount; i++)
             {
                 // With several touches, the last one that hits wins.
-                Touch t = Input.GetTouch(i);
+                Touch touch = Input.GetTouch(i);
 
-                Vector2 rayPos;
-
-                rayPos = Camera.main.ScreenToWorldPoint(t.position);
+                Vector2 rayPos = Camera.main.ScreenToWorldPoint(touch.position);
 
                 // A zero direction only hits colliders at that point.
                 RaycastHit2D hit = Physics2D.Raycast(rayPos, Vector2.zero);
 
                 if (hit.collider != null)
                 {
-                    name = hit.collider.gameObject.name;
+                    hitName = hit.collider.gameObject.name;
                 }
             }
         }
@@ -45,9 +43,9 @@ public class TapChecker
 
             if (hit2D)
             {
-                name = hit2D.collider.gameObject.name; //Raycastにあたったオブジェクト
+                hitName = hit2D.collider.gameObject.name; //Raycastにあたったオブジェクト
             }
         }
-        return name;
+        return hitName;
     }
 }

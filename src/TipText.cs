@@ -30,11 +30,11 @@ public class TipText : MonoBehaviour
         for (int i = firstChar; i <= lastChar; i++)
         {
             // Starts are staggered across 0 to under 1 s by letter position.
-            float normalized = Mathf.Lerp(0.0f, 1.0f, (float)(i - firstChar) / (float)(lastChar - firstChar + 1));
+            float startTime = Mathf.Lerp(0.0f, 1.0f, (float)(i - firstChar) / (lastChar - firstChar + 1));
 
-            Sequence seq2 = DOTween.Sequence();
+            Sequence letterSeq = DOTween.Sequence();
 
-            seq2.Append(
+            letterSeq.Append(
                 tweener.DOAnchorPosY(i, 5, 0.5f)
                     .SetEase(Ease.InOutCubic)
             )
@@ -53,7 +53,7 @@ public class TipText : MonoBehaviour
                 tweener.DOFade(i, 0, 0.5f)
             );
 
-            seq.Insert(normalized, seq2);
+            seq.Insert(startTime, letterSeq);
 
         }
         seq.OnComplete(() => 

@@ -33,10 +33,10 @@ public class VerControl : MonoBehaviour
         }
     }
 
-    public void SetValue(float value)
+    public void SetValue(float target)
     {
         max = GetComponent<UnityEngine.UI.Slider>().maxValue;
-        this.nextValue = value;
+        this.nextValue = target;
         chengeF = true;
     }
 }

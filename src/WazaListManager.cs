@@ -45,7 +45,7 @@ public class WazaListManager
         selectNo = 0;
         WazaListInit();
 
-        if (IkuseiUIManager.Instance.WazaPanelView.GetComponent<WazaPanelView>().WazaParant.transform.childCount != 0)
+        if (IkuseiUIManager.Instance.WazaPanelView.WazaParant.transform.childCount != 0)
         {
             WazaSelect(0);
         }
@@ -85,7 +85,7 @@ public class WazaListManager
                 button.transform.Find("ImageBG/Image").GetComponent<Image>().sprite = Resources.Load<Sprite>("Waza/icon002");
             }
             IkuseiDataManager.Instance.WazaButtonList.Add(button);
-            button.transform.SetParent(IkuseiUIManager.Instance.WazaPanelView.GetComponent<WazaPanelView>().WazaParant.transform, false);
+            button.transform.SetParent(IkuseiUIManager.Instance.WazaPanelView.WazaParant.transform, false);
             tmpInt++;
         }
     }
@@ -132,7 +132,7 @@ public class WazaListManager
     public void WazaListClose()
     {
         //前の表示終わさせる
-        foreach (Transform childTransform in IkuseiUIManager.Instance.WazaPanelView.GetComponent<WazaPanelView>().WazaParant.transform)
+        foreach (Transform childTransform in IkuseiUIManager.Instance.WazaPanelView.WazaParant.transform)
         {
             GameObject.Destroy(childTransform.gameObject);
         }

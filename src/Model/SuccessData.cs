@@ -77,11 +77,11 @@ namespace Model
         private int exp;
 
         //行動回数
-        private int[] trainingCnt = new int[7];
         /// <summary>
         /// trainingCnt keeps one counter per training kind, 7 in all, the same length as
         /// SaveData.trainingCnt.
         /// </summary>
+        private int[] trainingCnt = new int[7];
         private int emoteCnt;
 
         //今週の行動内容
