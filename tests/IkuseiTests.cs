@@ -1,4 +1,4 @@
-// Raising (Ikusei scene): the jobs of issue 6 through the host's commands, then the rules they rest on.
+// Raising (Ikusei scene): its jobs through the host's commands, then the rules they rest on.
 using System.Linq;
 using Model;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Shop, items, the crystal shop (billing stand-in) and ads (issue 7).
+// Shop, items, the crystal shop (billing stand-in) and ads.
 using System.Linq;
 using Model;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The egg hunt (issue 5): Tamago hub, TamagoMap<n>, pick-ups, hatching, steps, NPCs, egg book, debug panel.
+// The egg hunt: Tamago hub, TamagoMap<n>, pick-ups, hatching, steps, NPCs, egg book, debug panel.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
